@@ -1,0 +1,49 @@
+using BehaviorTree;
+using JumpKing.Util.DrawBT;
+
+namespace JumpKing.GameManager.MultiEnding.NormalEnding.King
+{
+    internal class FallDown : ISpriteBTnode
+    {
+        private float m_velocity;
+        private int m_ticks;
+
+        public FallDown(ISpriteEntity p_entity) : base(p_entity)
+        {
+        }
+
+        protected override void OnNewRun()
+        {
+            base.OnNewRun();
+            Reset();
+        }
+
+        protected override void ResumeRun()
+        {
+            base.ResumeRun();
+            Reset();
+        }
+
+        private void Reset()
+        {
+            m_ticks = JumpUp.TICKS;
+            m_velocity = 0;
+
+            SpriteEntity.SetSprite(JKContentManager.PlayerSprites.jump_fall);
+        }
+
+        protected override BTresult MyRun(TickData p_data)
+        {
+            m_velocity += PlayerValues.GRAVITY;
+
+            --m_ticks;
+            if (m_ticks <= 0)
+            {
+                return BTresult.Success;
+            }
+
+            SpriteEntity.Position.Y += m_velocity;
+            return BTresult.Running;
+        }
+    }
+}

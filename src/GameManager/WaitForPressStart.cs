@@ -1,0 +1,17 @@
+using BehaviorTree;
+using JumpKing.Controller;
+
+namespace JumpKing.GameManager
+{
+	class WaitForPressStart : IBTnode
+	{
+		protected override BTresult MyRun(TickData p_data)
+		{
+			JKControllerState state = ControllerManager.instance.GetPressedPadState();
+			if(state.confirm)
+				return BTresult.Success;
+
+			return BTresult.Running;
+		}
+	}
+}

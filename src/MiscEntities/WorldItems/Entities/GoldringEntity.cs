@@ -1,0 +1,13 @@
+using BehaviorTree;
+using JumpKing.Player;
+using JKContentManager;
+
+namespace JumpKing.MiscEntities.WorldItems.Entities
+{
+    class GoldringEntity : BasicWorldItemEntity
+    {
+        public GoldringEntity(WorldItemState p_state) : base(p_state, RavenSprites.GoldRing, RavenSprites.GoldRing.source.Size)
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+/*
+ * One inventory slot: an item kind and its count.
+ */
+using System;
+
+namespace JumpKing.MiscEntities.WorldItems.Inventory
+{
+	[Serializable]
+	public struct InventoryItem
+	{
+		public Items item;
+		public int count;
+	}
+}

@@ -1,0 +1,52 @@
+using JKContentManager;
+using JumpKing.MiscEntities.WorldItems.Entities;
+
+namespace JumpKing.MiscEntities.WorldItems
+{
+    static class WorldItemFactory
+    {
+        public static EntityComponent.Entity SpawnBasicItem(WorldItemState p_state)
+        {
+            switch (p_state.item)
+            {
+                case Items.GoldRing:
+                    return new BasicWorldItemEntity(p_state, RavenSprites.GoldRing, RavenSprites.GoldRing.source.Size);
+                case Items.Ruby:
+                    return new BasicWorldItemEntity(p_state, RavenSprites.Ruby, RavenSprites.Ruby.source.Size);
+                case Items.Silver:
+                    return new BasicWorldItemEntity(p_state, Props.SilverCoin, Props.SilverCoin.source.Size);
+                case Items.GiantBoots:
+                    return new WorldItemEntityDisplay(p_state, Props.GiantBootsWorldItem);
+                case Items.GnomeHat:
+                    return new BasicWorldItemEntity(p_state, Props.GnomeHatWorldItem, Props.GnomeHatWorldItem.source.Size);
+                case Items.Tunic:
+                    return new BasicWorldItemEntity(p_state, Props.TunicWorldItem, Props.TunicWorldItem.source.Size);
+                case Items.YellowShoes:
+                    return new WorldItemEntityDisplay(p_state, Props.YellowShoesWorldItem);
+                case Items.Cap:
+                    return new BasicWorldItemEntity(p_state, Props.CapWorldItem, Props.CapWorldItem.source.Size);
+                case Items.BabeGhostItem:
+                    {
+                        var entity = new BasicWorldItemEntity(p_state, Props.BabeGhostWorldItem, Microsoft.Xna.Framework.Point.Zero);
+                        var comp = entity.GetComponent<WorldItemComp>();
+                        comp.DoSfx = false;
+
+                        int diff = comp.m_hitbox.Y;
+                        comp.m_hitbox = new Microsoft.Xna.Framework.Rectangle(0, diff / JumpGame.GAME_RECT.Height * JumpGame.GAME_RECT.Height + JumpGame.GAME_RECT.Height, JumpGame.GAME_RECT.Width, JumpGame.GAME_RECT.Height);
+
+                        return entity;
+                    }
+                case Items.GhostFragment:
+                    return new BasicWorldItemEntity(p_state, Props.GhostFragmentItem, Props.GhostFragmentItem.source.Size);
+                case Items.Shroom:
+                    return new BasicWorldItemEntity(p_state, Props.ShroomWorldItem, Props.ShroomWorldItem.source.Size);
+                case Items.BugNote:
+                    return new BasicWorldItemEntity(p_state, Props.BugNoteItem, Props.BugNoteItem.source.Size);
+                case Items.NULL:
+                    return null;
+                default:
+                    return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,431 @@
+using SolvonoMaths;
+using JumpKing.Level;
+using JumpKing.MiscEntities.WorldItems;
+using JumpKing.MiscEntities.WorldItems.Inventory;
+using JumpKing.Particles;
+using JumpKing.PlayerPreferences;
+using Microsoft.Xna.Framework;
+using System;
+
+namespace JumpKing.Player
+{
+	internal class BodyComp : EntityComponent.Component
+	{
+		private int m_width;
+
+		private int m_height;
+
+		private bool m_wind_enabled;
+
+		private int m_last_screen;
+
+		private Rectangle overlap;
+
+		public Vector2 position;
+
+		public Vector2 velocity;
+
+		private Vector2 _last_velocity = Vector2.Zero;
+
+		private bool _is_in_water;
+
+		private bool _is_on_sand;
+
+		private bool _is_on_snow;
+
+		private bool _is_on_ice;
+
+		private bool _is_on_ground = true;
+
+		private bool _knocked;
+
+		public Vector2 LastVelocity
+		{
+			get
+			{
+				return this._last_velocity;
+			}
+		}
+
+		public BodyComp(Vector2 p_position, int p_width, int p_height)
+		{
+			this.position = p_position;
+			this.m_width = p_width;
+			this.m_height = p_height;
+		}
+
+		private void UpdateWind(bool p_wind)
+		{
+			if (!LevelManager.CurrentScreen.WindEndabled)
+			{
+				this.m_wind_enabled = false;
+			}
+			if (LevelManager.CurrentScreen.WindEndabled && this.IsOnGround)
+			{
+				this.m_wind_enabled = true;
+			}
+			if (this.m_last_screen > Camera.CurrentScreen && LevelManager.CurrentScreen.WindEndabled)
+			{
+				this.m_wind_enabled = true;
+			}
+			this.m_last_screen = Camera.CurrentScreen;
+			if (!this.IsOnSnow && this.m_wind_enabled && p_wind)
+			{
+				this.velocity.X = this.velocity.X + WindManager.CurrentVelocity;
+			}
+		}
+
+		protected override void Update(float p_delta)
+		{
+			bool is_in_water = this._is_in_water;
+			LevelScreen.CollisionInfo collisionInfo = LevelManager.GetCollisionInfo(this.GetHitbox());
+			this._is_on_sand = collisionInfo.sand;
+			this.UpdateWind(collisionInfo.wind);
+			this._is_in_water = LevelManager.IsInWater(this.GetHitbox());
+			if (is_in_water != this.IsInWater)
+			{
+				Rectangle hitbox = this.GetHitbox();
+				Point center = hitbox.Center;
+				if (!this.IsInWater)
+				{
+					if (this.velocity.Y < 0f)
+					{
+						center.Y += hitbox.Height / 2;
+					}
+					else
+					{
+						center.Y -= hitbox.Height / 2;
+					}
+				}
+				else if (this.velocity.Y < 0f)
+				{
+					center.Y -= hitbox.Height / 2;
+				}
+				else
+				{
+					center.Y += hitbox.Height / 2;
+				}
+				JumpParticleEntity.CreateWaterSplashParticle(center, this.IsInWater);
+			}
+			bool flag = false;
+			this._last_velocity = this.velocity;
+			float x = this.velocity.X;
+			int direction = (x > 0f) ? 1 : -1;
+			if (this.CheckWall())
+			{
+				this.position += this.velocity;
+				return;
+			}
+			float waterMultiplier = this.GetWaterMultiplier();
+			if (this.IsOnSand)
+			{
+				this.position.X = this.position.X + x * waterMultiplier * 0.25f;
+			}
+			else
+			{
+				this.position.X = this.position.X + x * waterMultiplier;
+			}
+			bool flag2;
+			this.CapPosition(out flag2);
+			bool flag3 = false;
+			if (this.CheckWall(out collisionInfo) || this.SandIsWallX(collisionInfo))
+			{
+				this.position.X = (float)this.position.ToPoint().ToVector2().X;
+				LevelScreen.CollisionInfo collisionInfo2 = collisionInfo;
+				do
+				{
+					collisionInfo = collisionInfo2;
+					this.position.X = this.position.X - (float)direction;
+				}
+				while (!(!this.CheckWall(out collisionInfo2) && !this.SandIsWallX(collisionInfo2)));
+				if (collisionInfo.slope == SlopeType.None)
+				{
+					this.velocity.X = this.velocity.X * -PlayerValues.BOUNCE;
+					this._knocked = true;
+					if (!this.IsOnGround || (double)this.velocity.Y <= 0.0)
+					{
+						flag = true;
+					}
+				}
+				else
+				{
+					flag3 = true;
+					if (this.IsOnGround && Math.Abs(this.velocity.X) <= PlayerValues.WALK_SPEED && (double)this.velocity.Y > 0.0)
+					{
+						this.velocity.X = 0f;
+					}
+					else if (Vector2.Dot(this.LastVelocity, collisionInfo.normal) < 0f)
+					{
+						SolvonoMaths.VectorMath.UnitVectorPair2D unitVectorPair2D = SolvonoMaths.VectorMath.MakeComposite(this.velocity, collisionInfo.normal);
+						this.velocity = unitVectorPair2D.i;
+					}
+				}
+			}
+			int direction2 = ((double)this.velocity.Y > 0.0) ? 1 : -1;
+			if (this.IsOnSand)
+			{
+				if ((double)this.velocity.Y > 0.0)
+				{
+					this.position.Y = this.position.Y + this.velocity.Y * waterMultiplier;
+				}
+				else
+				{
+					this.position.Y = this.position.Y + this.velocity.Y * waterMultiplier * 0.5f;
+				}
+			}
+			else
+			{
+				this.position.Y = this.position.Y + this.velocity.Y * waterMultiplier;
+				if (this.IsOnGround && (double)this.velocity.Y > 0.0)
+				{
+					this.position.Y += 1f;
+				}
+			}
+			bool flag4 = false;
+			this._is_on_snow = false;
+			if (this.CheckWall(out collisionInfo) || this.SandIsWallY(collisionInfo))
+			{
+				flag4 = true;
+				this._is_on_ice = collisionInfo.ice;
+				this.position.Y = (float)this.position.ToPoint().ToVector2().Y;
+				LevelScreen.CollisionInfo collisionInfo3 = collisionInfo;
+				do
+				{
+					collisionInfo = collisionInfo3;
+					this.position.Y = this.position.Y - (float)direction2;
+				}
+				while (!(!this.CheckWall(out collisionInfo3) && !this.SandIsWallY(collisionInfo3)));
+				if (!collisionInfo3.sand)
+				{
+					collisionInfo.sand = false;
+				}
+				if (direction2 > 0)
+				{
+					bool flag5 = collisionInfo.slope != SlopeType.None;
+					this._is_on_ground = true;
+					if (flag5)
+					{
+						this._is_on_ground = false;
+						if (Vector2.Dot(this.LastVelocity, collisionInfo.normal) < 0f)
+						{
+							SolvonoMaths.VectorMath.UnitVectorPair2D unitVectorPair2D2 = SolvonoMaths.VectorMath.MakeComposite(this.velocity, collisionInfo.normal);
+							this.velocity = unitVectorPair2D2.i;
+							this._knocked = true;
+						}
+						else
+						{
+							flag5 = false;
+						}
+					}
+					if (!flag5)
+					{
+						this._knocked = false;
+						if (collisionInfo.snow)
+						{
+							this._is_on_snow = true;
+						}
+					}
+				}
+				else
+				{
+					flag = true;
+					if (collisionInfo.slope == SlopeType.None)
+					{
+						this.velocity.X = this.velocity.X * PlayerValues.BOUNCE;
+					}
+					else if (Vector2.Dot(this.LastVelocity, collisionInfo.normal) < 0f)
+					{
+						SolvonoMaths.VectorMath.UnitVectorPair2D unitVectorPair2D3 = SolvonoMaths.VectorMath.MakeComposite(this.velocity, collisionInfo.normal);
+						this.velocity.Y = unitVectorPair2D3.i.Y;
+						this.velocity.X = this.velocity.X * PlayerValues.BOUNCE;
+					}
+				}
+				if (collisionInfo.slope == SlopeType.None || (double)this.velocity.Y <= 0.0 || this.IsOnGround)
+				{
+					this.velocity.Y = 0f;
+				}
+			}
+			else
+			{
+				if (collisionInfo.quark && (double)this.velocity.Y == PlayerValues.MAX_FALL)
+				{
+					if (flag2)
+					{
+						this.velocity.X = 0f;
+					}
+					this.position.Y = (float)((int)Math.Ceiling((double)(this.position.Y / 8f)) * 8);
+				}
+				this._is_on_ground = false;
+				this._is_on_ice = false;
+			}
+			this.velocity.Y = this.velocity.Y + PlayerValues.GRAVITY * this.GetWaterMultiplier();
+			this.velocity.Y = Math.Min(this.velocity.Y, PlayerValues.MAX_FALL);
+			this._is_on_sand = collisionInfo.sand;
+			if (this._is_on_sand)
+			{
+				this.velocity.Y = Math.Min(0.75f, this.velocity.Y);
+				this._knocked = false;
+			}
+			if (flag3 && !flag4 && direction2 > 0 && !this.IsKnocked)
+			{
+				this.velocity.X = this.velocity.X * -PlayerValues.BOUNCE;
+				this._knocked = true;
+				flag = true;
+			}
+			if (this.IsOnIce)
+			{
+				this.velocity.X = SolvonoMath.MoveTowards(this.velocity.X, 0f, PlayerValues.ICE_FRICTION);
+			}
+			if (flag && ISettingManager<SoundPrefsRuntime, SoundPrefs>.instance.GetPrefs().sfx_on)
+			{
+				if (this.IsInWater)
+				{
+					JKContentManager.Audio.Player.WaterBump.PlayOneShot();
+				}
+				else
+				{
+					JKContentManager.Audio.Player.Bump.PlayOneShot();
+				}
+			}
+		}
+
+		public float GetWaterMultiplier()
+		{
+			if (!this.IsInWater)
+			{
+				return 1f;
+			}
+			return 0.5f;
+		}
+
+		private int GetSlopeDir(SlopeType p_type)
+		{
+			switch (p_type)
+			{
+			case SlopeType.TopLeft:
+			case SlopeType.BottomLeft:
+				return -1;
+			case SlopeType.TopRight:
+			case SlopeType.BottomRight:
+				return 1;
+			default:
+				return 0;
+			}
+		}
+
+		private bool CheckWall(out LevelScreen.CollisionInfo info)
+		{
+			return LevelManager.CheckCollision(this.GetHitbox(), out this.overlap, out info);
+		}
+
+		private bool CheckWall()
+		{
+			LevelScreen.CollisionInfo collisionInfo;
+			return this.CheckWall(out collisionInfo);
+		}
+
+		private void CapPosition(out bool p_capped_x)
+		{
+			p_capped_x = false;
+			if (LevelManager.CurrentScreen.CanTeleport)
+			{
+				Point center = this.GetHitbox().Center;
+				if (center.X < 0 || center.X > 480)
+				{
+					if (center.X < 0)
+					{
+						this.position.X = this.position.X + 480f;
+					}
+					if (center.X > 480)
+					{
+						this.position.X = this.position.X - 480f;
+					}
+					int index = LevelManager.CurrentScreen.teleport.GetIndex0();
+					int num = (int)(-(this.position.Y - 360f) / 360f);
+					int num2 = index - num;
+					this.position.Y = this.position.Y - (float)(360 * num2);
+					center.Y -= 360 * num2;
+					Camera.UpdateCamera(center);
+				}
+			}
+			else
+			{
+				float x = this.position.X;
+				this.position.X = Math.Max((float)(-this.m_width / 2), this.position.X);
+				this.position.X = Math.Min((float)(480 - this.m_width / 2), this.position.X);
+				if (x != this.position.X)
+				{
+					p_capped_x = true;
+				}
+			}
+		}
+
+		public Rectangle GetHitbox()
+		{
+			Point point = this.position.ToPoint();
+			return new Rectangle(point.X, point.Y, this.m_width, this.m_height);
+		}
+
+		public bool IsInWater
+		{
+			get
+			{
+				return this._is_in_water;
+			}
+		}
+
+		public bool IsOnGround
+		{
+			get
+			{
+				return this._is_on_ground;
+			}
+		}
+
+		public bool IsOnSand
+		{
+			get
+			{
+				return this._is_on_sand;
+			}
+		}
+
+		public bool IsOnSnow
+		{
+			get
+			{
+				return this._is_on_snow && !InventoryManager.HasItemEnabled(Items.SnakeRing);
+			}
+		}
+
+		public bool IsOnIce
+		{
+			get
+			{
+				if (InventoryManager.HasItemEnabled(Items.SnakeRing))
+				{
+					return this.IsOnGround;
+				}
+				return this._is_on_ice;
+			}
+		}
+
+		public bool IsKnocked
+		{
+			get
+			{
+				return this._knocked;
+			}
+		}
+
+		private bool SandIsWallX(LevelScreen.CollisionInfo info)
+		{
+			return info.sand && !this.IsOnSand;
+		}
+
+		private bool SandIsWallY(LevelScreen.CollisionInfo info)
+		{
+			return info.sand && !this.IsOnSand && this.velocity.Y < 0f;
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using JumpKing.MiscSystems.Achievements;
+using Microsoft.Xna.Framework;
+
+namespace JumpKing.Props.Achievents
+{
+	public struct AchievementHitbox
+	{
+		public AchievementCode code;
+
+		public Rectangle hitbox;
+
+		public int screen;
+
+		public void CorrectHitbox()
+		{
+			int num = (screen - 1) * JumpGame.GAME_RECT.Height;
+			Point location = this.hitbox.Location;
+			location.Y -= num;
+			this.hitbox.Location = location;
+		}
+	}
+}

@@ -1,0 +1,10 @@
+/*
+ * Marks objects drawn through a single parameterless Draw call.
+ */
+namespace JumpKing.Util
+{
+	public interface IDrawable
+	{
+		void Draw();
+	}
+}

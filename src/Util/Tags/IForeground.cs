@@ -1,0 +1,10 @@
+/*
+ * Marks objects that have a separate foreground draw pass.
+ */
+namespace JumpKing.Util.Tags
+{
+	public interface IForeground
+	{
+		void ForegroundDraw();
+	}
+}
