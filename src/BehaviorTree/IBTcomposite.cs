@@ -23,13 +23,14 @@ namespace BehaviorTree
         /// <summary>
         /// Adds a child to the end of this node's children.
         /// </summary>
-        public void AddChild(IBTnode p_child)
+        public IBTcomposite AddChild(IBTnode p_child)
         {
             // Copies into a new array on each add; any reference to the old Children array keeps
             // the old contents.
             List<IBTnode> temp = m_children.ToList();
             temp.Add(p_child);
             m_children = temp.ToArray();
+            return this;
         }
 
         /// <summary>
