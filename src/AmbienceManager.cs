@@ -8,7 +8,6 @@
  * must be built before any Ambience.track is read.
  */
 using EntityComponent;
-using JumpKing.BodyCompBehaviours;
 using JumpKing.Controller;
 using JumpKing.JKMemory.ManagedAssets.ThreadLube;
 using JumpKing.Level;

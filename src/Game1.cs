@@ -4,7 +4,6 @@ using LanguageJK;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using JumpKing.GameManager;
@@ -17,7 +16,6 @@ using JumpKing.GameManager.MultiEnding;
 using EntityComponent;
 using JumpKing.PlayerPreferences;
 using JumpKing.SaveThread;
-using JumpKing.BodyComponents;
 using JumpKing.Persocom;
 using JumpKing.GogGalaxy;
 
@@ -193,7 +191,7 @@ namespace JumpKing
             EndBatch();
         }
 
-        protected override void OnExiting(object sender, EventArgs args)
+        protected override void OnExiting(object sender, ExitingEventArgs args)
         {
             base.OnExiting(sender, args);
             SaveManager.instance.Stop();

@@ -749,6 +749,11 @@ namespace JumpKing
             public static Microsoft.Xna.Framework.Graphics.SpriteFont LocationFont;
             public static Microsoft.Xna.Framework.Graphics.SpriteFont GargoyleFont;
 
+            public static class MenuConfig
+            {
+                public static JumpKing.Util.TextStyle easy_on_the_eyes = new JumpKing.Util.TextStyle { color = Microsoft.Xna.Framework.Color.White, layered = false };
+            }
+
             internal static void Load(Microsoft.Xna.Framework.Content.ContentManager p_loader)
             {
                 MenuFont = p_loader.Load<Microsoft.Xna.Framework.Graphics.SpriteFont>("font/sf_litter_lover2_bold");
@@ -1027,7 +1032,7 @@ namespace JumpKing
 
                 JumpKing.JKContentManager.Props.RattmanSettings = rSetting;
 
-                AchievementHitboxes = JumpKing.UltraContent.LoadXmlFiles<Props.Achievents.AchievementHitbox>
+                AchievementHitboxes = JumpKing.UltraContent.LoadXmlFiles<JumpKing.Props.Achievents.AchievementHitbox>
                (
                    Game1.instance, "props/achievements", ".xml"
                );

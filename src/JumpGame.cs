@@ -10,10 +10,8 @@ using JumpKing.PauseMenu;
 using JumpKing.Util;
 using JumpKing.Util.Tags;
 using Microsoft.Xna.Framework.Graphics;
-using JumpKing.BodyComponents.Collision;
 using JumpKing.MiscSystems.Achievements;
 using JumpKing.MiscSystems;
-using JumpKing.MiscSystems.Checkpoint;
 using JumpKing.GameManager.MultiEnding;
 using JumpKing.GameManager.TitleScreen;
 

@@ -31,7 +31,7 @@ namespace JumpKing
             get
             {
                 if (!JumpKing.Level.LevelManager.CurrentScreen.WindEndabled) return 0;
-                float x = (float)Achievements.AchievementManager.instance.GetCurrentStats().timeSpan.TotalSeconds * SPEED;
+                float x = (float)MiscSystems.Achievements.AchievementManager.instance.GetCurrentStats().timeSpan.TotalSeconds * SPEED;
                 float b = (float)Math.Sin(x);
                
                 // At x=0 the sine is 0 and the cosine positive, giving 1; at x=π the cosine is

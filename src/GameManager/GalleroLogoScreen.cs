@@ -1,7 +1,6 @@
 using JumpKing.PauseMenu;
 using BehaviorTree;
 using BehaviorTree.Util;
-using Gallero.MultiController;
 using JumpKing.Controller;
 using JumpKing.Util;
 using Microsoft.Xna.Framework;

@@ -1,7 +1,6 @@
 using BehaviorTree;
 using EntityComponent;
 using JumpKing;
-using JumpKing.BabeHeadQuarters.HUD;
 using JumpKing.MiscEntities;
 using JumpKing.Player;
 using JumpKing.PauseMenu;
@@ -10,7 +9,6 @@ using JumpKing.MiscSystems;
 using JumpKing.MiscSystems.Achievements;
 using JumpKing.MiscSystems.LocationText;
 using JumpKing.Props;
-using Gallero.MultiController;
 using JumpKing.GameManager.MultiEnding;
 using Microsoft.Xna.Framework;
 

@@ -7,7 +7,7 @@ namespace JumpKing.GameManager
 	{
 		protected override BTresult MyRun(TickData p_data)
 		{
-			JKControllerState state = ControllerManager.instance.GetPressedPadState();
+			PadState state = ControllerManager.instance.GetPressedPadState();
 			if(state.confirm)
 				return BTresult.Success;
 

@@ -2,8 +2,6 @@
  * Offers logging and assertion calls whose bodies are empty, so every call returns without any
  * effect.
  */
-using System.Diagnostics;
-using System.Windows.Forms;
 
 namespace JumpKing.GogGalaxy
 { 

@@ -1,5 +1,3 @@
-using JumpKing.BodyComponents;
-using JumpKing.BodyComponents.Hitbox;
 using JumpKing.GameManager;
 using JumpKing.JKMemory;
 using Microsoft.Xna.Framework;

@@ -211,7 +211,7 @@ namespace JumpKing.MiscEntities
             }
 
             Vector2 pos = Camera.TransformVector2(Position);
-            SpriteEffects effect = m_settings.bubble_format.direction == Direction.Left ? SpriteEffects.FlipHorizontally : SpriteEffects.None;
+            SpriteEffects effect = m_settings.bubble_format.direction == SpeechBubbleFormat.DirectionX.Left ? SpriteEffects.FlipHorizontally : SpriteEffects.None;
             sprite.Draw(pos, effect);
 
             DrawText();
@@ -240,7 +240,7 @@ namespace JumpKing.MiscEntities
 
         public void ForegroundDraw()
         {
-            if(m_settings.text_layer == OldManSettings.TextLayer.Foreground)
+            if(m_settings.text_layer == OldManRenderingLayer.Foreground)
             {
                 DrawText();
             }

@@ -1,5 +1,5 @@
 using JumpKing.Util.DrawBT;
-using JKContentManager;
+using static JumpKing.JKContentManager;
 using JumpKing.Util;
 using BehaviorTree;
 using Microsoft.Xna.Framework;

@@ -13,7 +13,7 @@ namespace JumpKing.PauseMenu
 
         protected override BTresult MyRun(TickData p_data)
         {
-            if((int)last_result == (int)BTresult.NULL)
+            if(last_result == BTresult.Running)
             {
                 return Child.Run(p_data);
             }

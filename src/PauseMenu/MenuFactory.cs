@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -406,14 +405,14 @@ namespace JumpKing.PauseMenu
             MenuSelector select_fullscreen = CreateMenuSelector(p_sub_format);
 
 
-            select_fullscreen.AddChild(new TextButton(Persocom.ScreenMode.Borderless.ToString(),
-                new EnableFullscreen(Persocom.ScreenMode.Borderless)));
+            select_fullscreen.AddChild(new TextButton(PlayerPreferences.Persocom.ScreenMode.Borderless.ToString(),
+                new EnableFullscreen(PlayerPreferences.Persocom.ScreenMode.Borderless)));
 
-            select_fullscreen.AddChild(new TextButton(Persocom.ScreenMode.Windowed.ToString(),
-                new EnableFullscreen(Persocom.ScreenMode.Windowed)));
+            select_fullscreen.AddChild(new TextButton(PlayerPreferences.Persocom.ScreenMode.Windowed.ToString(),
+                new EnableFullscreen(PlayerPreferences.Persocom.ScreenMode.Windowed)));
 
-            select_fullscreen.AddChild(new TextButton(Persocom.ScreenMode.Fullscreen.ToString(),
-                new EnableFullscreen(Persocom.ScreenMode.Fullscreen)));
+            select_fullscreen.AddChild(new TextButton(PlayerPreferences.Persocom.ScreenMode.Fullscreen.ToString(),
+                new EnableFullscreen(PlayerPreferences.Persocom.ScreenMode.Fullscreen)));
 
             select_fullscreen.Initialize(true);
 

@@ -2,7 +2,6 @@
  * Describes one placed prop by type name, position and flip, and turns it into a looping prop
  * using the animation settings for that type.
  */
-using JKContentManagement;
 using Microsoft.Xna.Framework;
 using JumpKing.PauseMenu;
 using JumpKing.MiscSystems.Achievements;

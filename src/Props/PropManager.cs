@@ -14,7 +14,6 @@ using JumpKing.Props.Achievents;
 using JumpKing.Props.RaymanWall;
 using JumpKing.MiscSystems.Achievements;
 using JumpKing.Props.RattmanText;
-using JKContentManagement;
 using Microsoft.Xna.Framework;
 
 

@@ -1,5 +1,4 @@
 using JumpKing.PlayerPreferences;
-using JumpKing.SoundManager;
 using Microsoft.Xna.Framework.Audio;
 using System;
 

@@ -1,5 +1,4 @@
 using JumpKing.PlayerPreferences;
-using JumpKing.SoundManager;
 using JumpKing.Util;
 using Microsoft.Xna.Framework.Audio;
 using System;

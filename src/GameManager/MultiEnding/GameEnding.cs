@@ -8,7 +8,6 @@ using BehaviorTree;
 using BehaviorTree.Util;
 using EntityComponent;
 
-using JumpKing.GameManager.MultiEnding.FerretEnding;
 using JumpKing.Util;
 using JumpKing.SaveThread;
 using JumpKing.MiscEntities.WorldItems.Inventory;

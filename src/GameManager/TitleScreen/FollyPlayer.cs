@@ -1,4 +1,3 @@
-using JumpKing.ContentManagement;
 using JumpKing.SaveThread;
 using JumpKing.Util.Tags;
 using Microsoft.Xna.Framework;

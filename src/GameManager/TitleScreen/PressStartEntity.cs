@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using JumpKing.Controller;
-using JumpKing.BodyComponents;
 using JumpKing.Util;
 using BehaviorTree;
 using EntityComponent;

@@ -1,5 +1,4 @@
 using EntityComponent;
-using JumpKing.GameResource;
 using Microsoft.Xna.Framework;
 using System.Collections.Generic;
 

@@ -240,7 +240,7 @@ namespace JumpKing.MiscEntities.Merchant
 
         public void ForegroundDraw()
         {
-            if (m_settings.settings.text_layer == Entities.OldMan.TextLayer.BACKGROUND) DrawText();
+            if (m_settings.settings.text_layer == OldManRenderingLayer.Foreground) DrawText();
         }
 
         SpriteFont Font => JKContentManager.Font.StyleFont;

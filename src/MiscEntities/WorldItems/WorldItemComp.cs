@@ -1,6 +1,6 @@
 using JumpKing.Player;
 using JumpKing.MiscEntities.WorldItems.Inventory;
-using JKContentManager;
+using static JumpKing.JKContentManager;
 
 namespace JumpKing.MiscEntities.WorldItems
 {

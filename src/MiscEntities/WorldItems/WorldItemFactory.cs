@@ -1,4 +1,4 @@
-using JKContentManager;
+using static JumpKing.JKContentManager;
 using JumpKing.MiscEntities.WorldItems.Entities;
 
 namespace JumpKing.MiscEntities.WorldItems
@@ -14,20 +14,20 @@ namespace JumpKing.MiscEntities.WorldItems
                 case Items.Ruby:
                     return new BasicWorldItemEntity(p_state, RavenSprites.Ruby, RavenSprites.Ruby.source.Size);
                 case Items.Silver:
-                    return new BasicWorldItemEntity(p_state, Props.SilverCoin, Props.SilverCoin.source.Size);
+                    return new BasicWorldItemEntity(p_state, JKContentManager.Props.SilverCoin, JKContentManager.Props.SilverCoin.source.Size);
                 case Items.GiantBoots:
-                    return new WorldItemEntityDisplay(p_state, Props.GiantBootsWorldItem);
+                    return new WorldItemEntityDisplay(p_state, JKContentManager.Props.GiantBootsWorldItem);
                 case Items.GnomeHat:
-                    return new BasicWorldItemEntity(p_state, Props.GnomeHatWorldItem, Props.GnomeHatWorldItem.source.Size);
+                    return new BasicWorldItemEntity(p_state, JKContentManager.Props.GnomeHatWorldItem, JKContentManager.Props.GnomeHatWorldItem.source.Size);
                 case Items.Tunic:
-                    return new BasicWorldItemEntity(p_state, Props.TunicWorldItem, Props.TunicWorldItem.source.Size);
+                    return new BasicWorldItemEntity(p_state, JKContentManager.Props.TunicWorldItem, JKContentManager.Props.TunicWorldItem.source.Size);
                 case Items.YellowShoes:
-                    return new WorldItemEntityDisplay(p_state, Props.YellowShoesWorldItem);
+                    return new WorldItemEntityDisplay(p_state, JKContentManager.Props.YellowShoesWorldItem);
                 case Items.Cap:
-                    return new BasicWorldItemEntity(p_state, Props.CapWorldItem, Props.CapWorldItem.source.Size);
+                    return new BasicWorldItemEntity(p_state, JKContentManager.Props.CapWorldItem, JKContentManager.Props.CapWorldItem.source.Size);
                 case Items.BabeGhostItem:
                     {
-                        var entity = new BasicWorldItemEntity(p_state, Props.BabeGhostWorldItem, Microsoft.Xna.Framework.Point.Zero);
+                        var entity = new BasicWorldItemEntity(p_state, JKContentManager.Props.BabeGhostWorldItem, Microsoft.Xna.Framework.Point.Zero);
                         var comp = entity.GetComponent<WorldItemComp>();
                         comp.DoSfx = false;
 
@@ -37,11 +37,11 @@ namespace JumpKing.MiscEntities.WorldItems
                         return entity;
                     }
                 case Items.GhostFragment:
-                    return new BasicWorldItemEntity(p_state, Props.GhostFragmentItem, Props.GhostFragmentItem.source.Size);
+                    return new BasicWorldItemEntity(p_state, JKContentManager.Props.GhostFragmentItem, JKContentManager.Props.GhostFragmentItem.source.Size);
                 case Items.Shroom:
-                    return new BasicWorldItemEntity(p_state, Props.ShroomWorldItem, Props.ShroomWorldItem.source.Size);
+                    return new BasicWorldItemEntity(p_state, JKContentManager.Props.ShroomWorldItem, JKContentManager.Props.ShroomWorldItem.source.Size);
                 case Items.BugNote:
-                    return new BasicWorldItemEntity(p_state, Props.BugNoteItem, Props.BugNoteItem.source.Size);
+                    return new BasicWorldItemEntity(p_state, JKContentManager.Props.BugNoteItem, JKContentManager.Props.BugNoteItem.source.Size);
                 case Items.NULL:
                     return null;
                 default:

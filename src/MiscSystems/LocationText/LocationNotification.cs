@@ -1,4 +1,3 @@
-using JumpKing.BodyCompBehaviours;
 using JumpKing.GameManager;
 using JumpKing.PauseMenu;
 using JumpKing.Util;

@@ -1,7 +1,6 @@
 using System.Text;
 using EntityComponent;
 using Microsoft.Xna.Framework.Graphics;
-using UserInput;
 
 namespace JumpKing.MiscSystems.LocationText
 {

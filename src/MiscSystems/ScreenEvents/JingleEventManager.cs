@@ -19,7 +19,7 @@ namespace JumpKing.MiscSystems.ScreenEvents
                 {
                     var t_sound = JKContentManager.Audio.Music.event_music[t_event.song_name];
 
-                    if (t_sound.soundType == JKSoundType.Music)
+                    if (t_sound.soundType == SoundType.Music)
                     {
                         MusicManager.Play(t_sound);
                     }

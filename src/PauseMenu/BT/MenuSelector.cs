@@ -1,7 +1,5 @@
 using BehaviorTree;
 using JumpKing.Controller;
-using JumpKing.Controller.Keyboard;
-using JumpKing.Controller.XInput;
 using JumpKing.PauseMenu.BT.Actions;
 using JumpKing.Util;
 using Microsoft.Xna.Framework;

@@ -64,7 +64,7 @@ namespace JumpKing.Player.Skins
                 }
             }
 
-            SaveComponents.ItemEquipOptions.EnableItem(p_skin.item);
+            SaveThread.SaveComponents.ItemEquipOptions.EnableItem(p_skin.item);
         }
 
         private static void _RemoveSkin(Skin p_skin)
@@ -75,7 +75,7 @@ namespace JumpKing.Player.Skins
 
             JKContentManager.PlayerSprites.RemoveLayer(m_king_sprites[p_skin.item]);
 
-            SaveComponents.ItemEquipOptions.DisableItem(p_skin.item);
+            SaveThread.SaveComponents.ItemEquipOptions.DisableItem(p_skin.item);
         }
 
         public static void AddSkinSprite(Items p_item, KingSprites p_kinglayer)

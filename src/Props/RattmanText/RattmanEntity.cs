@@ -8,7 +8,6 @@
 using EntityComponent;
 using EntityComponent.BT;
 using BehaviorTree;
-using JKContentManagement;
 using JumpKing.MiscEntities;
 using JumpKing.MiscEntities.OldMan;
 using JumpKing.MiscEntities.Util;

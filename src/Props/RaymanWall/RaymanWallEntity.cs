@@ -5,7 +5,6 @@
  * drives a small fade helper, whose alpha Draw applies to the sprite.
  */
 using EntityComponent;
-using JKContentManagement;
 using JumpKing.Player;
 using JumpKing.Props;
 using JumpKing.XnaWrappers;

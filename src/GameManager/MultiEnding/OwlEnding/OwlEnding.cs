@@ -5,7 +5,6 @@ using EntityComponent;
 
 using JumpKing.SaveThread;
 using JumpKing.Player;
-using JumpKing.BodyComponents;
 using Microsoft.Xna.Framework;
 using JumpKing.MiscEntities.WorldItems.Inventory;
 using JumpKing.MiscEntities.WorldItems;

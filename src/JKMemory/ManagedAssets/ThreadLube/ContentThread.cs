@@ -190,6 +190,11 @@ namespace JumpKing.JKMemory.ManagedAssets.ThreadLube
             get { return _stored_volume; }
             set { _stored_volume = value; }
         }
+
+        public TimeSpan Duration
+        {
+            get { return m_wrapped.sound == null ? TimeSpan.Zero : m_wrapped.sound.Duration; }
+        }
     }
 
 }

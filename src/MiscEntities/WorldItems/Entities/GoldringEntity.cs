@@ -1,6 +1,6 @@
 using BehaviorTree;
 using JumpKing.Player;
-using JKContentManager;
+using static JumpKing.JKContentManager;
 
 namespace JumpKing.MiscEntities.WorldItems.Entities
 {

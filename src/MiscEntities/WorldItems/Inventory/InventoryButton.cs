@@ -3,7 +3,6 @@ using JumpKing.Util;
 using BehaviorTree;
 using JumpKing.PauseMenu.BT;
 using Microsoft.Xna.Framework;
-using JKContentManager;
 
 namespace JumpKing.MiscEntities.WorldItems.Inventory
 {

@@ -10,7 +10,6 @@ namespace JumpKing.GameManager.MultiEnding.NewBabePlusEnding.Actors
     using BehaviorTree;
     using EntityComponent;
     using EntityComponent.BT;
-    using BabeEntity;
 
     using Util.DrawBT;
     using Util.BroadcastBT;

@@ -3,6 +3,7 @@ using EntityComponent.BT;
 using JumpKing.GameManager.MultiEnding.NormalEnding;
 using JumpKing.GameManager.MultiEnding.NormalEnding.King;
 using JumpKing.JKMemory;
+using KingSpriteLayers = JumpKing.JKMemory.KingSpriteLayers;
 using JumpKing.Util;
 using JumpKing.Util.BroadcastBT;
 using JumpKing.Util.DrawBT;

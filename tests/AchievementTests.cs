@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using JumpKing.MiscSystems.Achievements;
+using JumpKing.Player;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("Game")]
+    public class AchievementTests
+    {
+        private readonly GameFixture m_fixture;
+
+        public AchievementTests(GameFixture p_fixture)
+        {
+            m_fixture = p_fixture;
+            // a frame lets the offline Galaxy stand-in finish the sign-in GalaxyManager started
+            m_fixture.Frames(1);
+        }
+
+        [Fact]
+        public void JumpsAndFallsAreCountedInTheCurrentStats()
+        {
+            PlayerStats before = AchievementManager.instance.GetCurrentStats();
+
+            PlayerEntity.OnJumpCall();
+            PlayerEntity.OnJumpCall();
+            PlayerEntity.OnSplatCall();
+
+            PlayerStats after = AchievementManager.instance.GetCurrentStats();
+            Assert.Equal(before.jumps + 2, after.jumps);
+            Assert.Equal(before.falls + 1, after.falls);
+        }
+
+        [Fact]
+        public void ThousandthJumpUnlocksItsAchievementOnce()
+        {
+            AchievementRegister.CLEAR_ACHIEVEMENT_DEBUG();
+            TextWriter stdout = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                while (AchievementManager.instance.GetAllTimeStats().jumps < 1000)
+                {
+                    PlayerEntity.OnJumpCall();
+                }
+                PlayerEntity.OnJumpCall();
+                PlayerEntity.OnJumpCall();
+            }
+            finally
+            {
+                Console.SetOut(stdout);
+            }
+
+            string[] lines = output.ToString().Split('\n');
+            Assert.Single(lines, l => l.TrimEnd().EndsWith(" " + AchievementCode.JUMP_1000));
+        }
+    }
+}
