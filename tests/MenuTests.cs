@@ -56,6 +56,7 @@ namespace Tests
         [Fact]
         public void PauseOpensOnPauseAndResumeCloses()
         {
+            PauseManager previous = PauseManager.instance;
             var pause = new PauseManager();
             try
             {
@@ -75,12 +76,14 @@ namespace Tests
             finally
             {
                 pause.Destroy();
+                PauseManager.instance = previous;
             }
         }
 
         [Fact]
         public void SaveAndExitYesTellsTheGameLoopToExit()
         {
+            PauseManager previous = PauseManager.instance;
             var pause = new PauseManager();
             try
             {
@@ -91,6 +94,7 @@ namespace Tests
             finally
             {
                 pause.Destroy();
+                PauseManager.instance = previous;
             }
         }
 

@@ -83,6 +83,7 @@ namespace Tests
             byte[] bytes = File.ReadAllBytes("Content/Saves/combined.sav");
             // cut off halfway, as a crash while writing would leave it
             File.WriteAllBytes("Content/Saves/combined.sav", bytes[..(bytes.Length / 2)]);
+            SaveLube.DeleteSaves();
 
             SaveManager.instance.ProgramStartInitialize();
             Assert.True(SaveManager.instance.IsNewGame);

@@ -45,6 +45,7 @@ namespace Tests
         public WorldTests(GameFixture p_fixture)
         {
             m_before = new HashSet<Entity>(EntityManager.instance.Entities);
+            SaveLube.DeleteSaves();
         }
 
         // Each test removes what it made.
@@ -102,6 +103,13 @@ namespace Tests
 
         static int Count<T>() where T : Entity => EntityManager.instance.FindAll<T>().Length;
 
+        // The inventory outlives a new game: drop what a test is to get.
+        static void Lose(Items p_item)
+        {
+            InventoryManager.RemoveItems(p_item, InventoryManager.GetItemCount(p_item));
+            SkinManager.DisableSkin(p_item);
+        }
+
         [Fact]
         public void KingWalksChargesJumpsAndBouncesOffWalls()
         {
@@ -133,7 +141,7 @@ namespace Tests
         public void CameraFollowsUpAndDownAndALongFallSplats()
         {
             // straight up from the top step of screen 1 into screen 2 and back
-            BodyComp body = Spawn(1, 280, 94);
+            BodyComp body = Spawn(1, 280, 86);
             Step(2);
             int highest = 0;
             Step(40, Keys.Space);
@@ -202,11 +210,11 @@ namespace Tests
         [Fact]
         public void WaterSplashesAndHalvesTheCharge()
         {
-            BodyComp body = Spawn(7, 240, 100);
+            BodyComp body = Spawn(7, 240, 200);
             int splashes = Count<JumpParticleEntity>();
-            Assert.True(StepUntil(() => body.IsOnGround));
-            Assert.True(body.IsInWater);
+            Assert.True(StepUntil(() => body.IsInWater));
             Assert.Equal(splashes + 1, Count<JumpParticleEntity>());
+            Assert.True(StepUntil(() => body.IsOnGround));
 
             // a full charge takes 0.6 s on land, twice that in water
             Step(40, Keys.Space);
@@ -229,21 +237,25 @@ namespace Tests
         }
 
         [Fact]
-        public void QuarkZoneSnapsAFullSpeedFallToTheGrid()
+        public void QuarkZoneSnapsAFullSpeedFallToTheGridAndThroughTheFloor()
         {
-            // quark on screen 9 at rows 30-40
+            // quark on screen 9 at rows 30-40 (y 240-328) over the floor
             BodyComp body = Spawn(9, 240, 0);
             int snapped = 0;
-            while (!body.IsOnGround && snapped < 100)
+            StepUntil(() =>
             {
-                Step();
-                if (body.position.Y - -2880 > 240 - 26 && !body.IsOnGround)
+                float y = body.position.Y + 8 * 360;
+                if (y > 240 - 26 && y + 26 <= 328 && body.velocity.Y == PlayerValues.MAX_FALL)
                 {
                     Assert.Equal(0, body.position.Y % 8);
                     snapped++;
                 }
-            }
-            Assert.InRange(snapped, 1, 99);
+                return y > 328;
+            }, 120);
+            Assert.True(snapped > 0);
+            // snapped 2 px into the floor, the king passes through it to screen 8
+            Assert.True(StepUntil(() => body.IsOnGround));
+            Assert.Equal(7, Camera.CurrentScreen);
         }
 
         [Fact]
@@ -295,6 +307,7 @@ namespace Tests
         public void MerchantSellsHisStockForSilver()
         {
             // the shopkeeper on screen 2 sells the yellow shoes on show for 1 silver
+            Lose(Items.YellowShoes);
             var display = WorldItemFactory.SpawnBasicItem(new WorldItemState { item = Items.YellowShoes, screen = 2, _x = 160, _y = 328 });
             var merchant = new MerchantEntity(JKContentManager.OldMan.GetMerchantSetting("shopkeeper"));
             int silver = InventoryManager.GetItemCount(Items.Silver);
@@ -310,7 +323,7 @@ namespace Tests
         [Fact]
         public void RavenFleesWithItsTreasureAndDropsIt()
         {
-            SaveThread_RavenReset();
+            Lose(Items.GoldRing);
             var raven = new RavenEntity(JKContentManager.RavenSprites.raven_settings.Values.First());
             RavenComp comp = raven.GetComponent<RavenComp>();
             Assert.Equal(2, comp.CurrentPosition.screen);
@@ -328,21 +341,14 @@ namespace Tests
             Assert.True(InventoryManager.HasItem(Items.GoldRing));
         }
 
-        static void SaveThread_RavenReset()
-        {
-            foreach (var settings in JKContentManager.RavenSprites.raven_settings.Values)
-            {
-                JumpKing.SaveThread.SaveComponents.RavenSaves.SetState(settings.name, new RavenState().GetDefault());
-            }
-        }
-
         [Fact]
         public void WorldItemIsPickedUpIntoTheInventoryAndWorn()
         {
             // the gnome hat on the top step of screen 1
+            Lose(Items.GnomeHat);
             var state = SaveLube.GetWorldItems().Single(i => i.item == Items.GnomeHat);
             var hat = WorldItemFactory.SpawnBasicItem(state);
-            Spawn(1, 280, 94);
+            Spawn(1, 280, 86);
             Step(2);
             Assert.False(hat.IsAlive);
             Assert.True(InventoryManager.HasItem(Items.GnomeHat));
@@ -361,7 +367,7 @@ namespace Tests
             try
             {
                 // achievement zone over the top step of screen 1
-                Spawn(1, 280, 94);
+                Spawn(1, 280, 86);
                 Step(2);
             }
             finally
@@ -393,10 +399,10 @@ namespace Tests
             Spawn(1, 231, 302);
             new LocationTextManager();
             Step(2);
-            int shown = Count<CenteredLocationText>();
+            var shown = EntityManager.instance.FindAll<LocationFadeText>();
             Spawn(3, 100, 302);
             Step(2);
-            Assert.Equal(shown + 1, Count<CenteredLocationText>());
+            Assert.Single(EntityManager.instance.FindAll<LocationFadeText>().Except(shown));
         }
 
         [Fact]
