@@ -79,6 +79,10 @@ namespace Tests
             var mask = new Texture2D(device, 480, 360);
             mask.SetData(Enumerable.Range(0, 480 * 360).Select(i => i / 480 < 180 ? Color.White : Color.Transparent).ToArray());
             var target = new RenderTarget2D(device, 480, 360);
+            // no wind (screen 1) and no camera offset left over from other tests
+            Camera.Offset = Vector2.Zero;
+            Camera.UpdateCamera(new Point(240, 180));
+            JKContentManager.Shaders.Mask.Update();
 
             device.SetRenderTarget(target);
             device.Clear(Color.Black);

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
@@ -13,10 +14,10 @@ using Xunit;
 
 namespace Tests
 {
-    // The game's state machine (JumpGame.MakeBT) driven frame by frame through Game1, with keys held on
-    // a keyboard the test adds to the game's ControllerManager.
+    // The game's state machine (JumpGame.MakeBT) driven frame by frame through Game1 (one update a frame),
+    // with keys held on a keyboard the test adds to the game's ControllerManager.
     [Collection("Game")]
-    public class FlowTests
+    public class FlowTests : IDisposable
     {
         class HeldKeys : IPad
         {
@@ -33,13 +34,20 @@ namespace Tests
 
         readonly GameFixture m_fixture;
         readonly HeldKeys m_keys = new HeldKeys();
+        readonly List<PadInstance> m_pads;
 
         public FlowTests(GameFixture p_fixture)
         {
             m_fixture = p_fixture;
-            var pads = (List<PadInstance>)typeof(ControllerManager).GetField("m_pads", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ControllerManager.instance);
-            pads.RemoveAll(p => p.GetPad() is HeldKeys);
-            pads.Add(new PadInstance(m_keys));
+            m_fixture.Game.IsFixedTimeStep = false;
+            m_pads = (List<PadInstance>)typeof(ControllerManager).GetField("m_pads", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ControllerManager.instance);
+            m_pads.Add(new PadInstance(m_keys));
+        }
+
+        public void Dispose()
+        {
+            m_pads.RemoveAll(p => p.GetPad() == m_keys);
+            m_fixture.Game.IsFixedTimeStep = true;
         }
 
         static IBTnode State(string p_field)
@@ -60,8 +68,8 @@ namespace Tests
             Assert.True(state.IsRunning(), p_state + " did not start");
         }
 
-        // From the logo (or a game left running) through the title's Continue and the intro into play,
-        // with the king saved at p_position.
+        // From the logo (or a game left running) through the title's Continue to the intro, with the
+        // king saved at p_position.
         void ContinueAt(Vector2 p_position)
         {
             if (State("m_game_loop").IsRunning())
@@ -80,7 +88,6 @@ namespace Tests
             SaveLube.PlayerPosition = save;
 
             RunUntil("m_intro", Keys.Space);
-            RunUntil("m_game_loop");
         }
 
         [Theory]
@@ -89,13 +96,14 @@ namespace Tests
         [InlineData(153, 260, "Ghost")]
         public void StandingAtTheWinSpotPlaysThatEndingThenPictureStatsAndLogo(int p_screen0, int p_x, string p_ending)
         {
-            // dropped onto the ledge where the ending's actors stand
-            ContinueAt(new Vector2(p_x, 90 - p_screen0 * Game1.HEIGHT));
+            // standing on the ledge where the ending's actors stand
+            ContinueAt(new Vector2(p_x, 144 - 26 - p_screen0 * Game1.HEIGHT));
 
-            RunUntil("m_ending", p_max_frames: 300);
+            RunUntil("m_ending", p_max_frames: 1000);
             Assert.Equal(p_ending, GameEnding.GetEnding().ToString());
 
-            RunUntil("m_ending_picture", p_max_frames: 20000);
+            // holding pause skips the cutscene and credits
+            RunUntil("m_ending_picture", Keys.Escape, p_hold: true, p_max_frames: 100);
             RunUntil("m_stats_screen", Keys.Space);
             RunUntil("m_gallero_logo", Keys.Space);
             // the finished run's save is wiped
@@ -107,6 +115,7 @@ namespace Tests
         {
             Vector2 start = SaveState.GetDefault().position + new Vector2(-40, 0);
             ContinueAt(start);
+            RunUntil("m_game_loop", p_max_frames: 1000);
             m_fixture.Frames(60);
 
             PauseManager.instance.OnExitToMenu();

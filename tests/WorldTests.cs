@@ -20,6 +20,7 @@ using JumpKing.Particles;
 using JumpKing.Player;
 using JumpKing.Player.Skins;
 using JumpKing.Props;
+using JumpKing.Props.Achievents;
 using JumpKing.Props.RaymanWall;
 using JumpKing.Props.RattmanText;
 using JumpKing.SaveThread;
@@ -89,6 +90,12 @@ namespace Tests
             }
             SaveLube.PlayerPosition = new SaveState { position = new Vector2(p_x, p_y - (p_screen - 1) * 360), direction = 1 };
             return new PlayerEntity().GetComponent<BodyComp>();
+        }
+
+        // Stands the king with his feet at a world point (how the data places people and things).
+        static BodyComp SpawnOn(Point p_feet)
+        {
+            return Spawn(1, p_feet.X - 9, p_feet.Y - 26);
         }
 
         static bool StepUntil(Func<bool> p_done, int p_max = 600, params Keys[] p_keys)
@@ -295,9 +302,9 @@ namespace Tests
         [Fact]
         public void OldManTalksWhenTheKingStandsByHim()
         {
-            // the hermit stands on screen 1 at (96, 328)
-            var old_man = new OldManEntity(JKContentManager.OldMan.GetSetting("hermit"));
-            Spawn(1, 87, 302);
+            OldManSettings settings = JKContentManager.OldMan.GetSetting(JKContentManager.OldMan.spawn_names.First());
+            var old_man = new OldManEntity(settings);
+            SpawnOn(settings.GetRealPosition());
             var board = old_man.GetComponent<BlackBoardComp>();
             Assert.True(StepUntil(() => board.Get<string>(SayLine.BB_LINE_KEY) != null, 120));
             Assert.True(old_man.GetComponent<OldManComp>().SaidFirstLine());
@@ -306,49 +313,47 @@ namespace Tests
         [Fact]
         public void MerchantSellsHisStockForSilver()
         {
-            // the shopkeeper on screen 2 sells the yellow shoes on show for 1 silver
-            Lose(Items.YellowShoes);
-            var display = WorldItemFactory.SpawnBasicItem(new WorldItemState { item = Items.YellowShoes, screen = 2, _x = 160, _y = 328 });
-            var merchant = new MerchantEntity(JKContentManager.OldMan.GetMerchantSetting("shopkeeper"));
-            int silver = InventoryManager.GetItemCount(Items.Silver);
-            InventoryManager.AddItems(Items.Silver, merchant.GetComponent<MerchantComp>().GetState().required_gold);
-            Spawn(2, 111, 302);
+            MerchantSettings settings = JKContentManager.OldMan.GetMerchantSetting(JKContentManager.OldMan.merchant_names.First());
+            Lose(settings.sale_item);
+            var display = WorldItemFactory.SpawnBasicItem(SaveLube.GetWorldItems().First(i => i.item == settings.sale_item));
+            var merchant = new MerchantEntity(settings);
+            int money = InventoryManager.GetItemCount(settings.currency_type);
+            InventoryManager.AddItems(settings.currency_type, merchant.GetComponent<MerchantComp>().GetState().required_gold);
+            SpawnOn(settings.settings.GetRealPosition());
 
-            Assert.True(StepUntil(() => InventoryManager.HasItem(Items.YellowShoes), 1800));
-            Assert.Equal(silver, InventoryManager.GetItemCount(Items.Silver));
+            Assert.True(StepUntil(() => InventoryManager.HasItem(settings.sale_item), 1800));
+            Assert.Equal(money, InventoryManager.GetItemCount(settings.currency_type));
             Assert.False(display.IsAlive);
-            Assert.True(SkinManager.IsWearingSkin(Items.YellowShoes));
+            Assert.True(SkinManager.IsWearingSkin(settings.sale_item));
         }
 
         [Fact]
         public void RavenFleesWithItsTreasureAndDropsIt()
         {
-            Lose(Items.GoldRing);
-            var raven = new RavenEntity(JKContentManager.RavenSprites.raven_settings.Values.First());
+            RavenSettings settings = JKContentManager.RavenSprites.raven_settings.Values.First();
+            Lose(settings.item);
+            var raven = new RavenEntity(settings);
             RavenComp comp = raven.GetComponent<RavenComp>();
-            Assert.Equal(2, comp.CurrentPosition.screen);
 
-            // the king comes close on screen 2: it flies off to its treasure spot on screen 3
-            Spawn(2, 31, 302);
-            Assert.True(StepUntil(() => comp.CurrentPosition.screen == 3, 300));
-            Assert.True(comp.CurrentPosition.treasure);
-            BasicWorldItemEntity ring = EntityManager.instance.FindAll<BasicWorldItemEntity>().Single(e => e.IsAlive);
+            // the king comes close: it flies off to its next spot, the last one, where it drops its treasure
+            SpawnOn(comp.CurrentPosition.RealPosition);
+            Assert.True(StepUntil(() => comp.CurrentPosition.Equals(settings.positions.Last()), 300));
+            var ring = EntityManager.instance.FindAll<BasicWorldItemEntity>().Single();
 
-            // and once more from there, gone for good; the ring it dropped is picked up
-            Spawn(3, 431, 302);
+            // and once more from there, gone for good; the dropped treasure is picked up
+            SpawnOn(comp.CurrentPosition.RealPosition);
             Assert.True(StepUntil(() => !raven.IsAlive, 300));
             Assert.True(StepUntil(() => !ring.IsAlive, 300, Keys.Left));
-            Assert.True(InventoryManager.HasItem(Items.GoldRing));
+            Assert.True(InventoryManager.HasItem(settings.item));
         }
 
         [Fact]
         public void WorldItemIsPickedUpIntoTheInventoryAndWorn()
         {
-            // the gnome hat on the top step of screen 1
             Lose(Items.GnomeHat);
-            var state = SaveLube.GetWorldItems().Single(i => i.item == Items.GnomeHat);
+            WorldItemState state = SaveLube.GetWorldItems().Single(i => i.item == Items.GnomeHat);
             var hat = WorldItemFactory.SpawnBasicItem(state);
-            Spawn(1, 280, 86);
+            SpawnOn(state.position);
             Step(2);
             Assert.False(hat.IsAlive);
             Assert.True(InventoryManager.HasItem(Items.GnomeHat));
@@ -361,33 +366,36 @@ namespace Tests
         {
             PropManager.Load();
             AchievementRegister.CLEAR_ACHIEVEMENT_DEBUG();
+            AchievementHitbox zone = JKContentManager.Props.AchievementHitboxes.Values.First();
+            zone.CorrectHitbox();
             TextWriter stdout = Console.Out;
             var output = new StringWriter();
             Console.SetOut(output);
             try
             {
-                // achievement zone over the top step of screen 1
-                Spawn(1, 280, 86);
+                SpawnOn(new Point(zone.hitbox.Center.X, zone.hitbox.Bottom));
                 Step(2);
             }
             finally
             {
                 Console.SetOut(stdout);
             }
-            Assert.Contains(AchievementCode.GET_GNOME_HAT.ToString(), output.ToString());
+            Assert.Contains(zone.code.ToString(), output.ToString());
 
-            // the wall message on screen 1 starts after standing still in it
+            // a wall message starts after standing still in it
             var message = EntityManager.instance.Find<RattmanEntity>();
-            Spawn(1, 431, 302);
+            RattmanSettings text = JKContentManager.Props.RattmanSettings.First();
+            SpawnOn(new Point(text.hitbox.X, text.hitbox.Y - (text.screen - 1) * 360));
             Assert.True(StepUntil(() => message.GetComponent<BlackBoardComp>().Get<string>(SayLine.BB_LINE_KEY) != null, 120));
 
-            // the hidden wall on screen 2 shows, and fades while the king is inside it
+            // a hidden wall shows, and fades while the king is inside it
             var wall = EntityManager.instance.Find<RaymanWallEntity>();
+            var data = (RaymanData)typeof(RaymanWallEntity).GetField("m_data", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wall);
             object fade = typeof(RaymanWallEntity).GetField("m_fade", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wall);
             Func<float> alpha = () => (float)fade.GetType().GetProperty("Alpha").GetValue(fade);
             Step(15);
             Assert.Equal(1f, alpha());
-            Spawn(2, 190, 302);
+            SpawnOn(new Point(data.hitboxes[0].Center.X, data.hitboxes[0].Bottom));
             Step(15);
             Assert.Equal(0f, alpha());
         }

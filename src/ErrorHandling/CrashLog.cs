@@ -21,7 +21,7 @@ namespace ErrorHandling
         {
             lock (m_lock)
             {
-                File.AppendAllText(m_path, DateTime.Now.ToString("u") + " " + p_message + Environment.NewLine);
+                File.AppendAllText(m_path, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + p_message + Environment.NewLine);
             }
         }
     }
