@@ -83,8 +83,6 @@ namespace Tests
             }
             SaveState save = SaveState.GetDefault();
             save.position = p_position;
-            save.velocity = Vector2.Zero;
-            save.is_on_ground = false;
             SaveLube.PlayerPosition = save;
 
             RunUntil("m_intro", Keys.Space);
