@@ -330,7 +330,7 @@ namespace Tests
         [Fact]
         public void RavenFleesWithItsTreasureAndDropsIt()
         {
-            RavenSettings settings = JKContentManager.RavenSprites.raven_settings.Values.First();
+            RavenSettings settings = JKContentManager.RavenSprites.raven_settings.Values.First(r => r.positions.Any(p => p.treasure));
             Lose(settings.item);
             var raven = new RavenEntity(settings);
             RavenComp comp = raven.GetComponent<RavenComp>();
