@@ -19,21 +19,8 @@ namespace Tests
     [Collection("Game")]
     public class FlowTests : IDisposable
     {
-        class HeldKeys : IPad
-        {
-            public int[] held = new int[0];
-            KeyboardPad m_keyboard = new KeyboardPad();
-
-            public int[] GetPressedButtons() => held;
-            public string ButtonToString(int p_button) => m_keyboard.ButtonToString(p_button);
-            public PadBinding GetDefaultBind() => m_keyboard.GetDefaultBind();
-            public string GetSaveIdentifier() => "flow_tests_keyboard";
-            public string GetPrintName() => "test keyboard";
-            public bool IsConnected() => true;
-        }
-
         readonly GameFixture m_fixture;
-        readonly HeldKeys m_keys = new HeldKeys();
+        readonly HeldKeys m_keys = new HeldKeys("flow_tests_keyboard");
         readonly List<PadInstance> m_pads;
 
         public FlowTests(GameFixture p_fixture)

@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using System.Threading;
 using JumpKing;
+using JumpKing.Controller;
 using JumpKing.GogGalaxy;
 using JumpKing.JKMemory.ManagedAssets.ThreadLube;
 using JumpKing.SaveThread;
@@ -72,5 +73,22 @@ namespace Tests
         {
             typeof(JumpKing.Program).GetField(p_name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, p_value);
         }
+    }
+
+    // A keyboard whose held keys a test sets; its bindings are saved under its own name, not the real keyboard's.
+    class HeldKeys : IPad
+    {
+        public int[] held = new int[0];
+        readonly KeyboardPad m_keyboard = new KeyboardPad();
+        readonly string m_save_identifier;
+
+        public HeldKeys(string p_save_identifier) => m_save_identifier = p_save_identifier;
+
+        public int[] GetPressedButtons() => held;
+        public string ButtonToString(int p_button) => m_keyboard.ButtonToString(p_button);
+        public PadBinding GetDefaultBind() => m_keyboard.GetDefaultBind();
+        public string GetSaveIdentifier() => m_save_identifier;
+        public string GetPrintName() => "test keyboard";
+        public bool IsConnected() => true;
     }
 }

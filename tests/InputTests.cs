@@ -12,20 +12,6 @@ namespace Tests
     [Collection("Game")]
     public class InputTests
     {
-        // A keyboard whose held keys the test sets; saved under its own name, not the real keyboard's.
-        class HeldKeys : IPad
-        {
-            public int[] held = new int[0];
-            KeyboardPad m_keyboard = new KeyboardPad();
-
-            public int[] GetPressedButtons() => held;
-            public string ButtonToString(int p_button) => m_keyboard.ButtonToString(p_button);
-            public PadBinding GetDefaultBind() => m_keyboard.GetDefaultBind();
-            public string GetSaveIdentifier() => "input_tests_keyboard";
-            public string GetPrintName() => "test keyboard";
-            public bool IsConnected() => true;
-        }
-
         public InputTests(GameFixture p_fixture)
         {
         }
@@ -33,7 +19,7 @@ namespace Tests
         [Fact]
         public void HeldKeysMapThroughTheBindingToPadState()
         {
-            var keys = new HeldKeys { held = new[] { (int)Keys.Space } };
+            var keys = new HeldKeys("input_tests_keyboard") { held = new[] { (int)Keys.Space } };
             var pad = new PadInstance(keys);
 
             pad.Update();
@@ -50,7 +36,7 @@ namespace Tests
         [Fact]
         public void ReboundKeyIsUsedAtOnceSavedAndReloaded()
         {
-            var keys = new HeldKeys();
+            var keys = new HeldKeys("input_tests_keyboard");
             var pad = new PadInstance(keys);
             string file = "Content/" + SaveLube.CONTROLLER_BIND_FOLDER + "/" + keys.GetSaveIdentifier() + ".xml";
             File.Delete(file);
