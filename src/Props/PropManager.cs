@@ -150,11 +150,10 @@ namespace JumpKing.Props
         // Spawns all achievements hitboxes
         private static void SpawnAchievementTriggers()
         {
-            foreach (var content in JKContentManager.Props.AchievementHitboxes.Values)
+            foreach (var achievement in JKContentManager.Props.AchievementHitboxes.Values)
             {
-                // The hitbox is corrected on a copy (a call on the read-only foreach variable would
-                // change a temporary), and then the trigger receives it in a one-element array.
-                var achievement = content;
+                // The hitbox is corrected on the content object itself, and then the trigger
+                // receives it in a one-element array.
                 achievement.CorrectHitbox();
                 _ = new AchievementTrigger(achievement.code, new Rectangle[] { achievement.hitbox });
             }
