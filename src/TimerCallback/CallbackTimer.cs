@@ -6,14 +6,11 @@ using System;
 
 namespace TimerCallback
 {
-    public class CallbackTimer : ICallbackTimer
+    public class CallbackTimer : Callback
     {
         private float m_duration;
         private float m_elapsed;
         private Action m_callback;
-        private bool m_paused;
-
-        internal bool IsDone { get; private set; }
 
         internal CallbackTimer(TimeSpan p_duration, Action p_callback)
         {
@@ -21,22 +18,7 @@ namespace TimerCallback
             m_callback = p_callback;
         }
 
-        public void Pause()
-        {
-            m_paused = true;
-        }
-
-        public void Resume()
-        {
-            m_paused = false;
-        }
-
-        public void Cancel()
-        {
-            IsDone = true;
-        }
-
-        public void Update(float p_delta)
+        public override void Update(float p_delta)
         {
             if (m_paused || IsDone)
             {

@@ -6,14 +6,11 @@ using System;
 
 namespace TimerCallback
 {
-    public class UpdateRoutine : ICallbackTimer
+    public class UpdateRoutine : Callback
     {
         private Action m_update;
-        private bool m_paused;
 
         public int TicksLeft { get; private set; }
-
-        internal bool IsDone { get; private set; }
 
         internal UpdateRoutine(int p_ticks, Action p_update)
         {
@@ -21,22 +18,7 @@ namespace TimerCallback
             m_update = p_update;
         }
 
-        public void Pause()
-        {
-            m_paused = true;
-        }
-
-        public void Resume()
-        {
-            m_paused = false;
-        }
-
-        public void Cancel()
-        {
-            IsDone = true;
-        }
-
-        public void Update(float p_delta)
+        public override void Update(float p_delta)
         {
             if (m_paused || IsDone)
             {
