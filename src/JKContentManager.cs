@@ -25,7 +25,7 @@ namespace JumpKing
             {
                 i = p_mode == ReadMode.LeftToRight ? ii : spr.Length - 1 - ii;
 
-                spr[i] = Sprite.CreateSprite
+                spr[ii] = Sprite.CreateSprite
                 (
                     p_texture,
                     new Microsoft.Xna.Framework.Rectangle(p_res * i, 0, p_res, p_res)

@@ -103,9 +103,8 @@ namespace JumpKing
 
         public void SetPixelCenter(Vector2 p_anchor, Point p_pixel_offset)
         {
-            // The size comes from the whole texture's bounds, so the offset is measured against
-            // the full texture.
-            center = MakePixelCenter(p_anchor, p_pixel_offset, texture.Bounds.Size);
+            // The offset is measured against the source size, as Draw applies the center to it.
+            center = MakePixelCenter(p_anchor, p_pixel_offset, source.Size);
         }
     }
 }

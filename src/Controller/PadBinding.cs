@@ -53,6 +53,7 @@ namespace JumpKing.Controller
             CopyArray(out copy.pause, pause);
             CopyArray(out copy.confirm, confirm);
             CopyArray(out copy.cancel, cancel);
+            copy.disabled = disabled;
 
             return copy;
         }

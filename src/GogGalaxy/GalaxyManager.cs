@@ -168,6 +168,7 @@ namespace JumpKing.GogGalaxy
                 if (StatsAndAchievements != null)
                 {
                     StatsAndAchievements.Dispose();
+                    StatsAndAchievements = null;
                 }
             }
 

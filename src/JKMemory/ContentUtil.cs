@@ -61,7 +61,7 @@ namespace JumpKing.JKMemory
 
                 int index = p_mode == ReadMode.LeftToRight ? i : ret.Length - 1 - i;
 
-                ret[index] = Sprite.CreateSprite(
+                ret[i] = Sprite.CreateSprite(
                     p_texture,
                     new Rectangle(p_res * index, 0, p_res, p_res)
                     );

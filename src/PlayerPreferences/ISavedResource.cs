@@ -40,11 +40,11 @@ namespace JumpKing.PlayerPreferences
             T loaded_data;
             if (p_encrypted)
             {
-                loaded_data = SaveHelper.Load<T>(p_folder, p_file, out loaded);
+                loaded_data = SaveHelper.LoadEncrypted<T>(p_folder, p_file, out loaded);
             }
             else
             {
-                loaded_data = SaveHelper.LoadEncrypted<T>(p_folder, p_file, out loaded);
+                loaded_data = SaveHelper.Load<T>(p_folder, p_file, out loaded);
             }
 
             if (!loaded) return new T().GetDefault();
@@ -56,7 +56,10 @@ namespace JumpKing.PlayerPreferences
         {
             try
             {
-                XmlSerializerHelper.SerializeWithPath(GetFullPath(Folder, FileName), m_settings);
+                if (UseEncryption)
+                    SaveHelper.SaveEncrypted(Folder, FileName, m_settings);
+                else
+                    XmlSerializerHelper.SerializeWithPath(GetFullPath(Folder, FileName), m_settings);
             }
             catch
             {

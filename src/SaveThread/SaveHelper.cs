@@ -6,7 +6,7 @@ namespace JumpKing.SaveThread
     static class SaveHelper
     {
         /// <summary>
-        /// loads the file in the given mode, then attempts to delete the old file
+        /// loads the file in the given mode, then deletes the old file if it was loaded
         /// </summary>
         public static T TryLoadLegacy<T>(string p_folder, string p_file, out bool p_file_exists, SaveLube.EncryptMode p_mode)
         {
@@ -20,7 +20,7 @@ namespace JumpKing.SaveThread
                 temp = Load<T>(p_folder, p_file, out p_file_exists);
             }
             string path = PREFIX + p_folder + "/" + p_file;
-            if (File.Exists(path))
+            if (p_file_exists)
             {
                 File.Delete(path);
             }

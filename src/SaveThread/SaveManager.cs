@@ -111,12 +111,12 @@ namespace JumpKing.SaveThread
 
         public void AddTaskDeleteSaveFile()
         {
-            m_tasks_todo.Add(SaveTask.DeleteSaveFile);
+            lock (m_tasks_todo) m_tasks_todo.Add(SaveTask.DeleteSaveFile);
         }
 
         public void AddTaskOnGameComplete()
         {
-            m_tasks_todo.Add(SaveTask.GameCompleted);
+            lock (m_tasks_todo) m_tasks_todo.Add(SaveTask.GameCompleted);
         }
 
         private void _onGameCompleted()
@@ -164,6 +164,7 @@ namespace JumpKing.SaveThread
 
             // Tasks run first-in first-out, and each is removed only after it has been handled. A
             // value with no matching case is simply dropped.
+            lock (m_tasks_todo)
             while (m_tasks_todo.Count > 0)
             {
                 switch (m_tasks_todo[0])

@@ -13,7 +13,7 @@ namespace JumpKing.XnaWrappers
         public OneShotSound(SoundEffect p_sound, SoundType p_type, int p_pool_size = POOL_SIZE)
         {
             m_index = new WrappedIndex(p_pool_size);
-            for (int i = 0; i < POOL_SIZE; ++i)
+            for (int i = 0; i < p_pool_size; ++i)
             {
                 m_sound.Add(new JKSound(p_sound, p_type));
             }

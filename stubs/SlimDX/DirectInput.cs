@@ -93,7 +93,7 @@ namespace SlimDX.DirectInput
         }
     }
 
-    public class Joystick
+    public class Joystick : IDisposable
     {
         public Joystick(DirectInput p_input, Guid p_instance)
         {
@@ -124,6 +124,10 @@ namespace SlimDX.DirectInput
         public JoystickState GetCurrentState()
         {
             return new JoystickState();
+        }
+
+        public void Dispose()
+        {
         }
     }
 }

@@ -152,7 +152,7 @@ namespace JumpKing.Controller.Slim
 
                 // A Joystick is opened here only to read its capabilities and HID flag. Devices
                 // with no buttons, or that are not HID devices, are removed.
-                Joystick stick = new Joystick(input, devices[i].InstanceGuid);
+                using Joystick stick = new Joystick(input, devices[i].InstanceGuid);
 
                 if( stick.Capabilities.ButtonCount == 0 || stick.Information.HumanInterfaceDevice == false)
                 {

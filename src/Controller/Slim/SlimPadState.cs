@@ -150,12 +150,12 @@ namespace JumpKing.Controller.Slim
         {
             return new List<float>
             {
-                state.X / JumpKing.Controller.Slim.SlimJoystickManager.ACCURACY,
-                state.Y / JumpKing.Controller.Slim.SlimJoystickManager.ACCURACY,
-                state.Z / JumpKing.Controller.Slim.SlimJoystickManager.ACCURACY,
-                state.RotationX / JumpKing.Controller.Slim.SlimJoystickManager.ACCURACY,
-                state.RotationY / JumpKing.Controller.Slim.SlimJoystickManager.ACCURACY,
-                state.RotationZ / JumpKing.Controller.Slim.SlimJoystickManager.ACCURACY
+                (float)state.X / JumpKing.Controller.Slim.SlimJoystickManager.ACCURACY,
+                (float)state.Y / JumpKing.Controller.Slim.SlimJoystickManager.ACCURACY,
+                (float)state.Z / JumpKing.Controller.Slim.SlimJoystickManager.ACCURACY,
+                (float)state.RotationX / JumpKing.Controller.Slim.SlimJoystickManager.ACCURACY,
+                (float)state.RotationY / JumpKing.Controller.Slim.SlimJoystickManager.ACCURACY,
+                (float)state.RotationZ / JumpKing.Controller.Slim.SlimJoystickManager.ACCURACY
             };
 
         }

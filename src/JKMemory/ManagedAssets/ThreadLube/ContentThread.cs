@@ -45,11 +45,13 @@ namespace JumpKing.JKMemory.ManagedAssets.ThreadLube
         private void UpdateSounds()
         {
             LubedSound l;
+            lock (m_sounds)
             for (int i = m_sounds.Count - 1; i >= 0; --i)
             {
                 l = m_sounds[i];
                 l.ApplyStoredValues();
 
+                lock (l.m_commands)
                 while (l.m_commands.Count > 0)
                 {
                     if (l.m_commands[0] == LubedSound.Command.Dispose)
@@ -88,7 +90,7 @@ namespace JumpKing.JKMemory.ManagedAssets.ThreadLube
         public LubedSound CreateSound(ManagedSound p_sound)
         {
             LubedSound l = new LubedSound(p_sound);
-            m_sounds.Add(l);
+            lock (m_sounds) m_sounds.Add(l);
             return l;
         }
 
@@ -133,38 +135,38 @@ namespace JumpKing.JKMemory.ManagedAssets.ThreadLube
         public void Load()
         {
             m_premature_is_loaded = true;
-            m_commands.Add(Command.Load);
+            lock (m_commands) m_commands.Add(Command.Load);
         }
 
         public void Unload()
         {
             m_premature_is_loaded = false;
-            m_commands.Add(Command.Unload);
+            lock (m_commands) m_commands.Add(Command.Unload);
         }
 
         public void Pause()
         {
-            m_commands.Add(Command.Pause);
+            lock (m_commands) m_commands.Add(Command.Pause);
         }
 
         public void Play()
         {
-            m_commands.Add(Command.Play);
+            lock (m_commands) m_commands.Add(Command.Play);
         }
 
         public void Resume()
         {
-            m_commands.Add(Command.Resume);
+            lock (m_commands) m_commands.Add(Command.Resume);
         }
 
         public void Stop()
         {
-            m_commands.Add(Command.Stop);
+            lock (m_commands) m_commands.Add(Command.Stop);
         }
 
         public void Dispose()
         {
-            m_commands.Add(Command.Dispose);
+            lock (m_commands) m_commands.Add(Command.Dispose);
         }
 
         internal void ApplyStoredValues()

@@ -30,7 +30,6 @@ namespace JumpKing.PauseMenu.BT.Actions.BindController
             int t_button_index = t_blackboard.Get<int>(PollButton.BBKEY_POLLED_BUTTON_INDEX);
 
             PadBinding t_bind = t_pad.GetBind().CreateCopy();
-            t_bind.disabled = t_pad.GetBind().disabled;
 
             List<int> t_ids = new List<int>(t_bind.GetButtonBind(m_button));
             if (m_order_index < t_ids.Count)

@@ -52,7 +52,7 @@ namespace JumpKing.PauseMenu.BT.Actions.BindController
             {
                 x += (int)(t_third / 3.0f);
                 t_label = "-";
-                MenuItemHelper.Draw(x + (int)(t_third / 3.0f) * 1, y, t_label, Color.Gray, Font);
+                MenuItemHelper.Draw(x, y, t_label, Color.Gray, Font);
             }
 
             MenuItemHelper.Draw(x, y, t_label, Color.Gray, Font);
