@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using JumpKing.GogGalaxy;
 using JumpKing.MiscSystems.Achievements;
 using JumpKing.Player;
 using Xunit;
@@ -35,6 +37,13 @@ namespace Tests
         [Fact]
         public void ThousandthJumpUnlocksItsAchievementOnce()
         {
+            // stopped and started again, the stats are a new object, not the disposed one
+            GalaxyManager galaxy = GalaxyManager.Instance;
+            StatsAndAchievements stopped = galaxy.StatsAndAchievements;
+            galaxy.ShutdownStatsAndAchievements();
+            galaxy.StartStatsAndAchievements();
+            Assert.NotSame(stopped, galaxy.StatsAndAchievements);
+
             AchievementRegister.CLEAR_ACHIEVEMENT_DEBUG();
             TextWriter stdout = Console.Out;
             StringWriter output = new StringWriter();
@@ -47,6 +56,10 @@ namespace Tests
                 }
                 PlayerEntity.OnJumpCall();
                 PlayerEntity.OnJumpCall();
+                while (AchievementManager.instance.GetAllTimeStats().jumps < 20000)
+                {
+                    PlayerEntity.OnJumpCall();
+                }
             }
             finally
             {
@@ -55,6 +68,8 @@ namespace Tests
 
             string[] lines = output.ToString().Split('\n');
             Assert.Single(lines, l => l.TrimEnd().EndsWith(" " + AchievementCode.JUMP_1000));
+            Assert.Equal(AchievementManager.instance.GetAllTimeStats().jumps >= 100000,
+                lines.Any(l => l.TrimEnd().EndsWith(" " + AchievementCode.JUMP_100000)));
         }
     }
 }

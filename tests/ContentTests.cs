@@ -1,5 +1,6 @@
 using System.Linq;
 using JumpKing;
+using JumpKing.JKMemory;
 using JumpKing.Level;
 using JumpKing.MiscEntities.WorldItems;
 using JumpKing.Player.Skins;
@@ -53,6 +54,11 @@ namespace Tests
                 Assert.Equal(SlopeType.TopRight, Info(2, 35, 36).slope);
                 Assert.Equal(SlopeType.BottomLeft, Info(2, 15, 23).slope);
                 Assert.Equal(SlopeType.BottomRight, Info(2, 44, 23).slope);
+                // the ceiling slope "\" is solid in its top-right half only; the overlap stays inside the block
+                Assert.True(LevelManager.CheckCollision(new Rectangle(15 * 8 + 5, (23 - 90) * 8 + 6, 2, 1), out Rectangle overlap, out _));
+                Assert.InRange(overlap.Left, 15 * 8, 16 * 8);
+                Assert.InRange(overlap.Right, 15 * 8, 16 * 8);
+                Assert.False(LevelManager.CheckCollision(new Rectangle(15 * 8 + 1, (23 - 90) * 8 + 5, 2, 2), out _, out _));
                 Assert.True(Info(3, 30, 41).ice);
                 Assert.True(Info(4, 30, 41).snow);
                 Assert.True(Info(5, 30, 35).sand);
@@ -97,6 +103,17 @@ namespace Tests
             Assert.Equal(Color.Lime, pixels[10 * 480 + 70]);
             Assert.Equal(Color.Red, pixels[10 * 480 + 130]);                            // second tile
             Assert.Equal(Color.Black, pixels[300 * 480 + 10]);                          // masked out
+        }
+
+        [Fact]
+        public void StripReadsRightToLeftAndAPixelPivotIsMeasuredOnTheCell()
+        {
+            var strip = new Texture2D(m_fixture.Game.GraphicsDevice, 48, 16);
+            Sprite[] cells = ContentUtil.SpriteChopUtilX(strip, 16, ContentUtil.ReadMode.RightToLeft);
+            Assert.Equal(new[] { 32, 16, 0 }, cells.Select(c => c.source.X));
+
+            cells[0].SetPixelCenter(new Vector2(0.5f, 1), new Point(4, 0));
+            Assert.Equal(new Vector2(0.75f, 1), cells[0].center);
         }
 
         // Collision with the 8x8 block at (x, y) of a screen (0-based), as the player's code asks it.

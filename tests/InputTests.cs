@@ -69,6 +69,13 @@ namespace Tests
             Assert.Equal(new[] { (int)Keys.W }, reloaded.jump);
             Assert.True(reloaded.IsSame(pad.GetBind()));
 
+            // Rebinding a switched-off pad leaves it off.
+            PadBinding off = pad.GetBind();
+            off.Enabled = false;
+            pad.SetBind(off);
+            new BindButton(holder, JKpadButtons.Jump, 0).Run(new TickData(0, 0));
+            Assert.False(pad.GetBind().Enabled);
+
             holder.Destroy();
             File.Delete(file);
         }

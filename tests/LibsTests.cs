@@ -54,6 +54,17 @@ namespace Tests
         }
 
         [Fact]
+        public void OneShotSoundPlaysEachSoundOfALargerPool()
+        {
+            var sound = new OneShotSound(new SoundEffect(new byte[44100 * 2], 44100, AudioChannels.Mono), SoundType.SFX, 5);
+            for (int i = 0; i < 5; i++)
+            {
+                sound.PlayOneShot();
+            }
+            sound.Stop();
+        }
+
+        [Fact]
         public void AmbienceFadesInAndFadesOutToAStop()
         {
             JKSound wind = Silence(SoundType.Ambience);

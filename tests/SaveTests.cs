@@ -109,6 +109,14 @@ namespace Tests
             {
                 SoundPrefsRuntime.instance.SetPrefs(original);
             }
+
+            // a resource kept encrypted is written encrypted and read back
+            File.Delete("Content/SavesPerma/encrypted_test.set");
+            ISavedResource<SoundPrefs>.Aquire("SavesPerma", "encrypted_test.set", true, out SoundPrefs defaults).SetResource(changed);
+            ISavedResource<SoundPrefs>.Aquire("SavesPerma", "encrypted_test.set", true, out SoundPrefs reloaded);
+            Assert.Equal(changed.master, reloaded.master);
+            Assert.Equal(changed.master, SaveHelper.LoadEncrypted<SoundPrefs>("SavesPerma", "encrypted_test.set", out _).master);
+            File.Delete("Content/SavesPerma/encrypted_test.set");
         }
     }
 }

@@ -308,6 +308,23 @@ namespace Tests
             var board = old_man.GetComponent<BlackBoardComp>();
             Assert.True(StepUntil(() => board.Get<string>(SayLine.BB_LINE_KEY) != null, 120));
             Assert.True(old_man.GetComponent<OldManComp>().SaidFirstLine());
+
+            // a story flag set after the intro gives its quote before the looping lines
+            settings.name = "flag_test";
+            var flag_quote = new OldManQuote { lines = new[] { "FLAG_LINE" } };
+            settings.flag_quotes = new[] { new OldManFlagQuote { flag = StoryEventFlags.CompletedGhost, quotes = new List<OldManQuote> { flag_quote } } };
+            EventFlagsSave.RemoveFlag(StoryEventFlags.CompletedGhost);
+            var comp = new OldManComp(settings);
+            comp.GetAndConsumeQuote();
+            EventFlagsSave.AddFlag(StoryEventFlags.CompletedGhost);
+            try
+            {
+                Assert.Equal(flag_quote.lines, comp.GetAndConsumeQuote().lines);
+            }
+            finally
+            {
+                EventFlagsSave.RemoveFlag(StoryEventFlags.CompletedGhost);
+            }
         }
 
         [Fact]

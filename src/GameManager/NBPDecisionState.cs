@@ -186,7 +186,7 @@ namespace JumpKing.GameManager
 			confirm_remain_king_menu.Initialize(true);
 			
 			// Add options
-			if(SkinManager.IsWearingSkin(Items.CrownNBP))
+			if(Player.Skins.SkinManager.IsWearingSkin(Items.CrownNBP))
 			{
 				BTsequencor cheating_magic_item = new BTsequencor();
 				cheating_magic_item.AddChild(new TeleportNoSacrifice());
@@ -237,7 +237,7 @@ namespace JumpKing.GameManager
 			{
 				TeleportToImpRoom();
 				InventoryManager.RemoveItem(Items.Crown);
-				SkinManager.DisableSkin(Items.Crown);
+				Player.Skins.SkinManager.DisableSkin(Items.Crown);
 			}
 		}
 

@@ -96,8 +96,8 @@ namespace JumpKing.Level
                 int temp_2 = (480-Width) / 2;
                 int temp_x = (int)(m_timer - 480) + temp_2;
                 int temp_xx = temp_x + 480;
-                sprite.Draw(new Vector2(temp_x + temp_2, position - Height), SpriteEffects.None);
-                sprite.Draw(new Vector2(temp_xx + temp_2, position - Height), SpriteEffects.None);
+                sprite.Draw(new Vector2(temp_x, position - Height), SpriteEffects.None);
+                sprite.Draw(new Vector2(temp_xx, position - Height), SpriteEffects.None);
             }
 
             private Sprite sprite

@@ -38,7 +38,7 @@ namespace JumpKing.Level
                 case SlopeType.BottomLeft:
                     p0 = new Point(x, y);
                     p1 = new Point(x + width, y);
-                    p2 = new Point(x, y + height);
+                    p2 = new Point(x + width, y + height);
                     break;
                 case SlopeType.BottomRight:
                     p0 = new Point(x, y);
@@ -130,6 +130,10 @@ namespace JumpKing.Level
                     current_min.X = (int)v.X;
                 if (v.Y < current_min.Y)
                     current_min.Y = (int)v.Y;
+                if (v.X > current_max.X)
+                    current_max.X = (int)v.X;
+                if (v.Y > current_max.Y)
+                    current_max.Y = (int)v.Y;
             }
 
             p_intersection = new Rectangle(

@@ -214,7 +214,10 @@ namespace JumpKing.MiscEntities
             SpriteEffects effect = m_settings.bubble_format.direction == SpeechBubbleFormat.DirectionX.Left ? SpriteEffects.FlipHorizontally : SpriteEffects.None;
             sprite.Draw(pos, effect);
 
-            DrawText();
+            if(m_settings.text_layer != OldManRenderingLayer.Foreground)
+            {
+                DrawText();
+            }
         }
 
         private void DrawHitbox()

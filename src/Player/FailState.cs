@@ -84,7 +84,7 @@ namespace JumpKing.Player
 			{
 				this.body.velocity.X = 0f;
 			}
-			if (SkinManager.IsWearingSkin(Items.GiantBoots))
+			if (Skins.SkinManager.IsWearingSkin(Items.GiantBoots))
 			{
 				JKContentManager.Audio.Player.IronSplat.PlayOneShot();
 			}

@@ -18,7 +18,7 @@ namespace JumpKing.Player
 			bool flag = this.body.IsOnGround || this.body.IsOnSand;
 			if (flag && this.last_result != BTresult.Success)
 			{
-				if (SkinManager.IsWearingSkin(Items.GiantBoots))
+				if (Skins.SkinManager.IsWearingSkin(Items.GiantBoots))
 				{
 					JKContentManager.Audio.Player.IronLand.PlayOneShot();
 				}

@@ -19,7 +19,7 @@ namespace JumpKing.Player
             InputComponent.State input_state = input.GetState();
             float wish_vel = input_state.dpad.X * PlayerValues.WALK_SPEED;
 
-            if (SkinManager.IsWearingSkin(Items.GiantBoots))
+            if (Skins.SkinManager.IsWearingSkin(Items.GiantBoots))
             {
                 wish_vel = 0;
             }

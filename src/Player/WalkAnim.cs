@@ -20,7 +20,7 @@ namespace JumpKing.Player
 
 		protected override BTresult MyRun(TickData p_data)
 		{
-			if (this.input.GetState().dpad.X == 0 || this.GetComponent<BodyComp>().IsOnSnow || SkinManager.IsWearingSkin(Items.GiantBoots))
+			if (this.input.GetState().dpad.X == 0 || this.GetComponent<BodyComp>().IsOnSnow || Skins.SkinManager.IsWearingSkin(Items.GiantBoots))
 			{
 				this.Reset();
 				this.player.SetSprite(JKContentManager.PlayerSprites.idle);

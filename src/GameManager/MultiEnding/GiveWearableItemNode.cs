@@ -20,7 +20,7 @@ namespace JumpKing.GameManager.MultiEnding
         protected override BTresult MyRun(TickData p_data)
         {
             InventoryManager.AddItemOnce(m_item);
-            SkinManager.EnableSkin(m_item);
+            Player.Skins.SkinManager.EnableSkin(m_item);
 
             return BTresult.Success;
         }

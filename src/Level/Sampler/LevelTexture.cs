@@ -26,7 +26,7 @@ namespace JumpKing.Level.Sampler
 
         public Microsoft.Xna.Framework.Color GetColor(int p_screen, int p_x, int p_y)
         {
-            var coord = GetCoord(p_screen, m_width / TILE.X, p_x, p_y);
+            var coord = GetCoord(p_screen, m_height / TILE.Y, p_x, p_y);
             return m_data[coord.X + coord.Y * m_width];
         }
 
@@ -79,7 +79,7 @@ namespace JumpKing.Level.Sampler
 
         public Microsoft.Xna.Framework.Point GetCoord(int p_screen, int x, int y)
         {
-            return GetCoord(p_screen, m_width / TILE.X, x, y);
+            return GetCoord(p_screen, m_height / TILE.Y, x, y);
         }
 
         public static Microsoft.Xna.Framework.Point GetCoord(int p_screen, int square, int x, int y)

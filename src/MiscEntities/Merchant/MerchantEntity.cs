@@ -215,7 +215,7 @@ namespace JumpKing.MiscEntities.Merchant
 
             sprite.Draw(draw_pos, m_settings.settings.bubble_format.direction == 0 ? SpriteEffects.FlipHorizontally : SpriteEffects.None);
 
-            DrawText();
+            if (m_settings.settings.text_layer != OldManRenderingLayer.Foreground) DrawText();
         }
 
 

@@ -49,7 +49,8 @@ namespace JumpKing.MiscEntities.OldMan
 
         public bool IsEmpty ()
         {
-            return quote_pool.Count == 0 && !say_intro;
+            return quote_pool.Count == 0 && !say_intro &&
+                (flag_quotes == null || !flag_quotes.Exists(fq => EventFlagsSave.ContainsFlag(fq.flag) && fq.quotes.Count > 0));
         }
 
         public OldManQuote GetAndConsumeQuote()

@@ -172,7 +172,7 @@ namespace JumpKing.MiscSystems.Achievements
                 AchievementRegister.RegisterAchievement(AchievementCode.JUMP_10000);
             }
 
-            if (m_all_time_stats.jumps >= 20000)
+            if (m_all_time_stats.jumps >= 100000)
             {
                 AchievementRegister.RegisterAchievement(AchievementCode.JUMP_100000);
             }

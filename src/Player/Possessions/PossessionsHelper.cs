@@ -18,11 +18,11 @@ namespace JumpKing.Player.Possessions
 
         public static bool IsWearingCrown()
         {
-            return SkinManager.IsWearingSkin(Items.Crown);
+            return Skins.SkinManager.IsWearingSkin(Items.Crown);
         }
         public static bool IsWearingShoes()
         {
-            return SkinManager.IsWearingSkin(Items.Shoes);
+            return Skins.SkinManager.IsWearingSkin(Items.Shoes);
         }
     }
 }

@@ -49,7 +49,7 @@ namespace JumpKing.MiscEntities.WorldItems.Inventory
                 }
             }
 
-            inventoryCopy.items.Add(new InventoryItem() { item = p_item, count = p_count });
+            inventoryCopy.items.Add(new InventoryItem() { item = p_item, count = System.Math.Max(p_count, 0) });
             inventory = inventoryCopy; // Copy back
         }
 
