@@ -30,7 +30,7 @@ namespace JumpKing.GameManager.TitleScreen
 
         MenuFactory m_menu_factory;
 
-        static readonly StoryEventFlags[] DLC_DLAGS = new StoryEventFlags[]
+        static readonly StoryEventFlags[] DLC_FLAGS = new StoryEventFlags[]
         {
             StoryEventFlags.StartedNBP,
             StoryEventFlags.StartedGhost
@@ -82,11 +82,11 @@ namespace JumpKing.GameManager.TitleScreen
             seq.AddChild(delay);
 
             seq.AddChild(new SpawnStart());
-            seq.AddChild(new RecieverWaitNode("BROADCAST_WAIT_FOR_INIT ksdu98as"));
+            seq.AddChild(new RecieverWaitNode(PressStartEntity.BROADCAST_WAIT_FOR_INIT));
             seq.AddChild(new PauseNode(1f / 30));
             seq.AddChild(new PressStart());
             seq.AddChild(new PlaySFX(JKContentManager.Audio.PressStart));
-            seq.AddChild(new BroadcastNode("BROADCAST_ON_START 9d98d98"));
+            seq.AddChild(new BroadcastNode(PressStartEntity.BROADCAST_ON_START));
 
             seq.AddChild(new PauseNode(0.7f));
 
@@ -120,8 +120,8 @@ namespace JumpKing.GameManager.TitleScreen
             var options_format = format;
             var extras_format = format;
             var babeplus_format = format;
-            var storyescendants_format = format;
-            storyescendants_format.anchor = new Vector2(1, 0);
+            var stats_format = format;
+            stats_format.anchor = new Vector2(1, 0);
 
             var nomusic_format = PauseManager.GUI_FORMAT;
             nomusic_format.element_margin = 0;
@@ -142,7 +142,7 @@ namespace JumpKing.GameManager.TitleScreen
 
             if (!SaveManager.instance.IsNewGame)
             {
-                menu_and_stats.AddChild(new StaticNode(m_menu_factory.CreateStatsDisplay(storyescendants_format), BTresult.Failure));
+                menu_and_stats.AddChild(new StaticNode(m_menu_factory.CreateStatsDisplay(stats_format), BTresult.Failure));
             }
 
             menu_and_stats.AddChild(menu);
@@ -204,24 +204,24 @@ namespace JumpKing.GameManager.TitleScreen
         {
             if (SaveManager.instance.IsNewGame)
             {
-                BTsequencor on_confirm41 = new BTsequencor();
-                on_confirm41.AddChild(CreateRemoveDlcFlagNode(StoryEventFlags.StartedNBP));
-                on_confirm41.AddChild(new AddFlagNode(StoryEventFlags.StartedNBP));
-                on_confirm41.AddChild(new SetTitleScreenResultNode(TitleScreenResult.StartNewBabePlus));
-                on_confirm41.AddChild(on_continue);
+                BTsequencor on_confirm = new BTsequencor();
+                on_confirm.AddChild(CreateRemoveDlcFlagNode(StoryEventFlags.StartedNBP));
+                on_confirm.AddChild(new AddFlagNode(StoryEventFlags.StartedNBP));
+                on_confirm.AddChild(new SetTitleScreenResultNode(TitleScreenResult.StartNewBabePlus));
+                on_confirm.AddChild(on_continue);
 
-                main_menu.AddChild(new TextButton(language.GAMETITLESCREEN_NEW_BABE_PLUS, on_confirm41, Color.White));
+                main_menu.AddChild(new TextButton(language.GAMETITLESCREEN_NEW_BABE_PLUS, on_confirm, Color.White));
             }
             else
             {
-                BTsequencor on_confirm41 = new BTsequencor();
-                on_confirm41.AddChild(CreateRemoveDlcFlagNode(StoryEventFlags.StartedNBP));
-                on_confirm41.AddChild(new AddFlagNode(StoryEventFlags.StartedNBP));
-                on_confirm41.AddChild(new ReloadSaveNode(this));
-                on_confirm41.AddChild(on_continue);
-                on_confirm41.AddChild(new SetTitleScreenResultNode(TitleScreenResult.StartNewBabePlus));
+                BTsequencor on_confirm = new BTsequencor();
+                on_confirm.AddChild(CreateRemoveDlcFlagNode(StoryEventFlags.StartedNBP));
+                on_confirm.AddChild(new AddFlagNode(StoryEventFlags.StartedNBP));
+                on_confirm.AddChild(new ReloadSaveNode(this));
+                on_confirm.AddChild(on_continue);
+                on_confirm.AddChild(new SetTitleScreenResultNode(TitleScreenResult.StartNewBabePlus));
 
-                var newgame = m_menu_factory.CreateNewGame(options_format, on_confirm41);
+                var newgame = m_menu_factory.CreateNewGame(options_format, on_confirm);
                 main_menu.AddChild(new TextButton(language.GAMETITLESCREEN_NEW_BABE_PLUS, newgame, Color.White));
             }
         }
@@ -229,7 +229,7 @@ namespace JumpKing.GameManager.TitleScreen
         IBTnode CreateRemoveDlcFlagNode(params StoryEventFlags[] p_whitelist)
         {
             BTsequencor seq = new BTsequencor();
-            foreach(var dlc_flag in DLC_DLAGS)
+            foreach(var dlc_flag in DLC_FLAGS)
             {
                 if(p_whitelist == null || !p_whitelist.Contains(dlc_flag))
                 {
@@ -243,21 +243,21 @@ namespace JumpKing.GameManager.TitleScreen
         {
             if (SaveManager.instance.IsNewGame)
             {
-                BTsequencor on_confirm42 = new BTsequencor();
-                on_confirm42.AddChild(CreateRemoveDlcFlagNode());
-                on_confirm42.AddChild(new SetTitleScreenResultNode(TitleScreenResult.StartNormalGame));
-                on_confirm42.AddChild(on_continue);
-                main_menu.AddChild(new TextButton(language.GAMETITLESCREEN_NEW_GAME, on_confirm42));
+                BTsequencor on_confirm = new BTsequencor();
+                on_confirm.AddChild(CreateRemoveDlcFlagNode());
+                on_confirm.AddChild(new SetTitleScreenResultNode(TitleScreenResult.StartNormalGame));
+                on_confirm.AddChild(on_continue);
+                main_menu.AddChild(new TextButton(language.GAMETITLESCREEN_NEW_GAME, on_confirm));
             }
             else
             {
-                BTsequencor on_confirm42 = new BTsequencor();
-                on_confirm42.AddChild(CreateRemoveDlcFlagNode());
-                on_confirm42.AddChild(new ReloadSaveNode(this));
-                on_confirm42.AddChild(on_continue);
-                on_confirm42.AddChild(new SetTitleScreenResultNode(TitleScreenResult.StartNormalGame));
+                BTsequencor on_confirm = new BTsequencor();
+                on_confirm.AddChild(CreateRemoveDlcFlagNode());
+                on_confirm.AddChild(new ReloadSaveNode(this));
+                on_confirm.AddChild(on_continue);
+                on_confirm.AddChild(new SetTitleScreenResultNode(TitleScreenResult.StartNormalGame));
 
-                var confirm_new_game = m_menu_factory.CreateNewGame(options_format, on_confirm42);
+                var confirm_new_game = m_menu_factory.CreateNewGame(options_format, on_confirm);
                 main_menu.AddChild(new TextButton(language.GAMETITLESCREEN_NEW_GAME, confirm_new_game));
             }
         }
@@ -269,23 +269,23 @@ namespace JumpKing.GameManager.TitleScreen
 
             if (SaveManager.instance.IsNewGame)
             {
-                BTsequencor on_confirm42 = new BTsequencor();
-                on_confirm42.AddChild(CreateRemoveDlcFlagNode(StoryEventFlags.StartedGhost));
-                on_confirm42.AddChild(new AddFlagNode(StoryEventFlags.StartedGhost));
-                on_confirm42.AddChild(new SetTitleScreenResultNode(TitleScreenResult.StartOwlGame));
-                on_confirm42.AddChild(on_continue);
-                main_menu.AddChild(new TextButton(label, on_confirm42, color));
+                BTsequencor on_confirm = new BTsequencor();
+                on_confirm.AddChild(CreateRemoveDlcFlagNode(StoryEventFlags.StartedGhost));
+                on_confirm.AddChild(new AddFlagNode(StoryEventFlags.StartedGhost));
+                on_confirm.AddChild(new SetTitleScreenResultNode(TitleScreenResult.StartOwlGame));
+                on_confirm.AddChild(on_continue);
+                main_menu.AddChild(new TextButton(label, on_confirm, color));
             }
             else
             {
-                BTsequencor on_confirm42 = new BTsequencor();
-                on_confirm42.AddChild(CreateRemoveDlcFlagNode(StoryEventFlags.StartedGhost));
-                on_confirm42.AddChild(new AddFlagNode(StoryEventFlags.StartedGhost));
-                on_confirm42.AddChild(new ReloadSaveNode(this));
-                on_confirm42.AddChild(on_continue);
-                on_confirm42.AddChild(new SetTitleScreenResultNode(TitleScreenResult.StartOwlGame));
+                BTsequencor on_confirm = new BTsequencor();
+                on_confirm.AddChild(CreateRemoveDlcFlagNode(StoryEventFlags.StartedGhost));
+                on_confirm.AddChild(new AddFlagNode(StoryEventFlags.StartedGhost));
+                on_confirm.AddChild(new ReloadSaveNode(this));
+                on_confirm.AddChild(on_continue);
+                on_confirm.AddChild(new SetTitleScreenResultNode(TitleScreenResult.StartOwlGame));
 
-                var confirm_new_game = m_menu_factory.CreateNewGame(options_format, on_confirm42);
+                var confirm_new_game = m_menu_factory.CreateNewGame(options_format, on_confirm);
                 main_menu.AddChild(new TextButton(label, confirm_new_game, color));
             }
         }
@@ -399,8 +399,7 @@ namespace JumpKing.GameManager.TitleScreen
 
         void DrawBG()
         {
-            Color fill = Color.Black;
-            Game1.spriteBatch.Draw(JKContentManager.Pixel.texture, JumpGame.GAME_RECT, fill);
+            Game1.spriteBatch.Draw(JKContentManager.Pixel.texture, JumpGame.GAME_RECT, Color.Black);
         }
 
         void ReDrawEntities()
@@ -557,8 +556,7 @@ namespace JumpKing.GameManager.TitleScreen
             base.Draw();
             BehaviorTreeComp comp = GetComponent<BehaviorTreeComp>();
 
-            Rectangle dst;
-            dst = new Rectangle();
+            Rectangle dst = new Rectangle();
             if (m_move.IsRunningAccurate(comp.GetRaw().GetTick()))
             {
                 dst.Location = (m_move.position + new Vector2(0, m_shake.Magnitude)).ToPoint();

@@ -66,7 +66,7 @@ namespace JumpKing.GameManager.TitleScreen
             root.AddChild(wait_for_start);
             root.AddChild(animations);
 
-            return new BehaviorTreeComp(root); ;
+            return new BehaviorTreeComp(root);
         }
 
         public override void Draw()
