@@ -25,9 +25,9 @@ namespace JumpKing.GameManager
 	{
 		public static void MoveWhiteBird()
 		{
-			RavenState state = RavenSaves.GetState("white_raven");
+			RavenState state = RavenSaves.GetState(RavenSaves.WHITE_RAVEN_NAME);
 			state.home_screen = 17;
-			RavenSaves.SetState("white_raven", state);
+			RavenSaves.SetState(RavenSaves.WHITE_RAVEN_NAME, state);
 		}
 		public class MoveWhiteBirdNode : IBTnode
 		{
@@ -118,19 +118,19 @@ namespace JumpKing.GameManager
 
 		IBTnode CreateMenu()
 		{
-			Entity m = new Entity();
+			Entity menu_entity = new Entity();
 
 			// Exit code
 			BTsequencor exit = new BTsequencor();
 			exit.AddChild(new RecieverWaitNode(BROADCAST_MENU_KILL_NBPD));
-			exit.AddChild(new SuicideNode(m));
+			exit.AddChild(new SuicideNode(menu_entity));
 
-			m.AddComponents(
+			menu_entity.AddComponents(
 				new BlackBoardComp(),
 				new BehaviorTreeComp(exit)
 				);
 
-			m_menu_factory = new MenuFactory(m);
+			m_menu_factory = new MenuFactory(menu_entity);
 			m_menu_factory.OnAfterAddComponents();
 
 			GuiFormat format = PauseManager.GUI_FORMAT;

@@ -56,19 +56,19 @@ namespace JumpKing.GameManager
 
 		IBTnode CreateMenu()
 		{
-			Entity m = new Entity();
+			Entity menu_entity = new Entity();
 
 			// Exit code
 			BTsequencor exit = new BTsequencor();
 			exit.AddChild(new RecieverWaitNode(KILL_OWL_MISSION));
-			exit.AddChild(new SuicideNode(m));
+			exit.AddChild(new SuicideNode(menu_entity));
 
-			m.AddComponents(
+			menu_entity.AddComponents(
 				new BlackBoardComp(),
 				new BehaviorTreeComp(exit)
 				);
 
-			m_menu_factory = new MenuFactory(m);
+			m_menu_factory = new MenuFactory(menu_entity);
 			m_menu_factory.OnAfterAddComponents();
 
 			GuiFormat format = PauseManager.GUI_FORMAT;
@@ -82,9 +82,7 @@ namespace JumpKing.GameManager
 
 			IBTnode ok_success = new SetMenuResult(main_menu, BTresult.Success);
 			
-			GuiFormat confirm_remain_format = format;
-
-			foreach(TextInfo info in TextInfo.CreateFittedInfo(confirm_remain_format, language.OWL_MISSION_INFO_DESC, Color.Red))
+			foreach(TextInfo info in TextInfo.CreateFittedInfo(format, language.OWL_MISSION_INFO_DESC, Color.Red))
 			{
 				main_menu.AddChild(info);
 			}
