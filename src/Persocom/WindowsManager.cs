@@ -44,7 +44,7 @@ namespace JumpKing.Persocom
 
         public Point SetWindowSizeScaled(int scale)
         {
-            Point scale_size = new Point(480 * scale, 360 * scale);
+            Point scale_size = new Point(Game1.WIDTH * scale, Game1.HEIGHT * scale);
             Game1.graphics.PreferredBackBufferWidth = scale_size.X;
             Game1.graphics.PreferredBackBufferHeight = scale_size.Y;
 
