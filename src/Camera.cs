@@ -34,11 +34,10 @@ namespace JumpKing
                     return;
                 }
 
-                int temp = _current_screen;
-                int num                 = target_screen - temp;
-                int sign1               = (int)Math.Sign(num);
-                int sign2               = (int)Math.Sign(-p_velocity.Y);
-                bool should_not_change  = sign1 != sign2 || (p_velocity.Y < 0 && Math.Abs(p_velocity.Y) < 3);
+                int screen_change       = target_screen - _current_screen;
+                int screen_direction    = Math.Sign(screen_change);
+                int velocity_direction  = Math.Sign(-p_velocity.Y);
+                bool should_not_change  = screen_direction != velocity_direction || (p_velocity.Y < 0 && Math.Abs(p_velocity.Y) < 3);
 
                 //Screen up up down down hard fix
                 if (should_not_change)
