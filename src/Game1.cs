@@ -158,8 +158,8 @@ namespace JumpKing
             Point screenSize = GetScreenSize();
             Rectangle returnRect = new Rectangle(0, 0, WIDTH, HEIGHT);
 
-            float gameAspectRatio = (float)WIDTH / (float)HEIGHT;
-            float aspectRatio = (float)screenSize.X / (float)screenSize.Y;
+            float gameAspectRatio = (float)WIDTH / HEIGHT;
+            float aspectRatio = (float)screenSize.X / screenSize.Y;
 
             if (gameAspectRatio < aspectRatio)
             {
@@ -172,7 +172,7 @@ namespace JumpKing
             {
                 // 'Blackbar on top/bottom' eg. Full RETROSCREEEEN
                 returnRect.Width = screenSize.X;
-                returnRect.Height = (int)Math.Round((float)returnRect.Width / gameAspectRatio);
+                returnRect.Height = (int)Math.Round(returnRect.Width / gameAspectRatio);
                 returnRect.Y = (screenSize.Y - returnRect.Height) / 2;
             }
 
