@@ -47,14 +47,6 @@ namespace JumpKing
 
         void Begin()
         {
-            var depthstencilstate = new DepthStencilState();
-            depthstencilstate.StencilEnable = false;
-            depthstencilstate.StencilFunction = CompareFunction.Always;
-            depthstencilstate.StencilPass = StencilOperation.Replace;
-            depthstencilstate.ReferenceStencil = 0;
-            depthstencilstate.DepthBufferEnable = false;
-            var old_state = DepthStencilState.Default;
-
             Game1.instance.EndBatch();
 
             // PointWrap lets the texture repeat for the tiling set above without filtering, and
@@ -71,6 +63,6 @@ namespace JumpKing
         /// <summary>
         /// Fixed 480 by 360 target, shifted only by the camera offset when drawn.
         /// </summary>
-        static Rectangle dst = new Rectangle(0, 0, 480, 360);
+        static Rectangle dst = new Rectangle(0, 0, Game1.WIDTH, Game1.HEIGHT);
     }
 }
