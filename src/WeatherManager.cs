@@ -42,10 +42,10 @@ namespace JumpKing
 
         public Texture2D GetMask(int p_index)
         {
-            var anwer = JKContentManager.GetMask(m_info.name, p_index);
+            var mask = JKContentManager.GetMask(m_info.name, p_index);
             // When there is no mask, it falls back to the shared pixel texture, so the draw still
             // gets a mask texture.
-            return anwer == null ? JKContentManager.Pixel.texture : anwer;
+            return mask == null ? JKContentManager.Pixel.texture : mask;
         }
     }
 

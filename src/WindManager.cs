@@ -17,7 +17,7 @@ namespace JumpKing
         public const int SNOW_FPS = 12;
         public const int RAIN_FPS = 12;
 
-        const float RAD_TO_DEG = (float)((180.0 / Math.PI));
+        const float RAD_TO_DEG = (float)(180.0 / Math.PI);
         public static float CurrentVelocity
         {
             get
