@@ -268,10 +268,10 @@ namespace JumpKing
             {
                 string root = "props/textures/raven/";
 
-                GoldRing = Sprite.CreateSprite(p_loader.Load<Microsoft.Xna.Framework.Graphics.Texture2D>(root + ("gold_ring")));
+                GoldRing = Sprite.CreateSprite(p_loader.Load<Microsoft.Xna.Framework.Graphics.Texture2D>(root + "gold_ring"));
                 GoldRing.center = new Microsoft.Xna.Framework.Vector2(0.5f, 1f);
 
-                Ruby = Sprite.CreateSprite(p_loader.Load<Microsoft.Xna.Framework.Graphics.Texture2D>(root + ("ruby")));
+                Ruby = Sprite.CreateSprite(p_loader.Load<Microsoft.Xna.Framework.Graphics.Texture2D>(root + "ruby"));
                 Ruby.center = GoldRing.center;
 
                 JKContentManager.RavenSprites.raven_settings = UltraContent.LoadXmlFiles<JumpKing.MiscEntities.RavenSettings>(Game1.instance, root, ".ravset");
@@ -1136,7 +1136,7 @@ namespace JumpKing
                 {
                     for (int y = 0; y < p_cells.Y; y++)
                     {
-                        r[x + y * p_cells.X] = Sprite.CreateSpriteWithCenter(p_texture, new Microsoft.Xna.Framework.Rectangle(p_source.X + (int)(w * x), p_source.Y + (int)(h * y), (int)(w), (int)(h)), p_center);
+                        r[x + y * p_cells.X] = Sprite.CreateSpriteWithCenter(p_texture, new Microsoft.Xna.Framework.Rectangle(p_source.X + w * x, p_source.Y + h * y, w, h), p_center);
                     }
                 }
 

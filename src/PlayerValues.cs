@@ -82,11 +82,11 @@ namespace JumpKing
         public static float MAX_FALL { get { return FPS30_Values.MAX_FALL * FPS_SCALE; } }
         public static float MAX_SLIDE { get { return FPS30_Values.MAX_SLIDE * FPS_SCALE; } }
 
-        public static float ICE_FRICTION { get { return (float)FPS30_Values.ICE_FRICTION * FPS_SCALE; } }
+        public static float ICE_FRICTION { get { return FPS30_Values.ICE_FRICTION * FPS_SCALE; } }
         public static float JUMP_TIME { get { return FPS30_Values.JUMP_TIME; } }
         public static float ANIM_STILL { get { return FPS30_Values.ANIM_STILL / FPS_SCALE; } }
         public static float ANIM_SMEAR { get { return FPS30_Values.ANIM_SMEAR / FPS_SCALE; } }
-        public static float SPLAT_TIME { get { return (float)FPS30_Values.SPLAT_TIME; } }
+        public static float SPLAT_TIME { get { return FPS30_Values.SPLAT_TIME; } }
 
         public const float SAND_FALL_SPEED = 0.75f;
         public const float SAND_MOVE_MULTIPLIER = 0.25f;

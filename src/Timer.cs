@@ -68,7 +68,7 @@ namespace JumpKing
                 WindbackReset();
                 return new MultiResult
                 {
-                    times_finished = ((int)result)
+                    times_finished = (int)result
                 };
             }
             else
