@@ -877,10 +877,10 @@ namespace JumpKing
                     _jump_particle,
                     new Microsoft.Xna.Framework.Point(_jump_particle.Width / _jump_particle.Height, 1), new Microsoft.Xna.Framework.Vector2(0.5f, 1f));
 
-                Microsoft.Xna.Framework.Graphics.Texture2D tex_jmpartwat = p_loader.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("particles/jump_particle_water");
+                Microsoft.Xna.Framework.Graphics.Texture2D tex_jump_water = p_loader.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("particles/jump_particle_water");
                 JumpParticleSpritesWater = JKContentManager.Util.SpriteChopUtilGrid(
-                    tex_jmpartwat,
-                    new Microsoft.Xna.Framework.Point(tex_jmpartwat.Width / tex_jmpartwat.Height, 1), new Microsoft.Xna.Framework.Vector2(0.5f, 1f));
+                    tex_jump_water,
+                    new Microsoft.Xna.Framework.Point(tex_jump_water.Width / tex_jump_water.Height, 1), new Microsoft.Xna.Framework.Vector2(0.5f, 1f));
 
                 Microsoft.Xna.Framework.Graphics.Texture2D tex_splash = p_loader.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("particles/water_splash");
                 WaterSplashSprites = JKContentManager.Util.SpriteChopUtilGrid(

@@ -11,9 +11,9 @@ namespace JumpKing.XnaWrappers
         private static List<JKSound> _instances = new List<JKSound>();
         public static void OnSoundSettingsChange(SoundPrefs p_prefs)
         {
-            foreach (JKSound temp in _instances)
+            foreach (JKSound sound in _instances)
             {
-                temp._OnSoundSettingsChange(p_prefs);
+                sound._OnSoundSettingsChange(p_prefs);
             }
         }
 

@@ -21,25 +21,25 @@ namespace JumpKing.XnaWrappers
 
         public override void Draw(float x, float y, SpriteEffects p_effect = SpriteEffects.None)
         {
-            foreach (Sprite temp in Sprites)
+            foreach (Sprite layer in Sprites)
             {
-                temp.Draw(x, y, p_effect);
+                layer.Draw(x, y, p_effect);
             }
         }
 
         public override void Draw(Rectangle p_dst, SpriteEffects p_effect = SpriteEffects.None)
         {
-            foreach (Sprite temp in Sprites)
+            foreach (Sprite layer in Sprites)
             {
-                temp.Draw(p_dst, p_effect);
+                layer.Draw(p_dst, p_effect);
             }
         }
 
         public override void Draw(Vector2 p_pos, SpriteEffects p_effect = SpriteEffects.None)
         {
-            foreach (Sprite temp in Sprites)
+            foreach (Sprite layer in Sprites)
             {
-                temp.Draw(p_pos, p_effect);
+                layer.Draw(p_pos, p_effect);
             }
         }
     };
