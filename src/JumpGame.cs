@@ -45,7 +45,7 @@ namespace JumpKing
         private LoseGame                                m_lose_game;
         private GameEnding                              m_ending;
         private StatsScreen                             m_stats_screen;
-        private GalleroLogoScreen                        m_gallero_logo;
+        private GalleroLogoScreen                       m_gallero_logo;
         private EndingPictureScreen                     m_ending_picture;
         private IntroState                              m_intro;
         private NBPDecisionState                        m_decision_state;
@@ -78,7 +78,7 @@ namespace JumpKing
             m_game_loop                 = new GameLoop();
             m_lose_game                 = new LoseGame();
             m_ending                    = new GameEnding();
-            m_gallero_logo               = new GalleroLogoScreen();
+            m_gallero_logo              = new GalleroLogoScreen();
             m_stats_screen              = new StatsScreen();
             m_ending_picture            = new EndingPictureScreen();
             m_intro                     = new IntroState();
