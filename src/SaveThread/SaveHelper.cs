@@ -40,10 +40,10 @@ namespace JumpKing.SaveThread
 
         public static void DeleteDirectory(string p_folder)
         {
-            string FilePath = (PREFIX + p_folder);
-            if (Directory.Exists(FilePath))
+            string folder_path = PREFIX + p_folder;
+            if (Directory.Exists(folder_path))
             {
-                Directory.Delete(FilePath, true);
+                Directory.Delete(folder_path, true);
             }
         }
 

@@ -80,7 +80,7 @@ namespace JumpKing.SaveThread
             }
         #endregion
 
-        #region Locationwstuff
+        #region Location_stuff
         public static LocationState locationState
         {
             get => _COMBINED_SAVE.location_state;
@@ -179,10 +179,10 @@ namespace JumpKing.SaveThread
             try
             {
                 T temp = (p_mode == EncryptMode.Encrypt) ?
-                    SaveHelper.LoadEncrypted<T>(folder, file, out bool p) :
-                    SaveHelper.Load<T>(folder, file, out p);
+                    SaveHelper.LoadEncrypted<T>(folder, file, out bool loaded) :
+                    SaveHelper.Load<T>(folder, file, out loaded);
 
-                if (!p)
+                if (!loaded)
                 {
                     T fallback = default(T);
                     return fallback == null ? fallback : fallback.GetDefault();
