@@ -105,11 +105,11 @@ namespace JumpKing.SaveThread
         {
             for (int i = 0; i < old_men.Count; ++i)
             {
-                var temp = old_men[i];
-                if (temp.name == p_name)
+                var pair = old_men[i];
+                if (pair.name == p_name)
                 {
-                    temp.state = p_state;
-                    old_men[i] = temp;
+                    pair.state = p_state;
+                    old_men[i] = pair;
                     return;
                 }
             }

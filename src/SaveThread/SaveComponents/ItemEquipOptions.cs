@@ -118,7 +118,7 @@ namespace JumpKing.SaveThread.SaveComponents
 
 
         /// <summary>
-        /// for GameSettings
+        /// for GeneralSettings
         /// </summary>
         public static void TryLoadLegacy(ref ItemEquipOptions equip_options)
         {
