@@ -113,11 +113,11 @@ namespace JumpKing.JKMemory.KingSpriteLayers
             ret.Add((int)SpriteKey.BabeGiveCrown_0, Sprite.CreateSpriteWithCenter(p_tex, ContentUtil.GetRect(0, 3, bd_res, bd_origin), cent_feet));
             ret.Add((int)SpriteKey.BabeGiveCrown_1, Sprite.CreateSpriteWithCenter(p_tex, ContentUtil.GetRect(1, 3, bd_res, bd_origin), cent_feet));
             {
-                Rectangle r1 = ContentUtil.GetRect(2, 3, bd_res, bd_origin);
-                r1.Width *= 2;
-                Vector2 v1 = cent_feet;
-                v1.X /= 2;
-                ret.Add((int)SpriteKey.BabeGiveCrown_2, Sprite.CreateSpriteWithCenter(p_tex, r1, v1));
+                Rectangle wide_rect = ContentUtil.GetRect(2, 3, bd_res, bd_origin);
+                wide_rect.Width *= 2;
+                Vector2 wide_cent_feet = cent_feet;
+                wide_cent_feet.X /= 2;
+                ret.Add((int)SpriteKey.BabeGiveCrown_2, Sprite.CreateSpriteWithCenter(p_tex, wide_rect, wide_cent_feet));
             }
 
 
