@@ -290,8 +290,8 @@ namespace JumpKing.Controller
             if (p_button >= DPAD_START_INDEX)
             {
                 p_button -= DPAD_START_INDEX;
-                int DPAD_NUM = p_button / 4;
-                return LanguageJK.Util.ParseString(LanguageJK.language.LEGACYPAD_POV_PROMPT, DPAD_NUM, ((DpadDirections)(p_button % 4)).ToString());
+                int dpad_number = p_button / 4;
+                return LanguageJK.Util.ParseString(LanguageJK.language.LEGACYPAD_POV_PROMPT, dpad_number, ((DpadDirections)(p_button % 4)).ToString());
             }
             if (p_button >= AXIS_START_INDEX)
             {

@@ -111,18 +111,18 @@ namespace JumpKing.Controller
 				return default(PadState);
 			}
 
-			int[] temp = this.m_pad.GetPressedButtons();
+			int[] pressed = this.m_pad.GetPressedButtons();
 
 			return new PadState
 			{
-				up =    IsPressed(temp, this.m_binding.up),
-				left =  IsPressed(temp, this.m_binding.left),
-				right = IsPressed(temp, this.m_binding.right),
-				down =  IsPressed(temp, this.m_binding.down),
-				jump =  IsPressed(temp, this.m_binding.jump),
-				pause = IsPressed(temp, this.m_binding.pause),
-				confirm = IsPressed(temp, this.m_binding.confirm),
-				cancel = IsPressed(temp, this.m_binding.cancel)
+				up =    IsPressed(pressed, this.m_binding.up),
+				left =  IsPressed(pressed, this.m_binding.left),
+				right = IsPressed(pressed, this.m_binding.right),
+				down =  IsPressed(pressed, this.m_binding.down),
+				jump =  IsPressed(pressed, this.m_binding.jump),
+				pause = IsPressed(pressed, this.m_binding.pause),
+				confirm = IsPressed(pressed, this.m_binding.confirm),
+				cancel = IsPressed(pressed, this.m_binding.cancel)
 	        };
 		}
 

@@ -86,9 +86,9 @@ namespace JumpKing.Controller
         /// </summary>
         public string ButtonToString(int p_button)
         {
-            Buttons temp = (Buttons)p_button;
+            Buttons button = (Buttons)p_button;
 
-            switch (temp)
+            switch (button)
             {
                 case (Buttons.A):
                 case (Buttons.B):
@@ -104,7 +104,7 @@ namespace JumpKing.Controller
 
                 case (Buttons.Start):
                 case (Buttons.Back):
-                    return temp.ToString();
+                    return button.ToString();
 
                 case (Buttons.RightStick):
                     return "RS";
@@ -149,7 +149,7 @@ namespace JumpKing.Controller
                     return "RS-Right";
 
                 default:
-                    return temp.ToString(); 
+                    return button.ToString(); 
             }
         }
 
@@ -181,20 +181,20 @@ namespace JumpKing.Controller
         /// </summary>
         public PadBinding GetDefaultBind()
         {
-            PadBinding temp = new PadBinding();
+            PadBinding binding = new PadBinding();
 
-            temp.up = new int[] { (int)Buttons.DPadUp,        (int)Buttons.LeftThumbstickUp }; 
-            temp.down = new int[] { (int)Buttons.DPadDown,    (int)Buttons.LeftThumbstickDown };
-            temp.left = new int[] { (int)Buttons.DPadLeft,    (int)Buttons.LeftThumbstickLeft };
-            temp.right = new int[] { (int)Buttons.DPadRight,  (int)Buttons.LeftThumbstickRight };
+            binding.up = new int[] { (int)Buttons.DPadUp,        (int)Buttons.LeftThumbstickUp }; 
+            binding.down = new int[] { (int)Buttons.DPadDown,    (int)Buttons.LeftThumbstickDown };
+            binding.left = new int[] { (int)Buttons.DPadLeft,    (int)Buttons.LeftThumbstickLeft };
+            binding.right = new int[] { (int)Buttons.DPadRight,  (int)Buttons.LeftThumbstickRight };
 
-            temp.cancel = new int[] { (int)Buttons.B };
-            temp.confirm = new int[] { (int)Buttons.A };
+            binding.cancel = new int[] { (int)Buttons.B };
+            binding.confirm = new int[] { (int)Buttons.A };
 
-            temp.jump = new int[] { (int)Buttons.A };
-            temp.pause = new int[] { (int)Buttons.Start };
+            binding.jump = new int[] { (int)Buttons.A };
+            binding.pause = new int[] { (int)Buttons.Start };
 
-            return temp;
+            return binding;
         }
 
         /// <summary>
