@@ -112,8 +112,8 @@ namespace Tests
 
             // a resource kept encrypted is written encrypted and read back
             File.Delete("Content/SavesPerma/encrypted_test.set");
-            ISavedResource<SoundPrefs>.Aquire("SavesPerma", "encrypted_test.set", true, out SoundPrefs defaults).SetResource(changed);
-            ISavedResource<SoundPrefs>.Aquire("SavesPerma", "encrypted_test.set", true, out SoundPrefs reloaded);
+            ISavedResource<SoundPrefs>.Acquire("SavesPerma", "encrypted_test.set", true, out SoundPrefs defaults).SetResource(changed);
+            ISavedResource<SoundPrefs>.Acquire("SavesPerma", "encrypted_test.set", true, out SoundPrefs reloaded);
             Assert.Equal(changed.master, reloaded.master);
             Assert.Equal(changed.master, SaveHelper.LoadEncrypted<SoundPrefs>("SavesPerma", "encrypted_test.set", out _).master);
             File.Delete("Content/SavesPerma/encrypted_test.set");

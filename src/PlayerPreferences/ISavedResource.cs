@@ -20,7 +20,7 @@ namespace JumpKing.PlayerPreferences
             this.m_settings = p_settings;
         }
 
-        public static ISavedResource<Setting> Aquire(string p_folder, string p_file_name, bool p_encrypted, out Setting p_loaded_settings)
+        public static ISavedResource<Setting> Acquire(string p_folder, string p_file_name, bool p_encrypted, out Setting p_loaded_settings)
         {
             p_loaded_settings = Load<Setting>(p_folder, p_file_name, p_encrypted);
             return new ISavedResource<Setting>(p_folder, p_file_name, p_encrypted, p_loaded_settings);

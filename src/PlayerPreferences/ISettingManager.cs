@@ -31,8 +31,8 @@ namespace JumpKing.PlayerPreferences
             if (instance == null)
             {
                 instance = new Manager();
-                ISettingManager<Manager, Setting> _instance = instance as ISettingManager<Manager, Setting>;
-                _instance.SetStartSettings(Load<Setting>(_instance.GetFileName()));
+                ISettingManager<Manager, Setting> manager = instance as ISettingManager<Manager, Setting>;
+                manager.SetStartSettings(Load<Setting>(manager.GetFileName()));
             }
         }
 
