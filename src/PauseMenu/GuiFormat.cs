@@ -66,31 +66,31 @@ namespace JumpKing.PauseMenu
 
         public void DrawMenuItems(IMenuItem[] p_menu_items, Rectangle p_bounds)
         {
-            int padding_top = padding.top;
+            int offset_y = padding.top;
             for (int i = 0; i < p_menu_items.Length; i++)
             {
-                p_menu_items[i].Draw(padding.left + p_bounds.X, p_bounds.Y + padding_top, true);
+                p_menu_items[i].Draw(padding.left + p_bounds.X, p_bounds.Y + offset_y, true);
 
                 Point size = p_menu_items[i].GetSize();
-                padding_top += size.Y + element_margin;
+                offset_y += size.Y + element_margin;
             }
         }
 
         public void DrawMenuItemsWithCursor(IMenuItem[] p_menu_items, Rectangle p_bounds, int p_index)
         {
-            int padding_top = padding.top;
+            int offset_y = padding.top;
             for (int i = 0; i < p_menu_items.Length; i++)
             {
-                p_menu_items[i].Draw(padding.left + p_bounds.X + (i == p_index ? 5 : 0), p_bounds.Y + padding_top, i == p_index);
+                p_menu_items[i].Draw(padding.left + p_bounds.X + (i == p_index ? 5 : 0), p_bounds.Y + offset_y, i == p_index);
 
                 Point size = p_menu_items[i].GetSize();
 
                 if (p_index == i && !(p_menu_items[p_index] is UnSelectable))
                 {
-                    Game1.spriteBatch.Draw(JKContentManager.GUI.Cursor, new Vector2(p_bounds.X, p_bounds.Y + padding_top), Color.White);
+                    Game1.spriteBatch.Draw(JKContentManager.GUI.Cursor, new Vector2(p_bounds.X, p_bounds.Y + offset_y), Color.White);
 
                 }
-                padding_top += size.Y + element_margin;
+                offset_y += size.Y + element_margin;
             }
         }
 

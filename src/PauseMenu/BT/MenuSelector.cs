@@ -147,7 +147,7 @@ namespace JumpKing.PauseMenu.BT
             {
                 return _return_result;
             }
-            var keyboard = ControllerManager.instance.MenuController.GetPadState();
+            var pad = ControllerManager.instance.MenuController.GetPadState();
 
             bool move = m_last_child_result != BTresult.Running;
 
@@ -155,22 +155,22 @@ namespace JumpKing.PauseMenu.BT
             {
                 if (AllowEscape)
                 {
-                    if (keyboard.cancel)
+                    if (pad.cancel)
                     {
                         ControllerManager.instance.MenuController.ConsumePadPresses();
                         return BTresult.Failure;
                     }
-                    if (keyboard.pause)
+                    if (pad.pause)
                     {
                         PauseManager.SetPause(false);
                         return BTresult.Failure;
                     }
                 }
-                if (keyboard.down)
+                if (pad.down)
                 {
                     Index++;
                 }
-                if (keyboard.up)
+                if (pad.up)
                 {
                     Index--;
                 }

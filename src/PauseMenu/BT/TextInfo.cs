@@ -33,9 +33,9 @@ namespace JumpKing.PauseMenu.BT
             var info = new TextInfo[chopped_string.Count];
             int info_index = 0;
 
-            foreach (var string_ in chopped_string)
+            foreach (var line in chopped_string)
             {
-                info[info_index++] = new TextInfo(string_, p_color, p_font);
+                info[info_index++] = new TextInfo(line, p_color, p_font);
             }
 
             return info;

@@ -14,8 +14,7 @@ namespace JumpKing.PauseMenu.BT.Stats
         public static string CreateLabel(PlayerStats p_stats)
         {
             var time = p_stats.timeSpan;
-            string string_ = LanguageJK.language.TIMEINFO_TIME + (int)time.TotalHours + "h " + time.Minutes + "m " + time.Seconds + "s";
-            return string_;
+            return LanguageJK.language.TIMEINFO_TIME + (int)time.TotalHours + "h " + time.Minutes + "m " + time.Seconds + "s";
         }
 
         public static string CreateLabelWithMs(PlayerStats p_stats, int p_ms_minute_threshold)
@@ -29,12 +28,12 @@ namespace JumpKing.PauseMenu.BT.Stats
         }
         private static string FormatTime(int p_unit, int p_slots)
         {
-            string string_ = p_unit.ToString();
-            while (string_.Length < p_slots)
+            string digits = p_unit.ToString();
+            while (digits.Length < p_slots)
             {
-                string_ = "0" + string_;
+                digits = "0" + digits;
             }
-            return string_;
+            return digits;
         }
     }
 }
