@@ -74,7 +74,7 @@ namespace JumpKing.PauseMenu.BT.Actions.BindController
             t_bind.Enabled = toggle;
             m_pad.SetBind(t_bind);
 
-            GetComponent<BlackBoardComp>().Set("BBKEY_UNSAVED_CHANGED", true);
+            GetComponent<BlackBoardComp>().Set(SaveNotifier.BBKEY_CHECK_IF_UNSAVED, true);
         }
 
         protected override BTresult MyRun(TickData p_data)
@@ -87,9 +87,7 @@ namespace JumpKing.PauseMenu.BT.Actions.BindController
         {
             get
             {
-                var t_re_label = LanguageJK.language.ENABLECONTROLLER_ENABLED;
-
-                return t_re_label;
+                return LanguageJK.language.ENABLECONTROLLER_ENABLED;
             }
         }
 
@@ -105,7 +103,7 @@ namespace JumpKing.PauseMenu.BT.Actions.BindController
             MenuItemHelper.Draw(x, y, LABEL);
 
             Point t_size = GetSize();
-            DrawCheckBox(new Microsoft.Xna.Framework.Vector2((float)(x + t_size.X + PADDING), (float)(y + t_size.Y / 2)), toggle);
+            DrawCheckBox(new Vector2(x + t_size.X + PADDING, y + t_size.Y / 2), toggle);
         }
 
         public Point GetSize()
@@ -295,11 +293,11 @@ namespace JumpKing.PauseMenu.BT.Actions.BindController
         protected override BTresult MyRun(TickData p_data)
         {
             RefreshCount();
-            var t_re = m_select.Run(p_data);
+            var t_result = m_select.Run(p_data);
 
             SetBlackboard();
 
-            return t_re;
+            return t_result;
         }
 
         public void Draw(int x, int y, bool selected)
@@ -310,10 +308,10 @@ namespace JumpKing.PauseMenu.BT.Actions.BindController
 
         public Point GetSize()
         {
-            var t_re = MenuItemHelper.GetSize(MAX_NAME_SIZE);
-            t_re.X += IOptions.GetExtraWidth();
+            var t_size = MenuItemHelper.GetSize(MAX_NAME_SIZE);
+            t_size.X += IOptions.GetExtraWidth();
 
-            return t_re;
+            return t_size;
         }
     }
 
@@ -370,7 +368,7 @@ namespace JumpKing.PauseMenu.BT.Actions.BindController
             base.OnNewRun();
 
             var t_blackBoard = GetComponent<BlackBoardComp>();
-            m_pad = t_blackBoard.Get<JumpKing.Controller.PadInstance>("BBKEY_PAD");
+            m_pad = t_blackBoard.Get<JumpKing.Controller.PadInstance>(PollButton.BBKEY_PAD);
         }
 
         protected override BTresult MyRun(TickData p_data)

@@ -38,11 +38,11 @@ namespace JumpKing.PauseMenu.BT.Actions.BindController
 
             MenuItemHelper.Draw(x, y, t_label, Color.Gray, Font);
 
-            var t_third = GetSize().X;
+            var t_width = GetSize().X;
 
             for (int i = 0; i < t_binds.Length; i++)
             {
-                x += (int)(t_third / 3.0f);
+                x += (int)(t_width / 3.0f);
                 t_label = t_pad.ButtonToString(t_binds[i]);
                 t_label = FormatString(t_label);
                 MenuItemHelper.Draw(x, y, t_label, Color.Gray, Font);
@@ -50,7 +50,7 @@ namespace JumpKing.PauseMenu.BT.Actions.BindController
 
             if(t_binds.Length == 0)
             {
-                x += (int)(t_third / 3.0f);
+                x += (int)(t_width / 3.0f);
                 t_label = "-";
                 MenuItemHelper.Draw(x, y, t_label, Color.Gray, Font);
             }
