@@ -34,7 +34,7 @@ namespace JumpKing.PauseMenu
         private const int MENU_INDENTATION = 60;
         private static readonly GuiFormat GUI_FORMAT = new GuiFormat
         {
-            anchor_bounds = new Rectangle(0, 0, 480, 360),
+            anchor_bounds = new Rectangle(0, 0, Game1.WIDTH, Game1.HEIGHT),
             anchor = new Vector2(1, 0),
 
             all_margin = MARGIN,
@@ -44,7 +44,7 @@ namespace JumpKing.PauseMenu
 
         private static readonly GuiFormat CONTROLS_GUI_FORMAT_LEFT = new GuiFormat
         {
-            anchor_bounds = new Rectangle(0, 0, 240, 360),
+            anchor_bounds = new Rectangle(0, 0, 240, Game1.HEIGHT),
             anchor = new Vector2(0, 0),
 
             margin = new GuiSpacing { top = MARGIN, left = MARGIN, right = ELEMENT_MARGIN, bottom = MARGIN },
@@ -54,7 +54,7 @@ namespace JumpKing.PauseMenu
 
         private static readonly GuiFormat CONTROLS_GUI_FORMAT_RIGHT = new GuiFormat
         {
-            anchor_bounds = new Rectangle(240, 0, 240, 360),
+            anchor_bounds = new Rectangle(240, 0, 240, Game1.HEIGHT),
             anchor = new Vector2(0, 0),
 
             margin = new GuiSpacing { top = MARGIN, left = ELEMENT_MARGIN, right = MARGIN, bottom = MARGIN },
@@ -77,7 +77,7 @@ namespace JumpKing.PauseMenu
 
         public void OnAfterAddComponents()
         {
-            m_entity.GetComponent<BlackBoardComp>().Set("BBKEY_UNSAVED_CHANGED", false);
+            m_entity.GetComponent<BlackBoardComp>().Set(BindController.SaveNotifier.BBKEY_CHECK_IF_UNSAVED, false);
         }
 
         public MenuSelector CreateExitToMenu(GuiFormat p_format)
@@ -450,20 +450,20 @@ namespace JumpKing.PauseMenu
 
             BTsequencor set_default = new BTsequencor();
             set_default.AddChild(new BindController.BindDefault(m_entity));
-            set_default.AddChild(new EntityComponent.BT.SetBBKeyNode<bool>(m_entity, "BBKEY_UNSAVED_CHANGED", true));
+            set_default.AddChild(new EntityComponent.BT.SetBBKeyNode<bool>(m_entity, BindController.SaveNotifier.BBKEY_CHECK_IF_UNSAVED, true));
             control_menu.AddChild(new TextButton(language.MENUFACTORY_INPUT_DEFAULT,
                                                  set_default, font));
 
             BTsequencor save_bind = new BTsequencor();
             save_bind.AddChild(new BindController.SaveBind(m_entity));
-            save_bind.AddChild(new EntityComponent.BT.SetBBKeyNode<bool>(m_entity, "BBKEY_UNSAVED_CHANGED", true));
+            save_bind.AddChild(new EntityComponent.BT.SetBBKeyNode<bool>(m_entity, BindController.SaveNotifier.BBKEY_CHECK_IF_UNSAVED, true));
             control_menu.AddChild(new BindController.SaveNotifier(m_entity,
                 new TextButton(language.MENUFACTORY_SAVE,
                 save_bind, font)));
 
             BTsequencor load_bind = new BTsequencor();
             load_bind.AddChild(new BindController.LoadBind(m_entity));
-            load_bind.AddChild(new EntityComponent.BT.SetBBKeyNode<bool>(m_entity, "BBKEY_UNSAVED_CHANGED", true));
+            load_bind.AddChild(new EntityComponent.BT.SetBBKeyNode<bool>(m_entity, BindController.SaveNotifier.BBKEY_CHECK_IF_UNSAVED, true));
             control_menu.AddChild(new BindController.SaveNotifier(m_entity,
                 new TextButton(language.MENUFACTORY_LOAD,
                 load_bind, font)));
@@ -496,12 +496,12 @@ namespace JumpKing.PauseMenu
         {
             var gui = new GuiFormat
             {
-                anchor_bounds = new Rectangle(0, 0, 480, 360),
+                anchor_bounds = new Rectangle(0, 0, Game1.WIDTH, Game1.HEIGHT),
                 anchor = new Vector2(.5f, .5f),
 
-                all_margin = 16,
-                element_margin = 8,
-                all_padding = 16,
+                all_margin = MARGIN,
+                element_margin = ELEMENT_MARGIN,
+                all_padding = PADDING,
             };
 
 
@@ -513,7 +513,7 @@ namespace JumpKing.PauseMenu
             MenuSelectorBack revert = new MenuSelectorBack(confirmation);
             BTsequencor revert_action = new BTsequencor();
             revert_action.AddChild(catch_revert);
-            revert_action.AddChild(new EntityComponent.BT.SetBBKeyNode<bool>(m_entity, "BBKEY_UNSAVED_CHANGED", true));
+            revert_action.AddChild(new EntityComponent.BT.SetBBKeyNode<bool>(m_entity, BindController.SaveNotifier.BBKEY_CHECK_IF_UNSAVED, true));
             revert_action.AddChild(revert);
             TimerAction revert_timer = new TimerAction(language.MENUFACTORY_REVERTS_IN, 5, Color.Gray, revert_action);
             confirmation.AddChild(new TextInfo(language.MENUFACTORY_KEEPCHANGES, Color.Gray));
@@ -552,7 +552,7 @@ namespace JumpKing.PauseMenu
             bind_sequence.AddChild(new BindController.WaitUntilNoInput(m_entity));
             bind_sequence.AddChild(new BindController.PollButton(m_entity));
             bind_sequence.AddChild(new BindController.BindButton(m_entity, p_button, p_order_index));
-            bind_sequence.AddChild(new EntityComponent.BT.SetBBKeyNode<bool>(m_entity, "BBKEY_UNSAVED_CHANGED", true));
+            bind_sequence.AddChild(new EntityComponent.BT.SetBBKeyNode<bool>(m_entity, BindController.SaveNotifier.BBKEY_CHECK_IF_UNSAVED, true));
 
             BindController.BindButtonFrame frame =
                 new BindController.BindButtonFrame(p_format, bind_sequence);

@@ -19,11 +19,11 @@ namespace JumpKing.PauseMenu
     {
         public static readonly GuiFormat GUI_FORMAT = new GuiFormat()
         {
-            anchor_bounds = new Rectangle(0, 0, 480, 360),
+            anchor_bounds = new Rectangle(0, 0, Game1.WIDTH, Game1.HEIGHT),
             anchor = new Vector2(1, 0),
-            all_margin = 16,
-            element_margin = 8,
-            all_padding = 16,
+            all_margin = MARGIN,
+            element_margin = ELEMENT_MARGIN,
+            all_padding = PADDING,
         };
         public static PauseManager instance;
         MenuFactory m_factory;
