@@ -17,7 +17,7 @@ namespace JumpKing.GameManager.MultiEnding.NormalEnding
         public const string BB_DO_IDLE_KEY = "BB_DO_IDLE_KEY";
         public const string BROADCAST_KILL = "KILL";
 
-        public EndingBabe(int p_screen0 = 42)
+        public EndingBabe(int p_screen0 = NormalEnding.ENDING_SCREEN0)
         {
             Rectangle t_game = JumpGame.GAME_RECT;
             Position = t_game.Center.ToVector2() + new Vector2(156, -52) + new Vector2(0, -p_screen0 * t_game.Height);
@@ -43,7 +43,7 @@ namespace JumpKing.GameManager.MultiEnding.NormalEnding
             var t_setKeyNone = new SetBBKeyNode<BabeAnimMode>(this, BB_DO_IDLE_KEY, BabeAnimMode.None);
             var t_kiss_sequence = new BTsequencor()
                 .AddChild(t_setKeyIdle)
-                .AddChild(new RecieverWaitNode("scroll over 123"))
+                .AddChild(new RecieverWaitNode(NormalEnding.BROADCAST_SCROLL_OVER))
                 .AddChild(new PauseNode(1f))
                 .AddChild(t_setKeyNone)
                 .AddChild(new SetSpriteNode(this, JKContentManager.PlayerSprites._CurrentSprites.BabeJump[0]))

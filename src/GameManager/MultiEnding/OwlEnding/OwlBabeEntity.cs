@@ -54,8 +54,8 @@ namespace JumpKing.GameManager.MultiEnding.OwlEnding
             seqs.AddChild(anims.panic);
 
 
-            seqs.AddChild(new BroadcastBT.BroadcastNode("OWL_KING_ENTITY_PLAY 39asdf8"));
-            seqs.AddChild(new BroadcastBT.RecieverWaitNode("OWL_KING_ENTITY_GOT_CROWN 392092893"));
+            seqs.AddChild(new BroadcastBT.BroadcastNode(OwlKingEntity.OWL_KING_ENTITY_PLAY));
+            seqs.AddChild(new BroadcastBT.RecieverWaitNode(OwlKingEntity.OWL_KING_ENTITY_GOT_CROWN));
 
             const float KISS_TIME = 0.4f;
             seqs.AddChild(anims.stop);
@@ -68,13 +68,13 @@ namespace JumpKing.GameManager.MultiEnding.OwlEnding
             seqs.AddChild(new PauseNode(KISS_TIME));
 
             seqs.AddChild(GetSpriteNode(JKMEM_Babe.SpriteKey.Anticipating_0));
-            seqs.AddChild(new BroadcastBT.RecieverWaitNode("OWL_KING_ENTITY_APPROACHED 9319278"));
+            seqs.AddChild(new BroadcastBT.RecieverWaitNode(OwlKingEntity.OWL_KING_ENTITY_APPROACHED));
 
             seqs.AddChild(GetSpriteNode(JKMEM_Babe.SpriteKey.Anticipating_1));
             seqs.AddChild(new PauseNode(.4f));
             seqs.AddChild(new PlaySFX(JKContentManager.Audio.Babe.Jump));
 
-            seqs.AddChild(new BroadcastBT.RecieverWaitNode("OWL_KING_DESTROY_BABE 654923"));
+            seqs.AddChild(new BroadcastBT.RecieverWaitNode(OwlKingEntity.OWL_KING_DESTROY_BABE));
             seqs.AddChild(new PlaySFX(JKContentManager.Audio.Babe.Pickup));
             seqs.AddChild(new SuicideNode(this));
 

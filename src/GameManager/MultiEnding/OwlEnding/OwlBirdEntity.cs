@@ -49,7 +49,7 @@ namespace JumpKing.GameManager.MultiEnding.OwlEnding
             BTselector root = new BTselector();
 
             BTsequencor if_done = new BTsequencor();
-            if_done.AddChild(new BroadcastBT.RecieverWaitNode("OWL_KING_DO_BIRD_CHECK 7863490187"));
+            if_done.AddChild(new BroadcastBT.RecieverWaitNode(OwlKingEntity.OWL_KING_DO_BIRD_CHECK));
             if_done.AddChild(new IsBirdDone(m_is_done));
             if_done.AddChild(new BroadcastBT.BroadcastNode(TSUCHINOKO_GIVING_CROWN));
             if_done.AddChild(MakeCrownSequence());

@@ -83,9 +83,9 @@ namespace JumpKing.GameManager.MultiEnding.OwlEnding
         {
             var root = new BTsequencor();
             root.AddChild(new BTPlayMusic(JKContentManager.Audio.Music.Ending3));
-            root.AddChild(new NormalEnding.EndingScroll(new Vector2(0,96), 0.5f));
+            root.AddChild(new NormalEnding.EndingScroll(new Vector2(0, NormalEnding.EndingScroll.SCROLL_LENGTH), 0.5f));
             root.AddChild(new BroadcastBT.BroadcastNode(OwlBabeEntity.OWL_BABE_ON_PLAY));
-            root.AddChild(new BroadcastBT.RecieverWaitNode("CUTSCENE_DONE 39198812"));
+            root.AddChild(new BroadcastBT.RecieverWaitNode(OwlKingEntity.CUTSCENE_DONE));
 
             return new BTmanager(root);
         }

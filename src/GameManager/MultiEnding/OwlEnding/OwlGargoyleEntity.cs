@@ -68,7 +68,7 @@ namespace JumpKing.GameManager.MultiEnding.OwlEnding
         public OwlGargoyleEntity()
         {
             Rectangle game_rect = JumpGame.GAME_RECT;
-            this.Position = game_rect.Center.ToVector2() + new Vector2(96, -36) + new Vector2(0, -153 * game_rect.Height);
+            this.Position = game_rect.Center.ToVector2() + new Vector2(96, -36) + new Vector2(0, -OwlEnding.ENDING_SCREEN0 * game_rect.Height);
 
             SetSprite(JKContentManager.PlayerSprites._CurrentSprites.owl_gargoyle.GetSprite(OwlGargoyle.SpriteKey.StepOnMe));
             AddComponents(new Component[]
@@ -87,9 +87,9 @@ namespace JumpKing.GameManager.MultiEnding.OwlEnding
 
             BehaviorTree.BTsequencor tree = new BTsequencor();
             tree.AddChild(GetSpriteNode(OwlGargoyle.SpriteKey.StepOnMe));
-            tree.AddChild(new RecieverWaitNode("OWL_BABE_ON_PLAY 902981298"));
+            tree.AddChild(new RecieverWaitNode(OwlBabeEntity.OWL_BABE_ON_PLAY));
             tree.AddChild(GetSpriteNode(OwlGargoyle.SpriteKey.Notice));
-            tree.AddChild(new RecieverWaitNode("OWL_BABE_PANIC 9210"));
+            tree.AddChild(new RecieverWaitNode(OwlBabeEntity.OWL_BABE_PANIC));
             tree.AddChild(anims.panic);
             tree.AddChild(new RecieverWaitNode(OwlKingEntity.OWL_KING_ENTITY_GOT_CROWN));
             tree.AddChild(new PauseNode(1));

@@ -175,12 +175,12 @@ namespace JumpKing.GameManager.MultiEnding.OwlEnding
             sel.AddChild(seq2);
             sel.AddChild(seq3);
 
-            seq2.AddChild(new RecieverWaitNode("TSUCHINOKO_GIVING_CROWN 3980198"));
+            seq2.AddChild(new RecieverWaitNode(OwlBirdEntity.TSUCHINOKO_GIVING_CROWN));
             seq2.AddChild(new PauseNode(1.0f));
             seq2.AddChild(new SetSpriteNode(this, JKContentManager.PlayerSprites.idle));
-            seq2.AddChild(new RecieverWaitNode("TSUCHINOKO_GIVING_CROWN_DONE 7840198"));
+            seq2.AddChild(new RecieverWaitNode(OwlBirdEntity.TSUCHINOKO_GIVING_CROWN_DONE));
 
-            seq3.AddChild(new RecieverWaitNode("TSUCHINOKO_NO_CROWN 93910"));
+            seq3.AddChild(new RecieverWaitNode(OwlBirdEntity.TSUCHINOKO_NO_CROWN));
             seq3.AddChild(new PauseNode(2.0f));
 
             seq.AddChild(sel);
@@ -308,6 +308,6 @@ namespace JumpKing.GameManager.MultiEnding.OwlEnding
             }
         }
 
-        public static Vector2 START_POSITION = JumpGame.GAME_RECT.Center.ToVector2() + new Vector2(0, -36) + new Vector2(0, -153 * JumpGame.GAME_RECT.Height);
+        public static Vector2 START_POSITION = JumpGame.GAME_RECT.Center.ToVector2() + new Vector2(0, -36) + new Vector2(0, -OwlEnding.ENDING_SCREEN0 * JumpGame.GAME_RECT.Height);
     }
 }

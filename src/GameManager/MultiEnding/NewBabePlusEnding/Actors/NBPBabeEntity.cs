@@ -21,7 +21,7 @@ namespace JumpKing.GameManager.MultiEnding.NewBabePlusEnding.Actors
         public const string BB_DO_IDLE_KEY = "BB_DO_IDLE_KEY";
         public const string BB_DO_FLOAT_KEY = "BB_DO_FLOAT_KEY";
         public const string BROADCAST_KILL = "KILL";
-        public NBPBabeEntity( int p_screen0 = 99)
+        public NBPBabeEntity( int p_screen0 = NewBabePlusEnding.ENDING_SCREEN0)
         {
             var rect = JumpGame.GAME_RECT; 
             Position = 
@@ -127,7 +127,7 @@ namespace JumpKing.GameManager.MultiEnding.NewBabePlusEnding.Actors
             var jokeNodes = new BehaviorTree.BTsequencor();
             {
                 jokeNodes.AddChild(StateIdle);
-                jokeNodes.AddChild(new RecieverWaitNode("BROADCAST_SCROLL_OVER_NBP"));
+                jokeNodes.AddChild(new RecieverWaitNode(NewBabePlusEnding.BROADCAST_SCROLL_OVER_NBP));
                 jokeNodes.AddChild(new Util.PauseNode(1f));
 
                 jokeNodes.AddChild(StateClear);

@@ -19,7 +19,7 @@ namespace JumpKing.GameManager.MultiEnding.NewBabePlusEnding.Actors
     /// </summary>
     class NBPKingEntity : ISpriteEntity
     {
-        public static Vector2 START_POSITION = JumpGame.GAME_RECT.Center.ToVector2() + new Vector2(-96, -36) + new Vector2(0, -99 * JumpGame.GAME_RECT.Height);
+        public static Vector2 START_POSITION = JumpGame.GAME_RECT.Center.ToVector2() + new Vector2(-96, -36) + new Vector2(0, -NewBabePlusEnding.ENDING_SCREEN0 * JumpGame.GAME_RECT.Height);
 
         private const string BB_ANIM_KEY = "couple animation 1982798213";
         private enum AnimMode
@@ -85,11 +85,11 @@ namespace JumpKing.GameManager.MultiEnding.NewBabePlusEnding.Actors
 
             main_script.AddChild(new SetSpriteNode(this, JKContentManager.PlayerSprites.idle));
 
-            main_script.AddChild(new RecieverWaitNode("MSG_NBP_CHERUB_PLAY"));
+            main_script.AddChild(new RecieverWaitNode(NBPCherubs.MSG_NBP_CHERUB_PLAY));
             main_script.AddChild(new PauseNode(1));
 
             main_script.AddChild(new SetSpriteEffectNode(this, SpriteEffects.None));
-            main_script.AddChild(new RecieverWaitNode("MSG_NBP_CHERUB_DELIVERED"));
+            main_script.AddChild(new RecieverWaitNode(NBPCherubs.MSG_NBP_CHERUB_DELIVERED));
             main_script.AddChild(new PauseNode(1));
 
             main_script.AddChild(new SetSpriteNode(this, sprites.GetSprite(KingSpriteLayers.NBPKing.SpriteKey.LookDown)));
@@ -97,7 +97,7 @@ namespace JumpKing.GameManager.MultiEnding.NewBabePlusEnding.Actors
             main_script.AddChild(new SetSpriteNode(this, JKContentManager.PlayerSprites._CurrentSprites.regular.GetSprite(KingSpriteLayers.Regular.SpriteKey.idle)));
             main_script.AddChild(new PauseNode(1));
             main_script.AddChild(new SetSpriteEffectNode(this, SpriteEffects.FlipHorizontally));
-            main_script.AddChild(new BroadcastNode("MSG_NBP_CHERUB_LEAVE_NOW"));
+            main_script.AddChild(new BroadcastNode(NBPCherubs.MSG_NBP_CHERUB_LEAVE_NOW));
             main_script.AddChild(new PauseNode(1));
 
             main_script.AddChild(new SetSpriteNode(this, JKContentManager.PlayerSprites._CurrentSprites.regular.GetSprite(KingSpriteLayers.Regular.SpriteKey.look_up)));
@@ -107,7 +107,7 @@ namespace JumpKing.GameManager.MultiEnding.NewBabePlusEnding.Actors
             main_script.AddChild(new PauseNode(1));
             main_script.AddChild(new PlaySFX(JKContentManager.Audio.Player.EndingParasol));
             main_script.AddChild(new SetSpriteNode(this, sprites.GetSprite(KingSpriteLayers.NBPKing.SpriteKey.LookUpGrab_1)));
-            main_script.AddChild(new BroadcastNode("KILL"));
+            main_script.AddChild(new BroadcastNode(NBPBabeEntity.BROADCAST_KILL));
             main_script.AddChild(new PauseNode(0.1f));
             main_script.AddChild(new SetSpriteNode(this, sprites.GetSprite(KingSpriteLayers.NBPKing.SpriteKey.CoupleIdleLeft)));
             main_script.AddChild(new PauseNode(1));
@@ -154,7 +154,7 @@ namespace JumpKing.GameManager.MultiEnding.NewBabePlusEnding.Actors
 
             var wait = new BehaviorTree.BTsequencor();
             wait.AddChild(new PauseNode(0.7f));
-            wait.AddChild(new BroadcastNode("MSG_NBP_CROW_PLAY"));
+            wait.AddChild(new BroadcastNode(NBPCrow.MSG_NBP_CROW_PLAY));
             wait.AddChild(new PauseNode(0.3f));
             wait.AddChild(new SetSpriteNode(this, sprites.GetSprite(KingSpriteLayers.NBPKing.SpriteKey.CoupleJump_1)));
             wait.AddChild(new PauseNode(0.2f));
@@ -162,8 +162,8 @@ namespace JumpKing.GameManager.MultiEnding.NewBabePlusEnding.Actors
             layered.AddChild(wait);
             main_script.AddChild(layered);
 
-            main_script.AddChild(new BroadcastNode("MSG_NBP_CROW_KILL"));
-            main_script.AddChild(new BroadcastNode("MSG_NBP_HANGING_BABE_PLAY"));
+            main_script.AddChild(new BroadcastNode(NBPCrow.MSG_NBP_CROW_KILL));
+            main_script.AddChild(new BroadcastNode(HangingBabe.MSG_NBP_HANGING_BABE_PLAY));
             //continue on to fly to top
 
 
@@ -184,7 +184,7 @@ namespace JumpKing.GameManager.MultiEnding.NewBabePlusEnding.Actors
             end_portion2.AddChild(move2);
             main_script.AddChild(end_portion2);
             move2.AddChild(new PauseNode(3));
-            move2.AddChild(new BroadcastNode("BROADCAST_ENDING_DONE_NBP"));
+            move2.AddChild(new BroadcastNode(NewBabePlusEnding.BROADCAST_ENDING_DONE_NBP));
 
             //end script 
             main_script.AddChild(new BehaviorTree.EndNode());

@@ -11,7 +11,7 @@ namespace JumpKing.GameManager.MultiEnding.NormalEnding.Cherubs
     {
         private const int HERTZ = 4;
         private const float YINCREASE_30FPS = 1.2f;
-        private static float Yincrease => (float)Math.Pow(1.2f, 1 / (float)HERTZ);
+        private static float Yincrease => (float)Math.Pow(YINCREASE_30FPS, 1 / (float)HERTZ);
 
         private Vector2 m_velocity;
         private int m_buffer_tick;
