@@ -24,7 +24,6 @@ namespace JumpKing.GameManager.MultiEnding.NormalEnding
 
         public EndingKing()
         {
-            Rectangle t_game = JumpGame.GAME_RECT;
             Position = START_POSITION;
 
             SetSprite(JKContentManager.PlayerSprites.idle);
@@ -41,14 +40,14 @@ namespace JumpKing.GameManager.MultiEnding.NormalEnding
 
         private BehaviorTreeComp MakeBT()
         {
-            var t_babe_t_L = new BTevaluator(
+            var t_walk_left = new BTevaluator(
                     new CheckBBKey<AnimMode>(this, BB_ANIM_KEY, AnimMode.walk_left),
                     new CoupleAnim(this,
                     JKContentManager.PlayerSprites._CurrentSprites.babe_couple.GetSprite(JumpKing.JKMemory.KingSpriteLayers.BabeCouple.SpriteKey.WalkLeft_0),
                     JKContentManager.PlayerSprites._CurrentSprites.babe_couple.GetSprite(JumpKing.JKMemory.KingSpriteLayers.BabeCouple.SpriteKey.WalkLeft_2),
                     JKContentManager.PlayerSprites._CurrentSprites.babe_couple.GetSprite(JumpKing.JKMemory.KingSpriteLayers.BabeCouple.SpriteKey.WalkLeft_1))
                 );
-            var t_babe_t_R = new BTevaluator(
+            var t_walk_right = new BTevaluator(
                     new CheckBBKey<AnimMode>(this, BB_ANIM_KEY, AnimMode.walk_right),
                     new CoupleAnim(this,
                     JKContentManager.PlayerSprites._CurrentSprites.babe_couple.GetSprite(JumpKing.JKMemory.KingSpriteLayers.BabeCouple.SpriteKey.WalkRight_0),
@@ -65,13 +64,13 @@ namespace JumpKing.GameManager.MultiEnding.NormalEnding
                     new LoopingAnimNode(this, JKContentManager.PlayerSprites._CurrentSprites.FlyingUpskirt, 0.2f)
                 );
             var t_animateSelector = new BTselector()
-                .AddChild(t_babe_t_L)
-                .AddChild(t_babe_t_R)
+                .AddChild(t_walk_left)
+                .AddChild(t_walk_right)
                 .AddChild(t_flying)
                 .AddChild(t_upskirt);
 
-            var t_setanim_idle = new SetBBKeyNode<AnimMode>(this, BB_ANIM_KEY, AnimMode.walk_left);
-            var t_setanim_walk = new SetBBKeyNode<AnimMode>(this, BB_ANIM_KEY, AnimMode.walk_right);
+            var t_setanim_walk_left = new SetBBKeyNode<AnimMode>(this, BB_ANIM_KEY, AnimMode.walk_left);
+            var t_setanim_walk_right = new SetBBKeyNode<AnimMode>(this, BB_ANIM_KEY, AnimMode.walk_right);
             var t_setanim_upskirt = new SetBBKeyNode<AnimMode>(this, BB_ANIM_KEY, AnimMode.upskirt);
             var t_setanim_flying = new SetBBKeyNode<AnimMode>(this, BB_ANIM_KEY, AnimMode.flying);
             var t_setanim_none = new SetBBKeyNode<AnimMode>(this, BB_ANIM_KEY, AnimMode.None);
@@ -104,7 +103,7 @@ namespace JumpKing.GameManager.MultiEnding.NormalEnding
                 .AddChild(new PauseNode(1f / 30f))
                 .AddChild(new SetSpriteNode(this, JKContentManager.PlayerSprites._CurrentSprites.babe_couple.GetSprite(JumpKing.JKMemory.KingSpriteLayers.BabeCouple.SpriteKey.IdleRight)))
                 .AddChild(new PauseNode(1f))
-                .AddChild(t_setanim_idle)
+                .AddChild(t_setanim_walk_left)
                 .AddChild(MoveNode.CreateFrom30FPS(this, 60, new Vector2(-1.5f, 0)))
                 .AddChild(t_setanim_none)
                 .AddChild(new SetSpriteNode(this, JKContentManager.PlayerSprites._CurrentSprites.babe_couple.GetSprite(JumpKing.JKMemory.KingSpriteLayers.BabeCouple.SpriteKey.IdleRight)))
@@ -112,16 +111,16 @@ namespace JumpKing.GameManager.MultiEnding.NormalEnding
 
             // run to the right
             t_sequence
-                .AddChild(t_setanim_walk)
+                .AddChild(t_setanim_walk_right)
                 .AddChild(new PlaySFX(JKContentManager.Audio.Babe.Surprised));
                 
             {
-                int t = Math.Abs(EndingScroll.SCROLL_LENGTH) / 6;
+                int t_run_reps = Math.Abs(EndingScroll.SCROLL_LENGTH) / 6;
 
                 t_sequence
                     .AddChild(new PlaySFX(JKContentManager.Audio.Babe.Surprised))
                     .AddChild(
-                        MoveNode.CreateFrom30FPS(this, t, new Vector2(6, 0))
+                        MoveNode.CreateFrom30FPS(this, t_run_reps, new Vector2(6, 0))
                     )
                     .AddChild(new BTsimultaneous()
                     .AddChild(MoveNode.CreateFrom30FPS(this, 7, new Vector2(6, 0)))

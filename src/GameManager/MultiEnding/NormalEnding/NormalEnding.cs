@@ -29,11 +29,11 @@ namespace JumpKing.GameManager.MultiEnding.NormalEnding
         }
         public override bool CheckWin(PlayerEntity p_player)
         {
-            BodyComp p_body = p_player.GetComponent<BodyComp>();
+            BodyComp body = p_player.GetComponent<BodyComp>();
 
             if (Camera.CurrentScreen != ENDING_SCREEN0) { return false; }
-            if (p_body.GetHitbox().Center.X < EndingKing.START_POSITION.X) { return false; }
-            if (!p_body.IsOnGround) { return false; }
+            if (body.GetHitbox().Center.X < EndingKing.START_POSITION.X) { return false; }
+            if (!body.IsOnGround) { return false; }
             return true;
         }
 

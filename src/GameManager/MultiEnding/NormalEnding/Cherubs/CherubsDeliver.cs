@@ -74,7 +74,7 @@ namespace JumpKing.GameManager.MultiEnding.NormalEnding.Cherubs
             }
             else
             {
-                float target_velocity = (0f - (SpriteEntity.Position.X - 240)) * 0.25f;
+                float target_velocity = -(SpriteEntity.Position.X - 240) * 0.25f;
 
                 if (-velocity < -target_velocity)
                 {
