@@ -55,43 +55,43 @@ namespace JumpKing.GameManager.MultiEnding.NewBabePlusEnding.Actors
         BehaviorTreeComp MakeBT()
         {
             #region IdleAnims
-            BTevaluator idleAnims = new BTevaluator(
+            BTevaluator groundIdleAnim = new BTevaluator(
                 new CheckBBKey<BabeAnimMode>(this, BB_DO_IDLE_KEY, BabeAnimMode.Idle),
                 new LoopingAnimNode(this, JKContentManager.PlayerSprites._CurrentSprites.nbp_babe.GetGroundIdle(), TIME_STEP)
                 );
 
-            BTevaluator idleAnims2 = new BTevaluator(
+            BTevaluator floatIdleCrownAnim = new BTevaluator(
                 new CheckBBKey<BabeAnimMode>(this, BB_DO_IDLE_KEY, BabeAnimMode.FloatIdleCrown),
                 new LoopingAnimNode(this, JKContentManager.PlayerSprites._CurrentSprites.nbp_babe.GetFloatIdleCrown(), TIME_STEP)
                 );
 
-            BTevaluator idleAnims3 = new BTevaluator(
+            BTevaluator floatIdleAnim = new BTevaluator(
                 new CheckBBKey<BabeAnimMode>(this, BB_DO_IDLE_KEY, BabeAnimMode.FloatIdle),
                 new LoopingAnimNode(this, JKContentManager.PlayerSprites._CurrentSprites.nbp_babe.GetFloatIdle(), TIME_STEP)
                 );
 
-            BTevaluator idleAnims4 = new BTevaluator(
+            BTevaluator floatIdleImpressedAnim = new BTevaluator(
                 new CheckBBKey<BabeAnimMode>(this, BB_DO_IDLE_KEY, BabeAnimMode.FloatIdleImpressed),
                 new LoopingAnimNode(this, JKContentManager.PlayerSprites._CurrentSprites.nbp_babe.GetFloatIdleImpressed(), TIME_STEP)
                 );
 
-            BTevaluator idleAnims5 = new BTevaluator(
+            BTevaluator floatIdleArmAnim = new BTevaluator(
                 new CheckBBKey<BabeAnimMode>(this, BB_DO_IDLE_KEY, BabeAnimMode.FloatIdleArm),
                 new LoopingAnimNode(this, JKContentManager.PlayerSprites._CurrentSprites.nbp_babe.GetFloatIdleArm(), TIME_STEP)
                 );
 
-            BTevaluator idleAnims6 = new BTevaluator(
+            BTevaluator floatIdleArm2Anim = new BTevaluator(
                 new CheckBBKey<BabeAnimMode>(this, BB_DO_IDLE_KEY, BabeAnimMode.FloatIdleArm2),
                 new LoopingAnimNode(this, JKContentManager.PlayerSprites._CurrentSprites.nbp_babe.GetFloatIdleArm2(), TIME_STEP)
                 );
 
             BTselector idleAnimSelector = new BTselector(
-                idleAnims,
-                idleAnims3,
-                idleAnims2,
-                idleAnims4,
-                idleAnims5,
-                idleAnims6
+                groundIdleAnim,
+                floatIdleAnim,
+                floatIdleCrownAnim,
+                floatIdleImpressedAnim,
+                floatIdleArmAnim,
+                floatIdleArm2Anim
                 );
             #endregion
 
@@ -121,9 +121,6 @@ namespace JumpKing.GameManager.MultiEnding.NewBabePlusEnding.Actors
             #endregion
 
             #region Joke
-            var posA = new Vector2(0, 0.5f);
-            var posB = new Vector2(0, -0.5f);
-
             var jokeNodes = new BehaviorTree.BTsequencor();
             {
                 jokeNodes.AddChild(StateIdle);

@@ -54,36 +54,36 @@ namespace JumpKing.GameManager.MultiEnding.NewBabePlusEnding.Actors
                 Sprite[] deliver = _IsRaven ? JKContentManager.RavenSprites.CarryCrown : JKContentManager.PlayerSprites._CurrentSprites.NBPCherubsDeliver ;
                 float time = _IsRaven ? 0.1f : 1f / 30; 
                 Sprite[] escape = _IsRaven ? JKContentManager.RavenSprites.FlyEnding : JKContentManager.PlayerSprites._CurrentSprites.NBPCherubsEscape;
-                var anim0 = new BTevaluator(
+                var deliverAnim = new BTevaluator(
                     new CheckBBKey<CherubAnimMode>(this, BB_CHERUB_ANIM, CherubAnimMode.Deliver),
                     new LoopingAnimNode(this, deliver ,time)
                         );
 
-                var anim1 = new BTevaluator(
+                var escapeAnim = new BTevaluator(
                     new CheckBBKey<CherubAnimMode>(this, BB_CHERUB_ANIM, CherubAnimMode.Escape),
                     new LoopingAnimNode(this,escape, time)
                         );
 
                 var animSelector = new BTselector(
-                    anim0, anim1
+                    deliverAnim, escapeAnim
                     );
 
                 #endregion
 
-                var state0 = new SetBBKeyNode<CherubAnimMode>(this, BB_CHERUB_ANIM, CherubAnimMode.Deliver);
-                var state1 = new SetBBKeyNode<CherubAnimMode>(this, BB_CHERUB_ANIM, CherubAnimMode.Escape);
+                var setDeliver = new SetBBKeyNode<CherubAnimMode>(this, BB_CHERUB_ANIM, CherubAnimMode.Deliver);
+                var setEscape = new SetBBKeyNode<CherubAnimMode>(this, BB_CHERUB_ANIM, CherubAnimMode.Escape);
 
 
                 anims.AddChild(animSelector);
                 anims.AddChild(mainAnimSequence);
 
                 mainAnimSequence.AddChild(m_wait_until_start);
-                mainAnimSequence.AddChild(state0);
+                mainAnimSequence.AddChild(setDeliver);
                 mainAnimSequence.AddChild(new Cherubs.CherubsDeliver(this));
                 mainAnimSequence.AddChild(new BroadcastNode(MSG_NBP_CHERUB_DELIVERED));
 
                 mainAnimSequence.AddChild(new RecieverWaitNode(MSG_NBP_CHERUB_LEAVE_NOW));
-                mainAnimSequence.AddChild(state1);
+                mainAnimSequence.AddChild(setEscape);
                 mainAnimSequence.AddChild(new Cherubs.CherubsEscape(this));
 
                 mainAnimSequence.AddChild(new SuicideNode(this));

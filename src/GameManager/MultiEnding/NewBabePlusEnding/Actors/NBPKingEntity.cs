@@ -48,13 +48,13 @@ namespace JumpKing.GameManager.MultiEnding.NewBabePlusEnding.Actors
         {
             var sprites = JKContentManager.PlayerSprites._CurrentSprites.nbp_king;
 
-            CoupleAnim anim = new CoupleAnim(this, 
+            CoupleAnim walk_couple_anim = new CoupleAnim(this, 
                 sprites.GetSprite(KingSpriteLayers.NBPKing.SpriteKey.CoupleWalkOne),
                 sprites.GetSprite(KingSpriteLayers.NBPKing.SpriteKey.CoupleWalkTwo),
                 sprites.GetSprite(KingSpriteLayers.NBPKing.SpriteKey.CoupleWalkSmear),
                 2);
-            var condition = new CheckBBKey<AnimMode>(this, BB_ANIM_KEY, AnimMode.walk_right);
-            var walk_anim = new BehaviorTree.BTevaluator(condition, anim);
+            var walk_condition = new CheckBBKey<AnimMode>(this, BB_ANIM_KEY, AnimMode.walk_right);
+            var walk_anim = new BehaviorTree.BTevaluator(walk_condition, walk_couple_anim);
 
             List<Sprite> sprite_list = new List<Sprite>();
 
@@ -68,9 +68,9 @@ namespace JumpKing.GameManager.MultiEnding.NewBabePlusEnding.Actors
             sprite_list.Add(sprites.GetSprite(KingSpriteLayers.NBPKing.SpriteKey.CoupleFlyingFlap_2));
 
 
-            LoopingAnimNode anim2 = new LoopingAnimNode(this, sprite_list.ToArray(), 0.2f);
-            var condition2 = new CheckBBKey<AnimMode>(this, BB_ANIM_KEY, AnimMode.flying);
-            var flap_anim = new BehaviorTree.BTevaluator(condition2, anim2);
+            LoopingAnimNode flap_loop_anim = new LoopingAnimNode(this, sprite_list.ToArray(), 0.2f);
+            var flap_condition = new CheckBBKey<AnimMode>(this, BB_ANIM_KEY, AnimMode.flying);
+            var flap_anim = new BehaviorTree.BTevaluator(flap_condition, flap_loop_anim);
 
             var selector = new BehaviorTree.BTselector();
             selector.AddChild(walk_anim);
@@ -177,14 +177,14 @@ namespace JumpKing.GameManager.MultiEnding.NewBabePlusEnding.Actors
             move.AddChild(MoveNode.CreateFrom30FPS(this, 10, new Vector2(speed, -3)));
             main_script.AddChild(move);
 
-            var move2 = new BehaviorTree.BTsequencor();
-            BehaviorTree.BTsimultaneous end_portion2 = new BehaviorTree.BTsimultaneous();
-            end_portion2.AddChild(EndingScroll.CreateFrom30FPS(new Vector2(-3.5f, -1), 1));
-            end_portion2.AddChild(MoveNode.CreateFrom30FPS(this, 1, new Vector2(3.5f, 1)));
-            end_portion2.AddChild(move2);
-            main_script.AddChild(end_portion2);
-            move2.AddChild(new PauseNode(3));
-            move2.AddChild(new BroadcastNode(NewBabePlusEnding.BROADCAST_ENDING_DONE_NBP));
+            var end_wait = new BehaviorTree.BTsequencor();
+            BehaviorTree.BTsimultaneous end_portion = new BehaviorTree.BTsimultaneous();
+            end_portion.AddChild(EndingScroll.CreateFrom30FPS(new Vector2(-3.5f, -1), 1));
+            end_portion.AddChild(MoveNode.CreateFrom30FPS(this, 1, new Vector2(3.5f, 1)));
+            end_portion.AddChild(end_wait);
+            main_script.AddChild(end_portion);
+            end_wait.AddChild(new PauseNode(3));
+            end_wait.AddChild(new BroadcastNode(NewBabePlusEnding.BROADCAST_ENDING_DONE_NBP));
 
             //end script 
             main_script.AddChild(new BehaviorTree.EndNode());

@@ -81,15 +81,15 @@ namespace JumpKing.GameManager.MultiEnding.NewBabePlusEnding.Actors.Cherubs
             }
             else
             {
-                float x = -(SpriteEntity.Position.X - 240) * 0.25f;
+                float target_move_x = -(SpriteEntity.Position.X - 240) * 0.25f;
                 
-                if ((-move_x) < (-x))
+                if ((-move_x) < (-target_move_x))
                 {
                     _current.X += move_x;
                 }
                 else
                 {
-                    _current.X += x;
+                    _current.X += target_move_x;
                 }
                 _current.Y += (m_target_y - SpriteEntity.Position.Y) * 0.06f;
             }                
@@ -99,7 +99,7 @@ namespace JumpKing.GameManager.MultiEnding.NewBabePlusEnding.Actors.Cherubs
 
         private Vector2 GetLerpPos()
         {
-            float amount = (float)this.m_buffer_tick / (float)HERTZ;
+            float amount = this.m_buffer_tick / (float)HERTZ;
            
             return Vector2.Lerp(_last, _current, amount);
         }

@@ -60,7 +60,7 @@ namespace JumpKing.GameManager.MultiEnding.NewBabePlusEnding.Actors.Cherubs
             }
             
 
-            this.SpriteEntity.Position += m_velocity / (float) CherubsEscape.HERTZ;            
+            this.SpriteEntity.Position += m_velocity / CherubsEscape.HERTZ;            
 
             if (JumpGame.GAME_RECT.Contains(this.SpriteEntity.Position))
             {
