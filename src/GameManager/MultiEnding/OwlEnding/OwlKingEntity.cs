@@ -170,18 +170,18 @@ namespace JumpKing.GameManager.MultiEnding.OwlEnding
             seq.AddChild(new BroadcastNode(OWL_KING_DO_BIRD_CHECK));
 
             BTsimSelector sel = new BTsimSelector();
-            BTsequencor seq2 = new BTsequencor();
-            BTsequencor seq3 = new BTsequencor();
-            sel.AddChild(seq2);
-            sel.AddChild(seq3);
+            BTsequencor crown_seq = new BTsequencor();
+            BTsequencor no_crown_seq = new BTsequencor();
+            sel.AddChild(crown_seq);
+            sel.AddChild(no_crown_seq);
 
-            seq2.AddChild(new RecieverWaitNode(OwlBirdEntity.TSUCHINOKO_GIVING_CROWN));
-            seq2.AddChild(new PauseNode(1.0f));
-            seq2.AddChild(new SetSpriteNode(this, JKContentManager.PlayerSprites.idle));
-            seq2.AddChild(new RecieverWaitNode(OwlBirdEntity.TSUCHINOKO_GIVING_CROWN_DONE));
+            crown_seq.AddChild(new RecieverWaitNode(OwlBirdEntity.TSUCHINOKO_GIVING_CROWN));
+            crown_seq.AddChild(new PauseNode(1.0f));
+            crown_seq.AddChild(new SetSpriteNode(this, JKContentManager.PlayerSprites.idle));
+            crown_seq.AddChild(new RecieverWaitNode(OwlBirdEntity.TSUCHINOKO_GIVING_CROWN_DONE));
 
-            seq3.AddChild(new RecieverWaitNode(OwlBirdEntity.TSUCHINOKO_NO_CROWN));
-            seq3.AddChild(new PauseNode(2.0f));
+            no_crown_seq.AddChild(new RecieverWaitNode(OwlBirdEntity.TSUCHINOKO_NO_CROWN));
+            no_crown_seq.AddChild(new PauseNode(2.0f));
 
             seq.AddChild(sel);
             seq.AddChild(new BroadcastNode(OWL_KING_ENTITY_GOT_CROWN));
@@ -229,57 +229,57 @@ namespace JumpKing.GameManager.MultiEnding.OwlEnding
             jump_sim.AddChild(new StaticNode(EndingScroll.CreateFromReps(new Vector2(-PlayerValues.SPEED, 0), 1), BTresult.Failure));
             seq.AddChild(new BroadcastNode(OWL_KING_DESTROY_GARGOYLE));
 
-            var m_seq = new BTsequencor();
+            var flight_seq = new BTsequencor();
 
-            BTsimultaneous sim2 = new BTsimultaneous();
-            sim2.AddChild(EndingScroll.CreateFrom30FPS(new Vector2(-3.5f, 0), 1));
-            sim2.AddChild(MoveNode.CreateFrom30FPS(this, 1, new Vector2(3.5f, 0)));
+            BTsimultaneous flight_sim = new BTsimultaneous();
+            flight_sim.AddChild(EndingScroll.CreateFrom30FPS(new Vector2(-3.5f, 0), 1));
+            flight_sim.AddChild(MoveNode.CreateFrom30FPS(this, 1, new Vector2(3.5f, 0)));
             
-            sim2.AddChild(m_seq);
+            flight_sim.AddChild(flight_seq);
 
-            seq.AddChild(sim2);
+            seq.AddChild(flight_sim);
 
-            m_seq.AddChild(GetSpriteNode(OwlKing.SpriteKey.CoupleSquash));
-            m_seq.AddChild(new PlaySFX(JKContentManager.Audio.Player.Splat));
-            m_seq.AddChild(new PlaySFX(JKContentManager.Audio.Babe.Scream));
-            m_seq.AddChild(new PauseNode(0.1f));
-            m_seq.AddChild(anims.flying_holding);
+            flight_seq.AddChild(GetSpriteNode(OwlKing.SpriteKey.CoupleSquash));
+            flight_seq.AddChild(new PlaySFX(JKContentManager.Audio.Player.Splat));
+            flight_seq.AddChild(new PlaySFX(JKContentManager.Audio.Babe.Scream));
+            flight_seq.AddChild(new PauseNode(0.1f));
+            flight_seq.AddChild(anims.flying_holding);
 
             float flyspeed = 3.5f;
-            int fly_sec = 30 / 5;
+            int fly_reps = 30 / 5;
             BTsimultaneous fly = new BTsimultaneous();
-            m_seq.AddChild(fly);
-            fly.AddChild(EndingScroll.CreateFrom30FPS(new Vector2(-flyspeed, 0), fly_sec));
-            fly.AddChild(MoveNode.CreateFrom30FPS(this, fly_sec, new Vector2(flyspeed, 0)));
+            flight_seq.AddChild(fly);
+            fly.AddChild(EndingScroll.CreateFrom30FPS(new Vector2(-flyspeed, 0), fly_reps));
+            fly.AddChild(MoveNode.CreateFrom30FPS(this, fly_reps, new Vector2(flyspeed, 0)));
 
-            m_seq.AddChild(EndingScroll.CreateFromReps(new Vector2(0, -1), OFFSET));
+            flight_seq.AddChild(EndingScroll.CreateFromReps(new Vector2(0, -1), OFFSET));
             
-            m_seq.AddChild(new PauseNode(4));
-            m_seq.AddChild(anims.stop);
-            m_seq.AddChild(GetSpriteNode(OwlKing.SpriteKey.FlyingReposition_0));
+            flight_seq.AddChild(new PauseNode(4));
+            flight_seq.AddChild(anims.stop);
+            flight_seq.AddChild(GetSpriteNode(OwlKing.SpriteKey.FlyingReposition_0));
             
-            m_seq.AddChild(new PauseNode(0.5f));
-            m_seq.AddChild(GetSpriteNode(OwlKing.SpriteKey.FlyingReposition_1));
+            flight_seq.AddChild(new PauseNode(0.5f));
+            flight_seq.AddChild(GetSpriteNode(OwlKing.SpriteKey.FlyingReposition_1));
             
-            m_seq.AddChild(new PauseNode(0.2f));
+            flight_seq.AddChild(new PauseNode(0.2f));
 
-            m_seq.AddChild(anims.flying_sitting);
+            flight_seq.AddChild(anims.flying_sitting);
 
-            m_seq.AddChild(new PauseNode(3));
+            flight_seq.AddChild(new PauseNode(3));
 
-            m_seq.AddChild(anims.flying_babe_look);
+            flight_seq.AddChild(anims.flying_babe_look);
 
-            m_seq.AddChild(new PauseNode(3f / 2));
+            flight_seq.AddChild(new PauseNode(3f / 2));
 
-            m_seq.AddChild(anims.flying_couple_look);
+            flight_seq.AddChild(anims.flying_couple_look);
 
-            m_seq.AddChild(new PauseNode(3f / 2 - 0.3f));
+            flight_seq.AddChild(new PauseNode(3f / 2 - 0.3f));
 
-            m_seq.AddChild(anims.flying_babe_blush);
-            m_seq.AddChild(new PlaySFX(JKContentManager.Audio.Babe.Kiss));
+            flight_seq.AddChild(anims.flying_babe_blush);
+            flight_seq.AddChild(new PlaySFX(JKContentManager.Audio.Babe.Kiss));
             
-            m_seq.AddChild(new BroadcastNode(CUTSCENE_DONE));
-            m_seq.AddChild(new BehaviorTree.EndNode());
+            flight_seq.AddChild(new BroadcastNode(CUTSCENE_DONE));
+            flight_seq.AddChild(new BehaviorTree.EndNode());
             
             BTsimultaneous sim = new BTsimultaneous();
             sim.AddChild(anims.node);
