@@ -32,11 +32,11 @@ namespace JumpKing.GameManager.MultiEnding
 
         private void AddEnding(IEnding p_ending)
         {
-            int[] temp = WIN_SCREENS0;
+            int[] old_screens = WIN_SCREENS0;
             WIN_SCREENS0 = new int[WIN_SCREENS0.Length + 1];
-            for(int i=0; i<temp.Length; i++)
+            for(int i=0; i<old_screens.Length; i++)
             {
-                WIN_SCREENS0[i] = temp[i];
+                WIN_SCREENS0[i] = old_screens[i];
             }
             WIN_SCREENS0[WIN_SCREENS0.Length - 1] = p_ending.GetEndingScreen0();
             

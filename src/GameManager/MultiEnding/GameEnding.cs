@@ -61,7 +61,7 @@ namespace JumpKing.GameManager.MultiEnding
             
             //credits roll
             int credit_count = LanguageManager.CREDITS_ROLL.Length;
-            FadeTextEntity.TimeSections credit_header = new FadeTextEntity.TimeSections
+            FadeTextEntity.TimeSections credit_times = new FadeTextEntity.TimeSections
             {
                 fade_in_time = 1,
                 stay_time = (3.0f*(10.0f/credit_count)) + (2.0f*(10.0f/credit_count)) - 2,//ScreenManager manages 10s of credits. subtract by 2 to smooth timings w/out the m_end_pause impacting this
@@ -74,7 +74,7 @@ namespace JumpKing.GameManager.MultiEnding
             {
                 BTsimultaneous section = new BTsimultaneous();
 
-                section.AddChild(new SpawnTextNode(credit.header.ToUpper(), begin_pos, Vector2.One/2f, credit_header, Color.White, JKContentManager.Font.OptimusUnderline));
+                section.AddChild(new SpawnTextNode(credit.header.ToUpper(), begin_pos, Vector2.One/2f, credit_times, Color.White, JKContentManager.Font.OptimusUnderline));
 
                 float offset = JKContentManager.Font.MenuFont.MeasureString(credit.header).Y;
                 offset += 4;//extra shift for the underlined font
@@ -82,7 +82,7 @@ namespace JumpKing.GameManager.MultiEnding
                 float delta_y = JKContentManager.Font.MenuFont.MeasureString(credit.people[0]).Y;
                 for(int i=0; i<credit.people.Length; i++)
                 {
-                    section.AddChild(new SpawnTextNode(credit.people[i], begin_pos + new Vector2(0, offset + i * delta_y), Vector2.One/2f, credit_header, Color.White));
+                    section.AddChild(new SpawnTextNode(credit.people[i], begin_pos + new Vector2(0, offset + i * delta_y), Vector2.One/2f, credit_times, Color.White));
                 }
 
                 root.AddChild(section);
@@ -91,11 +91,11 @@ namespace JumpKing.GameManager.MultiEnding
             root.AddChild(m_fade);
             root.AddChild(m_end_pause);
 
-            RunAllAnySuccess test = new RunAllAnySuccess();
-            test.AddChild(root);
-            test.AddChild(new SkipCredits());
+            RunAllAnySuccess skippable = new RunAllAnySuccess();
+            skippable.AddChild(root);
+            skippable.AddChild(new SkipCredits());
 
-            return new BTmanager(test);
+            return new BTmanager(skippable);
         }
 
         private void OnEnd()
