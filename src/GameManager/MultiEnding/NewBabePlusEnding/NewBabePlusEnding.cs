@@ -78,13 +78,13 @@ namespace JumpKing.GameManager.MultiEnding.NewBabePlusEnding
 
         private BTmanager MakeBT()
         {
-            BTsequencor bt_manager = new BTsequencor();
-            bt_manager.AddChild(new BTPlayMusic(JKContentManager.Audio.Music.Ending2));
-            bt_manager.AddChild(EndingScroll.CreateStartPanCameraNBP());
-            bt_manager.AddChild(new BroadcastNode(BROADCAST_SCROLL_OVER_NBP));
-            bt_manager.AddChild(new RecieverWaitNode(BROADCAST_ENDING_DONE_NBP));
+            BTsequencor sequence = new BTsequencor();
+            sequence.AddChild(new BTPlayMusic(JKContentManager.Audio.Music.Ending2));
+            sequence.AddChild(EndingScroll.CreateStartPanCameraNBP());
+            sequence.AddChild(new BroadcastNode(BROADCAST_SCROLL_OVER_NBP));
+            sequence.AddChild(new RecieverWaitNode(BROADCAST_ENDING_DONE_NBP));
             
-            return new BTmanager(bt_manager);
+            return new BTmanager(sequence);
         }
 
         public override void OnEndingQuit()
