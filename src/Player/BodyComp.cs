@@ -77,12 +77,12 @@ namespace JumpKing.Player
 
 		protected override void Update(float p_delta)
 		{
-			bool is_in_water = this._is_in_water;
+			bool was_in_water = this._is_in_water;
 			LevelScreen.CollisionInfo collisionInfo = LevelManager.GetCollisionInfo(this.GetHitbox());
 			this._is_on_sand = collisionInfo.sand;
 			this.UpdateWind(collisionInfo.wind);
 			this._is_in_water = LevelManager.IsInWater(this.GetHitbox());
-			if (is_in_water != this.IsInWater)
+			if (was_in_water != this.IsInWater)
 			{
 				Rectangle hitbox = this.GetHitbox();
 				Point center = hitbox.Center;
@@ -107,10 +107,10 @@ namespace JumpKing.Player
 				}
 				JumpParticleEntity.CreateWaterSplashParticle(center, this.IsInWater);
 			}
-			bool flag = false;
+			bool bumped = false;
 			this._last_velocity = this.velocity;
 			float x = this.velocity.X;
-			int direction = (x > 0f) ? 1 : -1;
+			int direction_x = (x > 0f) ? 1 : -1;
 			if (this.CheckWall())
 			{
 				this.position += this.velocity;
@@ -125,46 +125,45 @@ namespace JumpKing.Player
 			{
 				this.position.X = this.position.X + x * waterMultiplier;
 			}
-			bool flag2;
-			this.CapPosition(out flag2);
-			bool flag3 = false;
+			bool capped_x;
+			this.CapPosition(out capped_x);
+			bool hit_slope_x = false;
 			if (this.CheckWall(out collisionInfo) || this.SandIsWallX(collisionInfo))
 			{
-				this.position.X = (float)this.position.ToPoint().ToVector2().X;
-				LevelScreen.CollisionInfo collisionInfo2 = collisionInfo;
+				this.position.X = this.position.ToPoint().ToVector2().X;
+				LevelScreen.CollisionInfo next_info = collisionInfo;
 				do
 				{
-					collisionInfo = collisionInfo2;
-					this.position.X = this.position.X - (float)direction;
+					collisionInfo = next_info;
+					this.position.X = this.position.X - direction_x;
 				}
-				while (!(!this.CheckWall(out collisionInfo2) && !this.SandIsWallX(collisionInfo2)));
+				while (!(!this.CheckWall(out next_info) && !this.SandIsWallX(next_info)));
 				if (collisionInfo.slope == SlopeType.None)
 				{
 					this.velocity.X = this.velocity.X * -PlayerValues.BOUNCE;
 					this._knocked = true;
-					if (!this.IsOnGround || (double)this.velocity.Y <= 0.0)
+					if (!this.IsOnGround || this.velocity.Y <= 0f)
 					{
-						flag = true;
+						bumped = true;
 					}
 				}
 				else
 				{
-					flag3 = true;
-					if (this.IsOnGround && Math.Abs(this.velocity.X) <= PlayerValues.WALK_SPEED && (double)this.velocity.Y > 0.0)
+					hit_slope_x = true;
+					if (this.IsOnGround && Math.Abs(this.velocity.X) <= PlayerValues.WALK_SPEED && this.velocity.Y > 0f)
 					{
 						this.velocity.X = 0f;
 					}
 					else if (Vector2.Dot(this.LastVelocity, collisionInfo.normal) < 0f)
 					{
-						SolvonoMaths.VectorMath.UnitVectorPair2D unitVectorPair2D = SolvonoMaths.VectorMath.MakeComposite(this.velocity, collisionInfo.normal);
-						this.velocity = unitVectorPair2D.i;
+						this.velocity = SolvonoMaths.VectorMath.MakeComposite(this.velocity, collisionInfo.normal).i;
 					}
 				}
 			}
-			int direction2 = ((double)this.velocity.Y > 0.0) ? 1 : -1;
+			int direction_y = (this.velocity.Y > 0f) ? 1 : -1;
 			if (this.IsOnSand)
 			{
-				if ((double)this.velocity.Y > 0.0)
+				if (this.velocity.Y > 0f)
 				{
 					this.position.Y = this.position.Y + this.velocity.Y * waterMultiplier;
 				}
@@ -176,48 +175,47 @@ namespace JumpKing.Player
 			else
 			{
 				this.position.Y = this.position.Y + this.velocity.Y * waterMultiplier;
-				if (this.IsOnGround && (double)this.velocity.Y > 0.0)
+				if (this.IsOnGround && this.velocity.Y > 0f)
 				{
 					this.position.Y += 1f;
 				}
 			}
-			bool flag4 = false;
+			bool hit_y = false;
 			this._is_on_snow = false;
 			if (this.CheckWall(out collisionInfo) || this.SandIsWallY(collisionInfo))
 			{
-				flag4 = true;
+				hit_y = true;
 				this._is_on_ice = collisionInfo.ice;
-				this.position.Y = (float)this.position.ToPoint().ToVector2().Y;
-				LevelScreen.CollisionInfo collisionInfo3 = collisionInfo;
+				this.position.Y = this.position.ToPoint().ToVector2().Y;
+				LevelScreen.CollisionInfo next_info = collisionInfo;
 				do
 				{
-					collisionInfo = collisionInfo3;
-					this.position.Y = this.position.Y - (float)direction2;
+					collisionInfo = next_info;
+					this.position.Y = this.position.Y - direction_y;
 				}
-				while (!(!this.CheckWall(out collisionInfo3) && !this.SandIsWallY(collisionInfo3)));
-				if (!collisionInfo3.sand)
+				while (!(!this.CheckWall(out next_info) && !this.SandIsWallY(next_info)));
+				if (!next_info.sand)
 				{
 					collisionInfo.sand = false;
 				}
-				if (direction2 > 0)
+				if (direction_y > 0)
 				{
-					bool flag5 = collisionInfo.slope != SlopeType.None;
+					bool on_slope = collisionInfo.slope != SlopeType.None;
 					this._is_on_ground = true;
-					if (flag5)
+					if (on_slope)
 					{
 						this._is_on_ground = false;
 						if (Vector2.Dot(this.LastVelocity, collisionInfo.normal) < 0f)
 						{
-							SolvonoMaths.VectorMath.UnitVectorPair2D unitVectorPair2D2 = SolvonoMaths.VectorMath.MakeComposite(this.velocity, collisionInfo.normal);
-							this.velocity = unitVectorPair2D2.i;
+							this.velocity = SolvonoMaths.VectorMath.MakeComposite(this.velocity, collisionInfo.normal).i;
 							this._knocked = true;
 						}
 						else
 						{
-							flag5 = false;
+							on_slope = false;
 						}
 					}
-					if (!flag5)
+					if (!on_slope)
 					{
 						this._knocked = false;
 						if (collisionInfo.snow)
@@ -228,32 +226,31 @@ namespace JumpKing.Player
 				}
 				else
 				{
-					flag = true;
+					bumped = true;
 					if (collisionInfo.slope == SlopeType.None)
 					{
 						this.velocity.X = this.velocity.X * PlayerValues.BOUNCE;
 					}
 					else if (Vector2.Dot(this.LastVelocity, collisionInfo.normal) < 0f)
 					{
-						SolvonoMaths.VectorMath.UnitVectorPair2D unitVectorPair2D3 = SolvonoMaths.VectorMath.MakeComposite(this.velocity, collisionInfo.normal);
-						this.velocity.Y = unitVectorPair2D3.i.Y;
+						this.velocity.Y = SolvonoMaths.VectorMath.MakeComposite(this.velocity, collisionInfo.normal).i.Y;
 						this.velocity.X = this.velocity.X * PlayerValues.BOUNCE;
 					}
 				}
-				if (collisionInfo.slope == SlopeType.None || (double)this.velocity.Y <= 0.0 || this.IsOnGround)
+				if (collisionInfo.slope == SlopeType.None || this.velocity.Y <= 0f || this.IsOnGround)
 				{
 					this.velocity.Y = 0f;
 				}
 			}
 			else
 			{
-				if (collisionInfo.quark && (double)this.velocity.Y == PlayerValues.MAX_FALL)
+				if (collisionInfo.quark && this.velocity.Y == PlayerValues.MAX_FALL)
 				{
-					if (flag2)
+					if (capped_x)
 					{
 						this.velocity.X = 0f;
 					}
-					this.position.Y = (float)((int)Math.Ceiling((double)(this.position.Y / 8f)) * 8);
+					this.position.Y = (int)Math.Ceiling(this.position.Y / 8f) * 8;
 				}
 				this._is_on_ground = false;
 				this._is_on_ice = false;
@@ -266,17 +263,17 @@ namespace JumpKing.Player
 				this.velocity.Y = Math.Min(0.75f, this.velocity.Y);
 				this._knocked = false;
 			}
-			if (flag3 && !flag4 && direction2 > 0 && !this.IsKnocked)
+			if (hit_slope_x && !hit_y && direction_y > 0 && !this.IsKnocked)
 			{
 				this.velocity.X = this.velocity.X * -PlayerValues.BOUNCE;
 				this._knocked = true;
-				flag = true;
+				bumped = true;
 			}
 			if (this.IsOnIce)
 			{
 				this.velocity.X = SolvonoMath.MoveTowards(this.velocity.X, 0f, PlayerValues.ICE_FRICTION);
 			}
-			if (flag && ISettingManager<SoundPrefsRuntime, SoundPrefs>.instance.GetPrefs().sfx_on)
+			if (bumped && ISettingManager<SoundPrefsRuntime, SoundPrefs>.instance.GetPrefs().sfx_on)
 			{
 				if (this.IsInWater)
 				{
@@ -341,18 +338,18 @@ namespace JumpKing.Player
 						this.position.X = this.position.X - 480f;
 					}
 					int index = LevelManager.CurrentScreen.teleport.GetIndex0();
-					int num = (int)(-(this.position.Y - 360f) / 360f);
-					int num2 = index - num;
-					this.position.Y = this.position.Y - (float)(360 * num2);
-					center.Y -= 360 * num2;
+					int screen_index = (int)(-(this.position.Y - 360f) / 360f);
+					int screen_shift = index - screen_index;
+					this.position.Y = this.position.Y - 360 * screen_shift;
+					center.Y -= 360 * screen_shift;
 					Camera.UpdateCamera(center);
 				}
 			}
 			else
 			{
 				float x = this.position.X;
-				this.position.X = Math.Max((float)(-this.m_width / 2), this.position.X);
-				this.position.X = Math.Min((float)(480 - this.m_width / 2), this.position.X);
+				this.position.X = Math.Max(-this.m_width / 2, this.position.X);
+				this.position.X = Math.Min(480 - this.m_width / 2, this.position.X);
 				if (x != this.position.X)
 				{
 					p_capped_x = true;
