@@ -119,7 +119,7 @@ namespace JumpKing.Player
 			float waterMultiplier = this.GetWaterMultiplier();
 			if (this.IsOnSand)
 			{
-				this.position.X = this.position.X + x * waterMultiplier * 0.25f;
+				this.position.X = this.position.X + x * waterMultiplier * PlayerValues.SAND_MOVE_MULTIPLIER;
 			}
 			else
 			{
@@ -169,7 +169,7 @@ namespace JumpKing.Player
 				}
 				else
 				{
-					this.position.Y = this.position.Y + this.velocity.Y * waterMultiplier * 0.5f;
+					this.position.Y = this.position.Y + this.velocity.Y * waterMultiplier * PlayerValues.SAND_JUMP_MULTIPLIER;
 				}
 			}
 			else
@@ -250,7 +250,7 @@ namespace JumpKing.Player
 					{
 						this.velocity.X = 0f;
 					}
-					this.position.Y = (int)Math.Ceiling(this.position.Y / 8f) * 8;
+					this.position.Y = (int)Math.Ceiling(this.position.Y / LevelManager.BLOCK_SIZE) * LevelManager.BLOCK_SIZE;
 				}
 				this._is_on_ground = false;
 				this._is_on_ice = false;
@@ -260,7 +260,7 @@ namespace JumpKing.Player
 			this._is_on_sand = collisionInfo.sand;
 			if (this._is_on_sand)
 			{
-				this.velocity.Y = Math.Min(0.75f, this.velocity.Y);
+				this.velocity.Y = Math.Min(PlayerValues.SAND_FALL_SPEED, this.velocity.Y);
 				this._knocked = false;
 			}
 			if (hit_slope_x && !hit_y && direction_y > 0 && !this.IsKnocked)
@@ -327,21 +327,21 @@ namespace JumpKing.Player
 			if (LevelManager.CurrentScreen.CanTeleport)
 			{
 				Point center = this.GetHitbox().Center;
-				if (center.X < 0 || center.X > 480)
+				if (center.X < 0 || center.X > LevelManager.PIXEL_WIDTH)
 				{
 					if (center.X < 0)
 					{
-						this.position.X = this.position.X + 480f;
+						this.position.X = this.position.X + LevelManager.PIXEL_WIDTH;
 					}
-					if (center.X > 480)
+					if (center.X > LevelManager.PIXEL_WIDTH)
 					{
-						this.position.X = this.position.X - 480f;
+						this.position.X = this.position.X - LevelManager.PIXEL_WIDTH;
 					}
 					int index = LevelManager.CurrentScreen.teleport.GetIndex0();
-					int screen_index = (int)(-(this.position.Y - 360f) / 360f);
+					int screen_index = (int)(-(this.position.Y - LevelManager.PIXEL_HEIGHT) / LevelManager.PIXEL_HEIGHT);
 					int screen_shift = index - screen_index;
-					this.position.Y = this.position.Y - 360 * screen_shift;
-					center.Y -= 360 * screen_shift;
+					this.position.Y = this.position.Y - LevelManager.PIXEL_HEIGHT * screen_shift;
+					center.Y -= LevelManager.PIXEL_HEIGHT * screen_shift;
 					Camera.UpdateCamera(center);
 				}
 			}
@@ -349,7 +349,7 @@ namespace JumpKing.Player
 			{
 				float x = this.position.X;
 				this.position.X = Math.Max(-this.m_width / 2, this.position.X);
-				this.position.X = Math.Min(480 - this.m_width / 2, this.position.X);
+				this.position.X = Math.Min(LevelManager.PIXEL_WIDTH - this.m_width / 2, this.position.X);
 				if (x != this.position.X)
 				{
 					p_capped_x = true;
