@@ -24,27 +24,26 @@ namespace JumpKing.Player
 
 		private void Scroll(MouseState mouse)
 		{
-			int num = mouse.ScrollWheelValue / 120;
-			int num2 = num - DebugTeleport.last_scroll;
-			DebugTeleport.last_scroll = num;
-			if (num2 == 0)
+			int scroll = mouse.ScrollWheelValue / 120;
+			int scrolled_screens = scroll - DebugTeleport.last_scroll;
+			DebugTeleport.last_scroll = scroll;
+			if (scrolled_screens == 0)
 			{
 				return;
 			}
 			int currentScreen = Camera.CurrentScreen;
-			int num3 = 360;
-			if (currentScreen + num2 >= LevelManager.TotalScreens)
+			if (currentScreen + scrolled_screens >= LevelManager.TotalScreens)
 			{
 				return;
 			}
-			if (currentScreen + num2 < 0)
+			if (currentScreen + scrolled_screens < 0)
 			{
 				return;
 			}
-			BodyComp component = base.GetComponent<BodyComp>();
-			component.position.Y -= (float)(num3 * num2);
-			component.velocity = Vector2.Zero;
-			Camera.UpdateCamera(component.GetHitbox().Center);
+			BodyComp body = base.GetComponent<BodyComp>();
+			body.position.Y -= LevelManager.PIXEL_HEIGHT * scrolled_screens;
+			body.velocity = Vector2.Zero;
+			Camera.UpdateCamera(body.GetHitbox().Center);
 		}
 
 		private void Click(MouseState mouse)
@@ -53,21 +52,19 @@ namespace JumpKing.Player
 			{
 				return;
 			}
-			BodyComp component = base.GetComponent<BodyComp>();
-			int num = -Camera.CurrentScreen;
-			int num2 = 360;
-			Point point = new Point(18, 26);
-			Point point2 = mouse.Position;
+			BodyComp body = base.GetComponent<BodyComp>();
+			Point player_size = new Point(PlayerValues.PLAYER_WIDTH, PlayerValues.PLAYER_HEIGHT);
+			Point mouse_position = mouse.Position;
 			Rectangle gameRect = Game1.instance.GetGameRect();
-			point2.X -= gameRect.X;
-			point2.Y -= gameRect.Y;
-			point2.X = (int)((float)point2.X / (float)gameRect.Width * 480f);
-			point2.Y = (int)((float)point2.Y / (float)gameRect.Height * 360f);
-			point2.X = SolvonoMath.Clamp<int>(point2.X, 0, 480 - point.X / 2 - 1);
-			point2.Y = SolvonoMath.Clamp<int>(point2.Y, 0, 360 - point.Y / 2 - 1);
-			component.position.Y = (float)(num * num2 + point2.Y);
-			component.position.X = (float)point2.X;
-			component.velocity = Vector2.Zero;
+			mouse_position.X -= gameRect.X;
+			mouse_position.Y -= gameRect.Y;
+			mouse_position.X = (int)((float)mouse_position.X / gameRect.Width * Game1.WIDTH);
+			mouse_position.Y = (int)((float)mouse_position.Y / gameRect.Height * Game1.HEIGHT);
+			mouse_position.X = SolvonoMath.Clamp<int>(mouse_position.X, 0, Game1.WIDTH - player_size.X / 2 - 1);
+			mouse_position.Y = SolvonoMath.Clamp<int>(mouse_position.Y, 0, Game1.HEIGHT - player_size.Y / 2 - 1);
+			body.position.Y = -Camera.CurrentScreen * LevelManager.PIXEL_HEIGHT + mouse_position.Y;
+			body.position.X = mouse_position.X;
+			body.velocity = Vector2.Zero;
 		}
 	}
 }
