@@ -61,16 +61,16 @@ namespace JumpKing.Player
 			{
 				get
 				{
-					int num = 0;
+					int x = 0;
 					if (this.right)
 					{
-						num++;
+						x++;
 					}
 					if (this.left)
 					{
-						num--;
+						x--;
 					}
-					return new Point(num, 0);
+					return new Point(x, 0);
 				}
 			}
 		}

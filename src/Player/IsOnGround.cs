@@ -15,8 +15,8 @@ namespace JumpKing.Player
 
 		protected override BTresult MyRun(TickData p_data)
 		{
-			bool flag = this.body.IsOnGround || this.body.IsOnSand;
-			if (flag && this.last_result != BTresult.Success)
+			bool on_ground = this.body.IsOnGround || this.body.IsOnSand;
+			if (on_ground && this.last_result != BTresult.Success)
 			{
 				if (Skins.SkinManager.IsWearingSkin(Items.GiantBoots))
 				{
@@ -48,7 +48,7 @@ namespace JumpKing.Player
 					SnowParticleEntity.CreateParticle(hitbox.Center.X, hitbox.Bottom);
 				}
 			}
-			return flag ? BTresult.Success : BTresult.Failure;
+			return on_ground ? BTresult.Success : BTresult.Failure;
 		}
 	}
 }
