@@ -15,7 +15,7 @@ namespace JumpKing.Player
 			{
 				this.player.SetSprite(JKContentManager.PlayerSprites.jump_bounce);
 			}
-			else if ((double)this.body.velocity.Y > 0.0)
+			else if (this.body.velocity.Y > 0f)
 			{
 				this.player.SetSprite(JKContentManager.PlayerSprites.jump_fall);
 			}

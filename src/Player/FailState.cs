@@ -46,7 +46,7 @@ namespace JumpKing.Player
 			if (this.m_evaluate)
 			{
 				this.m_evaluate = false;
-				if ((double)this.body.LastVelocity.Y != PlayerValues.MAX_FALL)
+				if (this.body.LastVelocity.Y != PlayerValues.MAX_FALL)
 				{
 					return BTresult.Failure;
 				}
