@@ -78,7 +78,7 @@ namespace JumpKing.Player
 
 		private void SetComponents()
 		{
-			this.m_body = new BodyComp(new Vector2(240f, 200f), 18, 26);
+			this.m_body = new BodyComp(new Vector2(240f, 200f), PlayerValues.PLAYER_WIDTH, PlayerValues.PLAYER_HEIGHT);
 			this.m_bt = this.MakeBT();
 			base.AddComponents(new EntityComponent.Component[]
 			{
@@ -91,78 +91,78 @@ namespace JumpKing.Player
 
 		private BehaviorTreeComp MakeBT()
 		{
-			BTselector bTselector = new BTselector(new IBTnode[0]);
-			BTselector bTselector2 = new BTselector(new IBTnode[0]);
-			BTselector bTselector3 = new BTselector(new IBTnode[0]);
-			BTsequencor bTsequencor = new BTsequencor();
+			BTselector fail_or_stand = new BTselector(new IBTnode[0]);
+			BTselector jump_or_walk = new BTselector(new IBTnode[0]);
+			BTselector move_or_idle = new BTselector(new IBTnode[0]);
+			BTsequencor standing = new BTsequencor();
 			this.m_fail_state = new FailState(this);
-			BTsimultaneous bTsimultaneous = new BTsimultaneous(new IBTnode[0]);
-			BTsequencor bTsequencor2 = new BTsequencor();
-			bTsimultaneous.AddChild(bTselector);
-			bTsimultaneous.AddChild(bTsequencor2);
-			bTsequencor2.AddChild(new IsWearingSkin(Items.GiantBoots));
-			bTsequencor2.AddChild(new IsOnGround(this));
-			bTsequencor2.AddChild(new DisableComponent(this, this.m_body));
-			bTsequencor2.AddChild(new SetScreenShakeNode(this.m_screen_shake, new Point(0, -2), 0.96f));
-			bTsequencor2.AddChild(new PauseNode(0.05f));
-			bTsequencor2.AddChild(new EnableComponent(this, this.m_body));
-			bTsequencor2.AddChild(new PauseNode(0.15f));
-			bTsequencor2.AddChild(new SetScreenShakeNode(this.m_screen_shake, new Point(0, 0), 1f));
-			bTsequencor2.AddChild(new EndNode());
-			BTevaluator child = new BTevaluator(new IsOnGround(this), new StaticNode(bTsimultaneous, BTresult.Success));
-			bTselector.AddChild(this.m_fail_state);
-			bTselector.AddChild(bTsequencor);
-			bTsequencor.AddChild(new SetSpriteNode(this, JKContentManager.PlayerSprites.idle));
-			bTsequencor.AddChild(bTselector3);
+			BTsimultaneous on_ground = new BTsimultaneous(new IBTnode[0]);
+			BTsequencor giant_boots_landing = new BTsequencor();
+			on_ground.AddChild(fail_or_stand);
+			on_ground.AddChild(giant_boots_landing);
+			giant_boots_landing.AddChild(new IsWearingSkin(Items.GiantBoots));
+			giant_boots_landing.AddChild(new IsOnGround(this));
+			giant_boots_landing.AddChild(new DisableComponent(this, this.m_body));
+			giant_boots_landing.AddChild(new SetScreenShakeNode(this.m_screen_shake, new Point(0, -2), 0.96f));
+			giant_boots_landing.AddChild(new PauseNode(0.05f));
+			giant_boots_landing.AddChild(new EnableComponent(this, this.m_body));
+			giant_boots_landing.AddChild(new PauseNode(0.15f));
+			giant_boots_landing.AddChild(new SetScreenShakeNode(this.m_screen_shake, new Point(0, 0), 1f));
+			giant_boots_landing.AddChild(new EndNode());
+			BTevaluator ground_evaluator = new BTevaluator(new IsOnGround(this), new StaticNode(on_ground, BTresult.Success));
+			fail_or_stand.AddChild(this.m_fail_state);
+			fail_or_stand.AddChild(standing);
+			standing.AddChild(new SetSpriteNode(this, JKContentManager.PlayerSprites.idle));
+			standing.AddChild(move_or_idle);
 			JumpState jumpState = new JumpState(this);
-			BTsequencor bTsequencor3 = new BTsequencor();
-			bTsequencor3.AddChild(new Walk(this));
-			bTsequencor3.AddChild(new WalkAnim(this));
-			BTsequencor bTsequencor4 = new BTsequencor();
-			bTsequencor4.AddChild(jumpState);
-			bTsequencor4.AddChild(new EnableComponent(this, this.m_body));
-			bTselector2.AddChild(bTsequencor4);
-			bTselector2.AddChild(bTsequencor3);
-			BTselectorRunning bTselectorRunning = new BTselectorRunning(new IBTnode[0]);
-			BTsequencor bTsequencor5 = new BTsequencor();
-			BTsequencor bTsequencor6 = new BTsequencor();
-			BTsequencor bTsequencor7 = new BTsequencor();
-			bTsequencor7.AddChild(new PauseNode(15f));
-			bTsequencor7.AddChild(bTselectorRunning);
-			bTselector3.AddChild(bTselector2);
-			bTselector3.AddChild(bTsequencor7);
-			bTselectorRunning.AddChild(bTsequencor5);
-			bTselectorRunning.AddChild(bTsequencor6);
-			bTsequencor5.AddChild(new BTinvertor(new JumpKing.Player.nodes.IsOnSnow(this)));
-			bTsequencor5.AddChild(new BTrandom(0.5f));
-			IdleAnim child2 = new IdleAnim(this);
+			BTsequencor walk = new BTsequencor();
+			walk.AddChild(new Walk(this));
+			walk.AddChild(new WalkAnim(this));
+			BTsequencor jump = new BTsequencor();
+			jump.AddChild(jumpState);
+			jump.AddChild(new EnableComponent(this, this.m_body));
+			jump_or_walk.AddChild(jump);
+			jump_or_walk.AddChild(walk);
+			BTselectorRunning idle_animations = new BTselectorRunning(new IBTnode[0]);
+			BTsequencor stretch = new BTsequencor();
+			BTsequencor look_up = new BTsequencor();
+			BTsequencor idle = new BTsequencor();
+			idle.AddChild(new PauseNode(15f));
+			idle.AddChild(idle_animations);
+			move_or_idle.AddChild(jump_or_walk);
+			move_or_idle.AddChild(idle);
+			idle_animations.AddChild(stretch);
+			idle_animations.AddChild(look_up);
+			stretch.AddChild(new BTinvertor(new JumpKing.Player.nodes.IsOnSnow(this)));
+			stretch.AddChild(new BTrandom(0.5f));
+			IdleAnim idle_anim = new IdleAnim(this);
 			for (int i = 0; i < 5; i++)
 			{
-				bTsequencor5.AddChild(child2);
+				stretch.AddChild(idle_anim);
 			}
-			bTsequencor6.AddChild(new SetSpriteNode(this, JKContentManager.PlayerSprites.look_up));
-			bTsequencor6.AddChild(new PauseNode(4f));
-			BTselector bTselector4 = new BTselector(new IBTnode[0]);
-			bTselector4.AddChild(child);
-			BTIsNodeRunning child3 = new BTIsNodeRunning(this.m_fail_state);
-			BTsequencor bTsequencor8 = new BTsequencor();
-			bTsequencor8.AddChild(new SetScreenShakeNode(this.m_screen_shake, new Point(0, 0), 1f));
-			bTsequencor8.AddChild(new BTinvertor(child3));
-			bTsequencor8.AddChild(new AirAnim(this));
-			BTsequencor bTsequencor9 = new BTsequencor();
-			BTsimultaneous bTsimultaneous2 = new BTsimultaneous(new IBTnode[0]);
-			bTsimultaneous2.AddChild(new PauseNode(this.JUMP_LENIENCY_TIME));
-			bTsimultaneous2.AddChild(new StaticNode(jumpState, BTresult.Success));
-			BTsequencor bTsequencor10 = new BTsequencor();
-			bTsequencor10.AddChild(new BTIsNodeRunning(jumpState));
-			bTsequencor10.AddChild(bTsimultaneous2);
-			BTselector bTselector5 = new BTselector(new IBTnode[0]);
-			bTselector5.AddChild(bTsequencor10);
-			bTselector5.AddChild(StaticNodeSimple.Success);
-			bTsequencor9.AddChild(bTselector5);
-			bTsequencor9.AddChild(new StaticNode(bTsequencor8, BTresult.Running));
-			bTselector4.AddChild(bTsequencor9);
-			return new BehaviorTreeComp(bTselector4);
+			look_up.AddChild(new SetSpriteNode(this, JKContentManager.PlayerSprites.look_up));
+			look_up.AddChild(new PauseNode(4f));
+			BTselector root = new BTselector(new IBTnode[0]);
+			root.AddChild(ground_evaluator);
+			BTIsNodeRunning is_failing = new BTIsNodeRunning(this.m_fail_state);
+			BTsequencor air_anim = new BTsequencor();
+			air_anim.AddChild(new SetScreenShakeNode(this.m_screen_shake, new Point(0, 0), 1f));
+			air_anim.AddChild(new BTinvertor(is_failing));
+			air_anim.AddChild(new AirAnim(this));
+			BTsequencor in_air = new BTsequencor();
+			BTsimultaneous jump_leniency = new BTsimultaneous(new IBTnode[0]);
+			jump_leniency.AddChild(new PauseNode(this.JUMP_LENIENCY_TIME));
+			jump_leniency.AddChild(new StaticNode(jumpState, BTresult.Success));
+			BTsequencor late_jump = new BTsequencor();
+			late_jump.AddChild(new BTIsNodeRunning(jumpState));
+			late_jump.AddChild(jump_leniency);
+			BTselector try_late_jump = new BTselector(new IBTnode[0]);
+			try_late_jump.AddChild(late_jump);
+			try_late_jump.AddChild(StaticNodeSimple.Success);
+			in_air.AddChild(try_late_jump);
+			in_air.AddChild(new StaticNode(air_anim, BTresult.Running));
+			root.AddChild(in_air);
+			return new BehaviorTreeComp(root);
 		}
 
 		public void SetSprite(Sprite p_sprite)
