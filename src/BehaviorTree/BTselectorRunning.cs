@@ -21,12 +21,12 @@ namespace BehaviorTree
 
         protected override BTresult MyRun(TickData p_data)
         {
-            int russing_index_prev = m_running_index;
+            int running_index_prev = m_running_index;
             // Cleared before the loop, so only a child that returns Running this tick sets where
             // the next tick starts.
             m_running_index = 0;
 
-            for (int ii = russing_index_prev; ii < Children.Length; ++ii)
+            for (int ii = running_index_prev; ii < Children.Length; ++ii)
             {
                 var child_result = Children[ii].Run(p_data);
                 switch (child_result)

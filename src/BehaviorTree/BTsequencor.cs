@@ -21,12 +21,12 @@ namespace BehaviorTree
 
         protected override BTresult MyRun(BehaviorTree.TickData p_data)
         {
-            int russing_index_prev = m_running_index;
+            int running_index_prev = m_running_index;
             // Cleared before the loop; only a Running child sets it again, so a Failure or a full
             // pass starts the next run at the first child.
             m_running_index = 0;
 
-            for (int ii = russing_index_prev; ii < Children.Length; ++ii)
+            for (int ii = running_index_prev; ii < Children.Length; ++ii)
             {
                 var result = Children[ii].Run(p_data);
                 switch (result)
