@@ -251,9 +251,9 @@ namespace JumpKing.MiscSystems.Achievements
                 AchievementRegister.RegisterAchievement(AchievementCode.WIN_TIME_30_OWL);
             }
 
-            var save = RavenSaves.GetState("tsuchinoko").is_done;
+            var tsuchinoko_done = RavenSaves.GetState("tsuchinoko").is_done;
             
-            if(save)
+            if(tsuchinoko_done)
             {
                 AchievementRegister.RegisterAchievement(AchievementCode.GET_OWLCAPE);
             }

@@ -228,13 +228,13 @@ namespace JumpKing.MiscSystems.ScreenEvents
         {
             var anim = new LoopingAnimNode(this, JKContentManager.RavenSprites.OwlFlyingGargoyle, 0.1f);
 
-            var swim = new BTsequencor();
-            swim.AddChild(new PauseNode(p_delay));
-            swim.AddChild(new FlyUp(this));            
-            swim.AddChild(new SuicideNode(this));
+            var fly = new BTsequencor();
+            fly.AddChild(new PauseNode(p_delay));
+            fly.AddChild(new FlyUp(this));            
+            fly.AddChild(new SuicideNode(this));
 
             BTsimultaneous b = new BTsimultaneous();
-            b.AddChild(swim);
+            b.AddChild(fly);
             b.AddChild(anim);
             return new BehaviorTreeComp(b);
         }

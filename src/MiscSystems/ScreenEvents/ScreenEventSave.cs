@@ -23,11 +23,11 @@ namespace JumpKing.MiscSystems.ScreenEvents
 
         public static void AddScreen(int p_screen1)
         {
-            var thing = SaveLube.CombinedSave;
-            var save = thing.screen_events.Save;
+            var combined_save = SaveLube.CombinedSave;
+            var save = combined_save.screen_events.Save;
             save.registered_screens.Add(p_screen1);
-            thing.screen_events.Save = save;
-            SaveLube.CombinedSave = thing;
+            combined_save.screen_events.Save = save;
+            SaveLube.CombinedSave = combined_save;
         }
 
         public ScreenEventSave GetDefault()
