@@ -71,7 +71,7 @@ namespace JumpKing.Player
 			this.m_last_screen = Camera.CurrentScreen;
 			if (!this.IsOnSnow && this.m_wind_enabled && p_wind)
 			{
-				this.velocity.X = this.velocity.X + WindManager.CurrentVelocity;
+				this.velocity.X += WindManager.CurrentVelocity;
 			}
 		}
 
@@ -119,11 +119,11 @@ namespace JumpKing.Player
 			float waterMultiplier = this.GetWaterMultiplier();
 			if (this.IsOnSand)
 			{
-				this.position.X = this.position.X + x * waterMultiplier * PlayerValues.SAND_MOVE_MULTIPLIER;
+				this.position.X += x * waterMultiplier * PlayerValues.SAND_MOVE_MULTIPLIER;
 			}
 			else
 			{
-				this.position.X = this.position.X + x * waterMultiplier;
+				this.position.X += x * waterMultiplier;
 			}
 			bool capped_x;
 			this.CapPosition(out capped_x);
@@ -135,12 +135,12 @@ namespace JumpKing.Player
 				do
 				{
 					collisionInfo = next_info;
-					this.position.X = this.position.X - direction_x;
+					this.position.X -= direction_x;
 				}
 				while (!(!this.CheckWall(out next_info) && !this.SandIsWallX(next_info)));
 				if (collisionInfo.slope == SlopeType.None)
 				{
-					this.velocity.X = this.velocity.X * -PlayerValues.BOUNCE;
+					this.velocity.X *= -PlayerValues.BOUNCE;
 					this._knocked = true;
 					if (!this.IsOnGround || this.velocity.Y <= 0f)
 					{
@@ -165,16 +165,16 @@ namespace JumpKing.Player
 			{
 				if (this.velocity.Y > 0f)
 				{
-					this.position.Y = this.position.Y + this.velocity.Y * waterMultiplier;
+					this.position.Y += this.velocity.Y * waterMultiplier;
 				}
 				else
 				{
-					this.position.Y = this.position.Y + this.velocity.Y * waterMultiplier * PlayerValues.SAND_JUMP_MULTIPLIER;
+					this.position.Y += this.velocity.Y * waterMultiplier * PlayerValues.SAND_JUMP_MULTIPLIER;
 				}
 			}
 			else
 			{
-				this.position.Y = this.position.Y + this.velocity.Y * waterMultiplier;
+				this.position.Y += this.velocity.Y * waterMultiplier;
 				if (this.IsOnGround && this.velocity.Y > 0f)
 				{
 					this.position.Y += 1f;
@@ -191,7 +191,7 @@ namespace JumpKing.Player
 				do
 				{
 					collisionInfo = next_info;
-					this.position.Y = this.position.Y - direction_y;
+					this.position.Y -= direction_y;
 				}
 				while (!(!this.CheckWall(out next_info) && !this.SandIsWallY(next_info)));
 				if (!next_info.sand)
@@ -229,12 +229,12 @@ namespace JumpKing.Player
 					bumped = true;
 					if (collisionInfo.slope == SlopeType.None)
 					{
-						this.velocity.X = this.velocity.X * PlayerValues.BOUNCE;
+						this.velocity.X *= PlayerValues.BOUNCE;
 					}
 					else if (Vector2.Dot(this.LastVelocity, collisionInfo.normal) < 0f)
 					{
 						this.velocity.Y = SolvonoMaths.VectorMath.MakeComposite(this.velocity, collisionInfo.normal).i.Y;
-						this.velocity.X = this.velocity.X * PlayerValues.BOUNCE;
+						this.velocity.X *= PlayerValues.BOUNCE;
 					}
 				}
 				if (collisionInfo.slope == SlopeType.None || this.velocity.Y <= 0f || this.IsOnGround)
@@ -255,7 +255,7 @@ namespace JumpKing.Player
 				this._is_on_ground = false;
 				this._is_on_ice = false;
 			}
-			this.velocity.Y = this.velocity.Y + PlayerValues.GRAVITY * this.GetWaterMultiplier();
+			this.velocity.Y += PlayerValues.GRAVITY * this.GetWaterMultiplier();
 			this.velocity.Y = Math.Min(this.velocity.Y, PlayerValues.MAX_FALL);
 			this._is_on_sand = collisionInfo.sand;
 			if (this._is_on_sand)
@@ -265,7 +265,7 @@ namespace JumpKing.Player
 			}
 			if (hit_slope_x && !hit_y && direction_y > 0 && !this.IsKnocked)
 			{
-				this.velocity.X = this.velocity.X * -PlayerValues.BOUNCE;
+				this.velocity.X *= -PlayerValues.BOUNCE;
 				this._knocked = true;
 				bumped = true;
 			}
@@ -331,16 +331,16 @@ namespace JumpKing.Player
 				{
 					if (center.X < 0)
 					{
-						this.position.X = this.position.X + LevelManager.PIXEL_WIDTH;
+						this.position.X += LevelManager.PIXEL_WIDTH;
 					}
 					if (center.X > LevelManager.PIXEL_WIDTH)
 					{
-						this.position.X = this.position.X - LevelManager.PIXEL_WIDTH;
+						this.position.X -= LevelManager.PIXEL_WIDTH;
 					}
 					int index = LevelManager.CurrentScreen.teleport.GetIndex0();
 					int screen_index = (int)(-(this.position.Y - LevelManager.PIXEL_HEIGHT) / LevelManager.PIXEL_HEIGHT);
 					int screen_shift = index - screen_index;
-					this.position.Y = this.position.Y - LevelManager.PIXEL_HEIGHT * screen_shift;
+					this.position.Y -= LevelManager.PIXEL_HEIGHT * screen_shift;
 					center.Y -= LevelManager.PIXEL_HEIGHT * screen_shift;
 					Camera.UpdateCamera(center);
 				}
