@@ -941,7 +941,7 @@ namespace JumpKing
             public static System.Collections.Generic.Dictionary<string, JumpKing.Props.PropCollection> PropScreens;
             public static System.Collections.Generic.Dictionary<string, JumpKing.Props.RaymanWall.RaymanCollection> RaymanScreens;
             public static System.Collections.Generic.Dictionary<string, Sprite> RaymanSprites = new System.Collections.Generic.Dictionary<string, Sprite>();
-            public static System.Collections.Generic.Dictionary<string, JumpKing.Props.Achievents.AchievementHitbox> AchievementHitboxes;
+            public static System.Collections.Generic.Dictionary<string, JumpKing.Props.Achievements.AchievementHitbox> AchievementHitboxes;
 
             public static JumpKing.Props.RattmanText.RattmanSettings[] RattmanSettings;
 
@@ -1032,7 +1032,7 @@ namespace JumpKing
 
                 JumpKing.JKContentManager.Props.RattmanSettings = rSetting;
 
-                AchievementHitboxes = JumpKing.UltraContent.LoadXmlFiles<JumpKing.Props.Achievents.AchievementHitbox>
+                AchievementHitboxes = JumpKing.UltraContent.LoadXmlFiles<JumpKing.Props.Achievements.AchievementHitbox>
                (
                    Game1.instance, "props/achievements", ".xml"
                );

@@ -20,7 +20,7 @@ using JumpKing.Particles;
 using JumpKing.Player;
 using JumpKing.Player.Skins;
 using JumpKing.Props;
-using JumpKing.Props.Achievents;
+using JumpKing.Props.Achievements;
 using JumpKing.Props.RaymanWall;
 using JumpKing.Props.RattmanText;
 using JumpKing.SaveThread;

@@ -5,7 +5,7 @@
 using Microsoft.Xna.Framework;
 using JumpKing.PauseMenu;
 using JumpKing.MiscSystems.Achievements;
-using JumpKing.Props.Achievents;
+using JumpKing.Props.Achievements;
 using JumpKing.Props.RaymanWall;
 using JumpKing.Level;
 using JumpKing.Props.RattmanText;

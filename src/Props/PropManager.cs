@@ -10,7 +10,7 @@ using System;
 using System.Collections.Generic;
 using JumpKing.Level;
 using JumpKing.SaveThread;
-using JumpKing.Props.Achievents;
+using JumpKing.Props.Achievements;
 using JumpKing.Props.RaymanWall;
 using JumpKing.MiscSystems.Achievements;
 using JumpKing.Props.RattmanText;

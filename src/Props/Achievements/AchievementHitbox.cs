@@ -1,7 +1,7 @@
 using JumpKing.MiscSystems.Achievements;
 using Microsoft.Xna.Framework;
 
-namespace JumpKing.Props.Achievents
+namespace JumpKing.Props.Achievements
 {
 	public struct AchievementHitbox
 	{

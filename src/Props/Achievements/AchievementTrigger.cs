@@ -6,7 +6,7 @@ using JumpKing.MiscEntities.Util;
 using JumpKing.MiscSystems.Achievements;
 using Microsoft.Xna.Framework;
 
-namespace JumpKing.Props.Achievents
+namespace JumpKing.Props.Achievements
 {
 	internal class AchievementTrigger : EntityComponent.Entity
 	{
