@@ -13,9 +13,9 @@ namespace JumpKing.Props.Achievements
 
 		public void CorrectHitbox()
 		{
-			int num = (screen - 1) * JumpGame.GAME_RECT.Height;
+			int screen_offset = (screen - 1) * JumpGame.GAME_RECT.Height;
 			Point location = this.hitbox.Location;
-			location.Y -= num;
+			location.Y -= screen_offset;
 			this.hitbox.Location = location;
 		}
 	}

@@ -21,11 +21,11 @@ namespace JumpKing.Props.Achievements
 
 		private BehaviorTreeComp MakeBT(Rectangle[] p_hitboxes, AchievementCode p_code)
 		{
-			BTsequencor bTsequencor = new BTsequencor();
-			bTsequencor.AddChild(new PlayerTouch(p_hitboxes));
-			bTsequencor.AddChild(new UnlockAchievement(p_code));
-			bTsequencor.AddChild(new StaticNodeSimple(BTresult.Running));
-			return new BehaviorTreeComp(bTsequencor);
+			BTsequencor sequence = new BTsequencor();
+			sequence.AddChild(new PlayerTouch(p_hitboxes));
+			sequence.AddChild(new UnlockAchievement(p_code));
+			sequence.AddChild(new StaticNodeSimple(BTresult.Running));
+			return new BehaviorTreeComp(sequence);
 		}
 	}
 }
