@@ -18,12 +18,12 @@ namespace JumpKing.Particles
 
         public static void CreateParticle(int x, int y)
         {
-            var t_entity = new JumpParticleEntity(x, y, JKContentManager.Particles.JumpParticleSprites, TIME_STEP);
+            new JumpParticleEntity(x, y, JKContentManager.Particles.JumpParticleSprites, TIME_STEP);
         }
 
         public static void CreateWaterParticle(int x, int y)
         {
-            var t_entity = new JumpParticleEntity(x, y, JKContentManager.Particles.JumpParticleSpritesWater, 1 / 15.0f);
+            new JumpParticleEntity(x, y, JKContentManager.Particles.JumpParticleSpritesWater, 1 / 15.0f);
         }
 
         public static void CreateWaterSplashParticle(Point p_pos, bool p_enter)
@@ -42,7 +42,7 @@ namespace JumpKing.Particles
 
         public static void CreateWaterSplashParticle(int x, int y)
         {
-            var t_entity = new JumpParticleEntity(x, y, JKContentManager.Particles.WaterSplashSprites, 1 / 15.0f);
+            new JumpParticleEntity(x, y, JKContentManager.Particles.WaterSplashSprites, 1 / 15.0f);
         }
 
         private JumpParticleEntity(int x, int y, Sprite[] p_sprites, float p_time_step)

@@ -40,7 +40,7 @@ namespace JumpKing.Particles
             {
                 if (t_span.IsInSpan(Camera.CurrentScreenIndex1))
                 {
-                    var t_entity = new SnowParticleEntity(x, y, t_span.sprite);
+                    new SnowParticleEntity(x, y, t_span.sprite);
                 }
             }
         }
