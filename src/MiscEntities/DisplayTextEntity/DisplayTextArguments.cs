@@ -67,14 +67,14 @@ namespace JumpKing.MiscEntities.DisplayTextEntity
 
             m_fade_out = new FadeNode(m_arguments.fade_out_time, FadeNode.Mode.FadeOut, 4);
 
-            BehaviorTree.BTsequencor m_BT = new BehaviorTree.BTsequencor();
+            BehaviorTree.BTsequencor sequence = new BehaviorTree.BTsequencor();
 
-            m_BT.AddChild(m_fade_in);
-            m_BT.AddChild(m_pause);
-            m_BT.AddChild(m_fade_out);
-            m_BT.AddChild(new EntityComponent.BT.SuicideNode(this));
+            sequence.AddChild(m_fade_in);
+            sequence.AddChild(m_pause);
+            sequence.AddChild(m_fade_out);
+            sequence.AddChild(new EntityComponent.BT.SuicideNode(this));
 
-            return new EntityComponent.BT.BehaviorTreeComp(m_BT);
+            return new EntityComponent.BT.BehaviorTreeComp(sequence);
         }
 
 

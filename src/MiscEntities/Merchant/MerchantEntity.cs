@@ -54,10 +54,10 @@ namespace JumpKing.MiscEntities.Merchant
             IBTnode busy_animation = animation_nodes.play_busy_anim;
 
             float talking_speed = m_settings.settings.talking_speed;
-            if (talking_speed == 0f) talking_speed = 0.05f;
+            if (talking_speed == 0f) talking_speed = OldManEntity.CHAR_TIMER;
 
             m_say = new SayLine(this, talking_speed, m_settings.settings.home_screen);
-            m_say_pause = new PauseNode(2.2f);
+            m_say_pause = new PauseNode(OldManEntity.PAUSE_TIME);
 
             BTselector build_up = new BTselector();
 
@@ -106,7 +106,7 @@ namespace JumpKing.MiscEntities.Merchant
                 talk_once = talk_format;
             }
 
-            IBTnode res;
+            IBTnode quote_if_any;
             {
                 BTsequencor just_quote = new BTsequencor();
                 just_quote.AddChild(new FetchQuote(this));
@@ -117,7 +117,7 @@ namespace JumpKing.MiscEntities.Merchant
                 quote_or_skip.AddChild(just_quote);
                 quote_or_skip.AddChild(new StaticNode(just_quote, BTresult.Success));
 
-                res = quote_or_skip;
+                quote_if_any = quote_or_skip;
             }
 
             IBTnode on_sale;
@@ -134,7 +134,7 @@ namespace JumpKing.MiscEntities.Merchant
                 not_enough_gold.AddChild(new TargetMerchLine(this, LineType.NoGold));
 
                 not_enough_gold.AddChild(talk_once);
-                not_enough_gold.AddChild(res);
+                not_enough_gold.AddChild(quote_if_any);
 
                 var front_check =
                     new BTselectorRunning(
@@ -148,7 +148,7 @@ namespace JumpKing.MiscEntities.Merchant
             {
                 BTsequencor introduce = new BTsequencor();
                 introduce.AddChild(new BTinvertor(new DidIntroduction(this)));
-                introduce.AddChild(res);
+                introduce.AddChild(quote_if_any);
                 introduce.AddChild(
                     new IntroduceNode(this));
 
@@ -181,7 +181,7 @@ namespace JumpKing.MiscEntities.Merchant
                     new TargetMerchLine(this, LineType.Sold));
                 sold_shoes.AddChild(talk_once);
 
-                sold_shoes.AddChild(res);
+                sold_shoes.AddChild(quote_if_any);
 
                 sold_shoes.AddChild(always_check_achievements);
 
@@ -194,17 +194,17 @@ namespace JumpKing.MiscEntities.Merchant
             hand_out_quote.AddChild(m_hitbox);
             hand_out_quote.AddChild(build_up);
             hand_out_quote.AddChild(busy_animation);
-            hand_out_quote.AddChild(new PauseNode(30f));
+            hand_out_quote.AddChild(new PauseNode(OldManEntity.BUSY_TIME));
 
             build_up.AddChild(sold);
             build_up.AddChild(introduction);
             build_up.AddChild(sale);
 
-            BTsimultaneous m_BT = new BTsimultaneous();
-            m_BT.AddChild(hand_out_quote);
-            m_BT.AddChild(OldManEntity.MakeAnimationSelector(m_settings.settings, this));
+            BTsimultaneous root = new BTsimultaneous();
+            root.AddChild(hand_out_quote);
+            root.AddChild(OldManEntity.MakeAnimationSelector(m_settings.settings, this));
 
-            return new BehaviorTreeComp(m_BT);
+            return new BehaviorTreeComp(root);
         }
 
         public override void Draw()
@@ -213,7 +213,7 @@ namespace JumpKing.MiscEntities.Merchant
 
             Vector2 draw_pos = Camera.TransformVector2(this.Position);
 
-            sprite.Draw(draw_pos, m_settings.settings.bubble_format.direction == 0 ? SpriteEffects.FlipHorizontally : SpriteEffects.None);
+            sprite.Draw(draw_pos, m_settings.settings.bubble_format.direction == SpeechBubbleFormat.DirectionX.Left ? SpriteEffects.FlipHorizontally : SpriteEffects.None);
 
             if (m_settings.settings.text_layer != OldManRenderingLayer.Foreground) DrawText();
         }

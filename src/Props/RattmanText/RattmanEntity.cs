@@ -55,8 +55,8 @@ namespace JumpKing.Props.RattmanText
 
         private BehaviorTreeComp MakeBT()
         {
-            m_say = new SayLine(this, 0.05f, m_settings.screen);
-            m_say_pause = new PauseNode(2.2f);
+            m_say = new SayLine(this, OldManEntity.CHAR_TIMER, m_settings.screen);
+            m_say_pause = new PauseNode(OldManEntity.PAUSE_TIME);
             PlayerTouch is_touching = new PlayerTouch(m_settings.hitbox);
 
             BTsequencor main = new BTsequencor();
