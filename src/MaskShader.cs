@@ -23,7 +23,7 @@ namespace JumpKing
 
         public void Update()
         {
-            if(!LevelManager.CurrentScreen.WindEndabled || (JumpGame.instance != null && !JumpGame.instance.IsPlaying()))
+            if(!LevelManager.CurrentScreen.WindEnabled || (JumpGame.instance != null && !JumpGame.instance.IsPlaying()))
             {
                 m_wind = 0;
                 return;

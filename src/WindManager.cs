@@ -30,7 +30,7 @@ namespace JumpKing
         {
             get
             {
-                if (!JumpKing.Level.LevelManager.CurrentScreen.WindEndabled) return 0;
+                if (!JumpKing.Level.LevelManager.CurrentScreen.WindEnabled) return 0;
                 float x = (float)MiscSystems.Achievements.AchievementManager.instance.GetCurrentStats().timeSpan.TotalSeconds * SPEED;
                 float b = (float)Math.Sin(x);
                

@@ -61,7 +61,7 @@ namespace JumpKing.Level
             return this.m_index;
         }
 
-        public bool WindEndabled
+        public bool WindEnabled
         {
             get { return m_wind_enabled; }
         }
@@ -78,17 +78,17 @@ namespace JumpKing.Level
 
         public bool IsWindOnPosition(Rectangle p_hitbox)
         {
-            Rectangle asdf;
-            CollisionInfo asdf2;
-            this.TryCollision(p_hitbox, out asdf, out asdf2);
-            return asdf2.wind;
+            Rectangle overlap;
+            CollisionInfo info;
+            this.TryCollision(p_hitbox, out overlap, out info);
+            return info.wind;
         }
 
         public CollisionInfo GetCollisionInfo(Rectangle p_hitbox)
         {
-            Rectangle asdf;
+            Rectangle overlap;
             CollisionInfo info;
-            this.TryCollision(p_hitbox, out asdf, out info);
+            this.TryCollision(p_hitbox, out overlap, out info);
             return info;
         }
 
@@ -103,7 +103,7 @@ namespace JumpKing.Level
             info = new CollisionInfo();
             info.slope = SlopeType.None;
             info.ice = false;
-            info.wind = this.WindEndabled;
+            info.wind = this.WindEnabled;
 
             bool ret_value = false;
             ret_overlap = new Rectangle();
@@ -149,10 +149,10 @@ namespace JumpKing.Level
 
                         if (hitbox is SlopeBlock)
                         {
-                            SlopeBlock p_slope = hitbox as SlopeBlock;
+                            SlopeBlock slope = hitbox as SlopeBlock;
                             if (closest_slope == null || hitbox.GetRect().Y < closest_slope.GetRect().Y)
                             {
-                                closest_slope = p_slope;
+                                closest_slope = slope;
                             }
                             int diff = Math.Abs(hitbox.GetRect().Center.X - p_hitbox.Center.X);
                             if (closest_diff >= 0 && diff > closest_diff)
@@ -160,8 +160,8 @@ namespace JumpKing.Level
                                 continue;
                             }
                             closest_diff = diff;
-                            info.slope = p_slope.GetSlopeType();
-                            info.normal = p_slope.GetNormal();
+                            info.slope = slope.GetSlopeType();
+                            info.normal = slope.GetNormal();
                         }
                         else if (closest_hit == null || hitbox.GetRect().Y < closest_hit.GetRect().Y)
                         {
@@ -221,14 +221,14 @@ namespace JumpKing.Level
 
         private void DebugDraw()
         {
-            Rectangle asdf;
+            Rectangle rect;
             Sprite sprite = JKContentManager.Pixel.sprite;
-            Sprite temp = sprite;
+            Sprite draw_sprite = sprite;
             Color color;
             foreach (var hitbox in m_hitboxes)
             {
-                asdf = hitbox.GetRect();
-                Camera.TransformRect(ref asdf);
+                rect = hitbox.GetRect();
+                Camera.TransformRect(ref rect);
                 if (hitbox is NoWindBlock)
                 {
                     color = NO_WIND_COLOR;
@@ -256,28 +256,28 @@ namespace JumpKing.Level
 
                 if (hitbox is BoxBlock)
                 {
-                    temp = sprite;
+                    draw_sprite = sprite;
                 }
                 else if (hitbox is SlopeBlock)
                 {
                     switch ((hitbox as SlopeBlock).GetSlopeType())
                     {
                         case SlopeType.TopLeft:
-                            temp = JKContentManager.SlopeSprites.top_left;
+                            draw_sprite = JKContentManager.SlopeSprites.top_left;
                             break;
                         case SlopeType.TopRight:
-                            temp = JKContentManager.SlopeSprites.top_right;
+                            draw_sprite = JKContentManager.SlopeSprites.top_right;
                             break;
                         case SlopeType.BottomLeft:
-                            temp = JKContentManager.SlopeSprites.bottom_left;
+                            draw_sprite = JKContentManager.SlopeSprites.bottom_left;
                             break;
                         case SlopeType.BottomRight:
-                            temp = JKContentManager.SlopeSprites.bottom_right;
+                            draw_sprite = JKContentManager.SlopeSprites.bottom_right;
                             break;
                     }
                 }
 
-                Game1.spriteBatch.Draw(temp.texture, asdf, temp.source, color);
+                Game1.spriteBatch.Draw(draw_sprite.texture, rect, draw_sprite.source, color);
             }
         }
 

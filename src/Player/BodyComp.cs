@@ -56,15 +56,15 @@ namespace JumpKing.Player
 
 		private void UpdateWind(bool p_wind)
 		{
-			if (!LevelManager.CurrentScreen.WindEndabled)
+			if (!LevelManager.CurrentScreen.WindEnabled)
 			{
 				this.m_wind_enabled = false;
 			}
-			if (LevelManager.CurrentScreen.WindEndabled && this.IsOnGround)
+			if (LevelManager.CurrentScreen.WindEnabled && this.IsOnGround)
 			{
 				this.m_wind_enabled = true;
 			}
-			if (this.m_last_screen > Camera.CurrentScreen && LevelManager.CurrentScreen.WindEndabled)
+			if (this.m_last_screen > Camera.CurrentScreen && LevelManager.CurrentScreen.WindEnabled)
 			{
 				this.m_wind_enabled = true;
 			}
