@@ -174,7 +174,7 @@ namespace JumpKing.Level
                     if (!IsBlock(c))
                     {
                         // Check if this is a teleport pixel
-                        if (c.G == 0 && c.B == 255) teleport = new TeleportLink((int)c.R);
+                        if (c.G == 0 && c.B == 255) teleport = new TeleportLink(c.R);
                         continue;
                     }
 

@@ -303,7 +303,7 @@ namespace JumpKing.Level
         {
             get
             {
-                return new Rectangle(0, 0, 480, 360);
+                return new Rectangle(0, 0, LevelManager.PIXEL_WIDTH, LevelManager.PIXEL_HEIGHT);
             }
         }
 
@@ -311,7 +311,7 @@ namespace JumpKing.Level
         {
             get
             {
-                return Camera.OnlyOffsetRect(new Rectangle(0, 0, 480, 360));
+                return Camera.OnlyOffsetRect(new Rectangle(0, 0, LevelManager.PIXEL_WIDTH, LevelManager.PIXEL_HEIGHT));
             }
         }
 

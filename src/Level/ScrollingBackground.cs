@@ -62,11 +62,11 @@ namespace JumpKing.Level
 
                 while (m_timer < 0)
                 {
-                    m_timer += 480;
+                    m_timer += LevelManager.PIXEL_WIDTH;
                 }
-                while (m_timer > 480)
+                while (m_timer > LevelManager.PIXEL_WIDTH)
                 {
-                    m_timer -= 480;
+                    m_timer -= LevelManager.PIXEL_WIDTH;
                 }
             }
 
@@ -93,11 +93,11 @@ namespace JumpKing.Level
 
             private void Draw()
             {
-                int temp_2 = (480-Width) / 2;
-                int temp_x = (int)(m_timer - 480) + temp_2;
-                int temp_xx = temp_x + 480;
-                sprite.Draw(new Vector2(temp_x, position - Height), SpriteEffects.None);
-                sprite.Draw(new Vector2(temp_xx, position - Height), SpriteEffects.None);
+                int centre_offset = (LevelManager.PIXEL_WIDTH-Width) / 2;
+                int left_x = (int)(m_timer - LevelManager.PIXEL_WIDTH) + centre_offset;
+                int right_x = left_x + LevelManager.PIXEL_WIDTH;
+                sprite.Draw(new Vector2(left_x, position - Height), SpriteEffects.None);
+                sprite.Draw(new Vector2(right_x, position - Height), SpriteEffects.None);
             }
 
             private Sprite sprite

@@ -6,7 +6,7 @@ namespace JumpKing.Level.Sampler
 {
     class LevelTexture
     {
-        private static readonly Microsoft.Xna.Framework.Point TILE = new Microsoft.Xna.Framework.Point(60, 45);
+        private static readonly Microsoft.Xna.Framework.Point TILE = new Microsoft.Xna.Framework.Point(LevelManager.BLOCKS_WIDTH, LevelManager.BLOCKS_HEIGHT);
 
         private Microsoft.Xna.Framework.Color[] m_data;
         private int m_width;
@@ -53,7 +53,7 @@ namespace JumpKing.Level.Sampler
 
             Microsoft.Xna.Framework.Point grid = sampler.Grid;
 
-            int square = (int)Math.Ceiling(Math.Sqrt((double)(grid.X * grid.Y)));
+            int square = (int)Math.Ceiling(Math.Sqrt(grid.X * grid.Y));
 
             ExportTexture exported = new ExportTexture(square * sampler.Tile.X, square * sampler.Tile.Y);
 
@@ -64,13 +64,12 @@ namespace JumpKing.Level.Sampler
                     for (int j = 0; j < TILE.X; j++)
                     {
                         //dest computation
-                        int m = y / square;
-                        var ret_1 = GetCoord(y, square, j, i);
+                        var dest = GetCoord(y, square, j, i);
 
                         //source computation
-                        var ret_2 = new Microsoft.Xna.Framework.Point(j, y * sampler.Tile.Y + i);
+                        var source = new Microsoft.Xna.Framework.Point(j, y * sampler.Tile.Y + i);
 
-                        exported.SetColor(ret_1.X, ret_1.Y, sampler.GetColor(ret_2.X, ret_2.Y));
+                        exported.SetColor(dest.X, dest.Y, sampler.GetColor(source.X, source.Y));
                     }
                 }
             }
