@@ -1,3 +1,4 @@
+using JumpKing.Level;
 using Microsoft.Xna.Framework;
 
 namespace JumpKing.MiscEntities
@@ -22,7 +23,7 @@ namespace JumpKing.MiscEntities
 
         public Point RealPosition
         {
-            get { return position + new Point(0, -(ScreenIndex0 * 360)); }
+            get { return position + new Point(0, -(ScreenIndex0 * LevelManager.PIXEL_HEIGHT)); }
         }
     }
 }

@@ -44,7 +44,7 @@ namespace JumpKing.Props
             m_time_step = p_time_step;
             // Screens stack upward 360 units apart; for example, screen index 3 with Y = 100 gives
             // Y = 100 - 2 * 360 = -620.
-            m_position.Y -= m_screen * 360;
+            m_position.Y -= m_screen * LevelManager.PIXEL_HEIGHT;
 
             if (p_frames == null)
             {
