@@ -83,19 +83,19 @@ namespace JumpKing.MiscEntities
                 }
 
 
-                PauseRandom pauseOur = new PauseRandom(0.1f, 2f);
+                PauseRandom idlePause = new PauseRandom(0.1f, 2f);
 
 
                 BTsequencor idleAnimNormal = new BTsequencor();
                 {
                     idleAnimNormal.AddChild(new SetRandomSprite(this, m_content.IdleSprites));
-                    idleAnimNormal.AddChild(pauseOur);
+                    idleAnimNormal.AddChild(idlePause);
                 }
 
                 BTsequencor idleAnimTreasure = new BTsequencor();
                 {
                     idleAnimTreasure.AddChild(new SetRandomSprite(this, m_content.IdleSpritesTreasure));
-                    idleAnimTreasure.AddChild(pauseOur);
+                    idleAnimTreasure.AddChild(idlePause);
                 }
 
 

@@ -31,8 +31,8 @@ namespace JumpKing.MiscEntities.WorldItems
                         var comp = entity.GetComponent<WorldItemComp>();
                         comp.DoSfx = false;
 
-                        int diff = comp.m_hitbox.Y;
-                        comp.m_hitbox = new Microsoft.Xna.Framework.Rectangle(0, diff / JumpGame.GAME_RECT.Height * JumpGame.GAME_RECT.Height + JumpGame.GAME_RECT.Height, JumpGame.GAME_RECT.Width, JumpGame.GAME_RECT.Height);
+                        int hitbox_y = comp.m_hitbox.Y;
+                        comp.m_hitbox = new Microsoft.Xna.Framework.Rectangle(0, hitbox_y / JumpGame.GAME_RECT.Height * JumpGame.GAME_RECT.Height + JumpGame.GAME_RECT.Height, JumpGame.GAME_RECT.Width, JumpGame.GAME_RECT.Height);
 
                         return entity;
                     }

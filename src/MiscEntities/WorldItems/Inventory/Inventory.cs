@@ -15,27 +15,27 @@ namespace JumpKing.MiscEntities.WorldItems.Inventory
 
         public Inventory GetDefault()
         {
-            Inventory g = new Inventory();
-            g.items = new List<InventoryItem>();
+            Inventory inventory = new Inventory();
+            inventory.items = new List<InventoryItem>();
 
-            return g;
+            return inventory;
         }
 
         public static void TryLoadLegacy(ref Inventory inv)
         {
             bool success;
 
-            PermaPlayerPossessions possesions = SaveHelper.TryLoadLegacy<PermaPlayerPossessions>(SaveLube.PERMANENT_FOLDER, _perma_possessions, out success, SaveLube.EncryptMode.Encrypt);
+            PermaPlayerPossessions possessions = SaveHelper.TryLoadLegacy<PermaPlayerPossessions>(SaveLube.PERMANENT_FOLDER, _perma_possessions, out success, SaveLube.EncryptMode.Encrypt);
             if (success)
             {
-                if (possesions.crown)
+                if (possessions.crown)
                     inv.items.Add(new InventoryItem() { item = Items.Crown, count = 1 });
 
-                if (possesions.shoes)
+                if (possessions.shoes)
                     inv.items.Add(new InventoryItem() { item = Items.Shoes, count = 1 });
 
-                if (possesions.gold > 0)
-                    inv.items.Add(new InventoryItem() { item = Items.GoldRing, count = possesions.gold });
+                if (possessions.gold > 0)
+                    inv.items.Add(new InventoryItem() { item = Items.GoldRing, count = possessions.gold });
             }
         }
     }

@@ -75,7 +75,6 @@ namespace JumpKing.MiscEntities.WorldItems.Inventory
 
         public override void Draw(int x, int y, bool selected)
         {
-            int count = GetCount();
             MenuItemHelper.Draw(x, y, ItemNameUtil.GetItemLabel(m_item, GetCount()), Color.White, JKContentManager.Font.MenuFontSmall);
         }
 
