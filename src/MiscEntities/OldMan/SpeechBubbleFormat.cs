@@ -81,19 +81,19 @@ namespace JumpKing.MiscEntities.OldMan
                 string str = full_string;
                 while (p_font.MeasureString(str).X > p_width)
                 {
-                    int comma_index = str.LastIndexOfAny(separators, Math.Max(0, str.Length - 2));
+                    int break_index = str.LastIndexOfAny(separators, Math.Max(0, str.Length - 2));
 
-                    if (comma_index == -1 || comma_index == 0)
+                    if (break_index == -1 || break_index == 0)
                         break;
 
-                    if (comma_index >= 0 && comma_index < str.Length && !char.IsWhiteSpace(str[comma_index]))
+                    if (break_index >= 0 && break_index < str.Length && !char.IsWhiteSpace(str[break_index]))
                     {
-                        comma_index++;
+                        break_index++;
                     }
 
-                    if (comma_index >= 0 && comma_index < str.Length && comma_index < str.Length)
+                    if (break_index >= 0 && break_index < str.Length)
                     {
-                        str = str.Substring(0, comma_index);
+                        str = str.Substring(0, break_index);
                         new_line = true;
                     }
                     else
@@ -155,7 +155,7 @@ namespace JumpKing.MiscEntities.OldMan
                 }
                 chars_remaining -= line.Length;
 
-                JumpKing.Util.TextHelper.DrawString(p_font, substring.TrimStart(new char[0]), position + offset + line_offset, Color.White, anchor_temp);
+                JumpKing.Util.TextHelper.DrawString(p_font, substring.TrimStart(), position + offset + line_offset, Color.White, anchor_temp);
 
                 if (line != substring)
                     break;
