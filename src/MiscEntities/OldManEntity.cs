@@ -120,7 +120,7 @@ namespace JumpKing.MiscEntities
             );
             BTsequencor say_behavior = new BTsequencor();
             say_behavior.AddChild(reset_behavior);
-            say_behavior.AddChild(new SetBBKeyNode<int>(this, "BKKEY_INDEX", 0)); //reset to the first sequence
+            say_behavior.AddChild(new SetBBKeyNode<int>(this, TargetLine.BBKEY_INDEX, 0)); //reset to the first sequence
 
             BTsequencor sentence = new BTsequencor();
             sentence.AddChild(play_talk_anim);

@@ -77,7 +77,7 @@ namespace JumpKing.MiscEntities.Merchant
             IBTnode talk_once;
             {
                 BTsequencor talk_format = new BTsequencor();
-                talk_format.AddChild(new SetBBKeyNode<int>(this, "BKKEY_INDEX", 0));
+                talk_format.AddChild(new SetBBKeyNode<int>(this, TargetLine.BBKEY_INDEX, 0));
 
                 BTsequencor speech = new BTsequencor();
                 speech.AddChild(talk_animation);

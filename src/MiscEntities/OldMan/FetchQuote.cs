@@ -20,7 +20,7 @@ namespace JumpKing.MiscEntities.OldMan
 
             OldManQuote quote = old_man.GetAndConsumeQuote();
 
-            GetComponent<EntityComponent.BlackBoardComp>().Set("BB_QUOTE_KEY", quote);
+            GetComponent<EntityComponent.BlackBoardComp>().Set(OldManEntity.BB_QUOTE_KEY, quote);
 
             return BTresult.Success;
         }

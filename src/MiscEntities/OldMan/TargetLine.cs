@@ -30,7 +30,7 @@ namespace JumpKing.MiscEntities.OldMan
         {
             BlackBoardComp black_board = GetComponent<BlackBoardComp>();
 
-            OldManQuote quote = black_board.Get<OldManQuote>("BB_QUOTE_KEY");
+            OldManQuote quote = black_board.Get<OldManQuote>(OldManEntity.BB_QUOTE_KEY);
 
             if (quote.lines.Length <= m_index)
                 return BTresult.Failure;

@@ -63,7 +63,7 @@ namespace JumpKing.Props.RattmanText
             {
                 // The line index on the blackboard is set back to 0 each time the main sequence
                 // runs, so every visit starts from the first line.
-                main.AddChild(new SetBBKeyNode<int>(this, "BKKEY_INDEX", 0));
+                main.AddChild(new SetBBKeyNode<int>(this, TargetLine.BBKEY_INDEX, 0));
 
                 BTsequencor sequence = new BTsequencor();
                 {
@@ -78,7 +78,7 @@ namespace JumpKing.Props.RattmanText
                     // The player has to stay still for 30 ticks, as counted by StepRepeator,
                     // before the quote is stored and the lines begin.
                     outro.AddChild(new StepRepeator(new PlayerStandStill(), 30));
-                    outro.AddChild(new SetBBKeyNode<OldManQuote>(this, "BB_QUOTE_KEY", m_settings.text));
+                    outro.AddChild(new SetBBKeyNode<OldManQuote>(this, OldManEntity.BB_QUOTE_KEY, m_settings.text));
                     outro.AddChild(main);
                     // After the lines, the outro holds here until the player no longer touches the
                     // hitbox.

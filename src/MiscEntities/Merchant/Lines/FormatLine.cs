@@ -20,9 +20,9 @@ namespace JumpKing.MiscEntities.Merchant.Lines
         protected override BTresult MyRun(TickData p_data)
         {
             var quote_comp = GetComponent<BlackBoardComp>();
-            string quote = quote_comp.Get<string>("BB_LINE_KEY");
+            string quote = quote_comp.Get<string>(SayLine.BB_LINE_KEY);
 
-            quote_comp.Set<string>("BB_LINE_KEY", Format(quote));
+            quote_comp.Set<string>(SayLine.BB_LINE_KEY, Format(quote));
 
             return BTresult.Success;
         }
